@@ -1,0 +1,13 @@
+namespace Talvoto.BeatMyTeam.API.DTOs.CollectiblesService
+{
+    /// <summary>
+    /// Available is 0, so an unset status reads as Available.
+    /// </summary>
+    public enum CollectibleStatus
+    {
+        Available = 0,
+        Reserved = 1,
+        Claimed = 2,
+        Completed = 3
+    }
+}

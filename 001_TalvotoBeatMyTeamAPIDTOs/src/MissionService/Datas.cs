@@ -1,0 +1,3 @@
+namespace Talvoto.BeatMyTeam.API.DTOs.MissionService
+{
+}

@@ -1,0 +1,8 @@
+namespace Talvoto.BeatMyTeam.Services.Interfaces
+{
+    public interface ICachedDataProvider<T>
+    {
+        void PrepareData();
+        T GetData();
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using Talvoto.BeatMyTeam.XF.Helpers;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Talvoto.BeatMyTeam.XF.Extensions
+{
+    [ContentProperty(nameof(Parameter))]
+    public class FloatExtension : IMarkupExtension
+    {
+        public string Parameter { get; set; }
+
+        public object ProvideValue(IServiceProvider serviceProvider)
+        {
+            if (Parameter == null)
+                return null;
+
+            // The value is formatted and then parsed again using the current culture, so a
+            // comma-decimal culture can change or reject it.
+            return float.Parse(Converter.ToScreenWidth(Convert.ToDouble(Parameter)).ToString()); 
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Talvoto.BeatMyTeam.XF.Interfaces;
+using Talvoto.BeatMyTeam.XF.Views;
+using Prism.Navigation;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace Talvoto.BeatMyTeam.XF.Views.Templates
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [XamlFilePath("Views\\Templates\\Missions\\ActiveTenGoalPackMission.xaml")]
+    public partial class ActiveTenGoalPackMission : ContentView
+    {
+        /// <summary>
+        /// Builds the compiled XAML grid and frame; without this call the card shows nothing.
+        /// </summary>
+        public ActiveTenGoalPackMission() => InitializeComponent();
+    }
+}
