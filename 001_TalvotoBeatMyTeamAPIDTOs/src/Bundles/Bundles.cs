@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Talvoto.BeatMyTeam.API.DTOs.Intents;
 
 namespace Talvoto.BeatMyTeam.API.DTOs.Bundles
 {

@@ -1,20 +1,6 @@
 namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
 {
     /// <summary>
-    /// Coarse grouping of prize types, used to decide how a prize is handled.
-    /// </summary>
-    public enum PrizeTypeCategory
-    {
-        Unknown,
-        Currency,
-        GP,
-        Pack,
-        Booster,
-        PlayerCard,
-        Collectible
-    }
-
-    /// <summary>
     /// Maps each PrizeType to its category.
     /// </summary>
     public static class PrizeTypeExtensions

@@ -1,5 +1,4 @@
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
-using Talvoto.BeatMyTeam.API.DTOs.Helpers;
 
 namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
 {

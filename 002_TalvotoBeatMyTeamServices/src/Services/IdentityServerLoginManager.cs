@@ -1,6 +1,7 @@
 using Talvoto.BeatMyTeam.API.DTOs.Shared;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using System;
+using System.Net.Http;
 using System.Threading.Tasks;
 using IdentityModel.Client;
 
@@ -31,7 +32,8 @@ namespace Talvoto.BeatMyTeam.Services.Services
             try
             {
                 // Retrieve all endpoints from remote provider
-                var disco = await DiscoveryClient.GetAsync(_serverSettings.AuthenticationEndpoint);
+                var httpClient = new HttpClient();
+                var disco = await httpClient.GetDiscoveryDocumentAsync(_serverSettings.AuthenticationEndpoint);
                 if (disco.IsError)
                 {
 
@@ -43,8 +45,13 @@ namespace Talvoto.BeatMyTeam.Services.Services
                     return new LoginResponse() { IsSuccess = false, ErrorMessage = "BMT:Could not discover authorization endpoint from URL" };
                 }
 
-                var tokenClient = new TokenClient(disco.TokenEndpoint, _serverSettings.ClientId, _serverSettings.ClientSecret);
-                var tokenResponse = await tokenClient.RequestClientCredentialsAsync(_serverSettings.Scope);
+                var tokenResponse = await httpClient.RequestClientCredentialsTokenAsync(new ClientCredentialsTokenRequest
+                {
+                    Address = disco.TokenEndpoint,
+                    ClientId = _serverSettings.ClientId,
+                    ClientSecret = _serverSettings.ClientSecret,
+                    Scope = _serverSettings.Scope
+                });
 
                 if (tokenResponse.IsError)
                 {

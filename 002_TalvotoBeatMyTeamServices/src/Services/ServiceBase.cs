@@ -77,7 +77,7 @@ namespace Talvoto.BeatMyTeam.Services.Services
                 HttpResponseMessage response = null;
                 do
                 {
-                    response = await _networkService.Retry(async () =>
+                    response = await _networkService.Retry<HttpResponseMessage, HttpRequestException>(async () =>
                     {
                         var response = await (client.GetAsync(url));
                         return response;
@@ -121,7 +121,7 @@ namespace Talvoto.BeatMyTeam.Services.Services
                 HttpResponseMessage response = null;
                 do
                 {
-                    response = await _networkService.Retry(async () =>
+                    response = await _networkService.Retry<HttpResponseMessage, HttpRequestException>(async () =>
                     {
                         var response = await (client.DeleteAsync(url));
                         return response;
@@ -164,7 +164,7 @@ namespace Talvoto.BeatMyTeam.Services.Services
                 HttpResponseMessage response = null;
                 do
                 {
-                    response = await _networkService.Retry(async () =>
+                    response = await _networkService.Retry<HttpResponseMessage, HttpRequestException>(async () =>
                     {
                         var response = await (client.GetAsync(url));
                         return response;
@@ -215,7 +215,7 @@ namespace Talvoto.BeatMyTeam.Services.Services
                 HttpResponseMessage response = null;
                 do
                 {
-                    response = await _networkService.Retry(async () =>
+                    response = await _networkService.Retry<HttpResponseMessage, HttpRequestException>(async () =>
                     {
                         var response = await (client.PutAsync(url, stringContent));
                         return response;
@@ -267,7 +267,7 @@ namespace Talvoto.BeatMyTeam.Services.Services
                 HttpResponseMessage response = null;
                 do
                 {
-                    response = await _networkService.Retry(async () =>
+                    response = await _networkService.Retry<HttpResponseMessage, HttpRequestException>(async () =>
                     {
                         var response = await (client.PostAsync(url, stringContent));
                         return response;
@@ -317,7 +317,7 @@ namespace Talvoto.BeatMyTeam.Services.Services
                 HttpResponseMessage response = null;
                 do
                 {
-                    response = await _networkService.Retry(async () =>
+                    response = await _networkService.Retry<HttpResponseMessage, HttpRequestException>(async () =>
                     {
                         var response = await (client.PostAsync(url, stringContent));
                         return response;
