@@ -21,13 +21,11 @@ namespace Talvoto.BeatMyTeam.XF
     using Prism.Ioc;
     using Xamarin.Essentials;
     using system = System;
-    using Prism.Services;
     using Talvoto.BeatMyTeam.XF.Model.HttpResponses;
     using Talvoto.BeatMyTeam.XF.Model.HttpBodies;
     using Talvoto.BeatMyTeam.XF.ViewModels;
     using MainViewModel = Talvoto.BeatMyTeam.XF.ViewModels.MainViewModel;
     using Plugin.BazaarInAppBilling;
-    using Plugin.MtAdmob;
 
     public partial class App : PrismApplication
     {

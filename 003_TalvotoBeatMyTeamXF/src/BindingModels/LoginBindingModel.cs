@@ -1,7 +1,6 @@
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;
-using Prism.Regions;
 using System;
 
 namespace Talvoto.BeatMyTeam.XF.BindingModels

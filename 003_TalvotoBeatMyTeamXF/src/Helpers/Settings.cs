@@ -6,7 +6,6 @@ using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.XF.Models;
 using Prism;
 using Prism.Ioc;
-using Prism.Services;
 using Xamarin.Forms;
 
 namespace Talvoto.BeatMyTeam.XF.Helpers

@@ -7,7 +7,6 @@ using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Services;
 using Prism;
 using Prism.Ioc;
-using Prism.Services;
 
 namespace Talvoto.BeatMyTeam.XF.Models
 {

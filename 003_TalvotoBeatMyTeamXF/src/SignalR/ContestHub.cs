@@ -5,7 +5,6 @@ using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.SignalR.Models;
 using Prism;
 using Prism.Ioc;
-using Prism.Services;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Prism;
 using Prism.Ioc;
-using Prism.Services;
 
 namespace Talvoto.BeatMyTeam.XF.SignalR
 {

@@ -4,7 +4,6 @@ using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Prism;
 using Prism.Ioc;
-using Prism.Services;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -16,7 +16,6 @@ using Talvoto.BeatMyTeam.XF.SignalR.Models;
 using Talvoto.BeatMyTeam.XF.Views;
 using Talvoto.BeatMyTeam.XF.Views.Components.MyContest;
 using Prism.Commands;
-using Prism.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

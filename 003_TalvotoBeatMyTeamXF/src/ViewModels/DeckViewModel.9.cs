@@ -1,4 +1,3 @@
-using AiForms.Renderers;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.API.DTOs.Shared;

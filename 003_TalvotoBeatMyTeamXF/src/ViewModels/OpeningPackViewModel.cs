@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Prism.Commands;
 using System.Collections.ObjectModel;
 using Talvoto.BeatMyTeam.XF.Services;
-using Prism.Services;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Views;
 using Talvoto.BeatMyTeam.XF.Events;

@@ -4,7 +4,6 @@ using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Services;
 using Prism.Commands;
-using Prism.Navigation.Xaml;
 using Xamarin.Forms;
 
 namespace Talvoto.BeatMyTeam.XF.ViewModels

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Prism.Common;
 using Talvoto.BeatMyTeam.XF.Extensions;
 
 namespace Talvoto.BeatMyTeam.XF.Views

@@ -1,4 +1,3 @@
-using AiForms.Dialogs.Abstractions;
 using Talvoto.BeatMyTeam.XF.ViewModels.Popups;
 using Prism.Mvvm;
 using Prism.Navigation;

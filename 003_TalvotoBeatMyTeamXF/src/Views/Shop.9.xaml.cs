@@ -3,7 +3,6 @@ using Talvoto.BeatMyTeam.API.DTOs;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Services;
 using Prism.Commands;
-using Prism.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

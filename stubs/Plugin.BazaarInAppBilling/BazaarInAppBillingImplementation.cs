@@ -1,0 +1,78 @@
+// Stand-in for the Bazaar billing plugin's store client. The stand-in phone has no store account that
+// can pay, so the store answers unpaid: it knows no products, every purchase fails with
+// PurchaseError.BillingUnavailable, no purchase is owned and nothing is consumed. Only a test's own
+// call may set TestPurchase to let a purchase through.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Talvoto.BeatMyTeam.XF.Services;
+
+namespace Plugin.BazaarInAppBilling
+{
+    public class BazaarInAppBillingImplementation
+    {
+        private readonly List<InAppBillingPurchase> _owned = new List<InAppBillingPurchase>();
+
+        /// <summary>
+        /// For a test's own call only; no start, setting or stand-in sets it. Given the product id
+        /// and payload, it returns the purchase the store completes (owned until consumed); while
+        /// it is null, every purchase fails as unpaid.
+        /// </summary>
+        public Func<string, string, InAppBillingPurchase> TestPurchase { get; set; }
+
+        public Task<bool> ConnectAsync(ItemType itemType)
+        {
+            return Task.FromResult(true);
+        }
+
+        public Task DisconnectAsync()
+        {
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The store here lists no products.
+        /// </summary>
+        public Task<IEnumerable<InAppBillingProduct>> GetProductInfoAsync(ItemType itemType, string[] productIds)
+        {
+            return Task.FromResult(Enumerable.Empty<InAppBillingProduct>());
+        }
+
+        public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType, IInAppBillingVerifyPurchase verifyPurchase)
+        {
+            lock (_owned)
+                return Task.FromResult<IEnumerable<InAppBillingPurchase>>(_owned.ToArray());
+        }
+
+        public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType, string payload, IInAppBillingVerifyPurchase verifyPurchase)
+        {
+            var purchase = TestPurchase?.Invoke(productId, payload);
+            if (purchase == null)
+                return Task.FromException<InAppBillingPurchase>(new InAppBillingPurchaseException(PurchaseError.BillingUnavailable,
+                    "Billing is unavailable: no store account that can pay is signed in on this device."));
+
+            lock (_owned)
+                _owned.Add(purchase);
+            return Task.FromResult(purchase);
+        }
+
+        /// <summary>
+        /// Consumes an owned purchase with this product id and token and returns it; null when
+        /// there is none.
+        /// </summary>
+        public Task<InAppBillingPurchase> ConsumePurchaseAsync(string productId, string purchaseToken)
+        {
+            lock (_owned)
+            {
+                var purchase = _owned.FirstOrDefault(p => p.ProductId == productId && p.PurchaseToken == purchaseToken);
+                if (purchase == null)
+                    return Task.FromResult<InAppBillingPurchase>(null);
+
+                _owned.Remove(purchase);
+                purchase.ConsumptionState = ConsumptionState.Consumed;
+                return Task.FromResult(purchase);
+            }
+        }
+    }
+}
