@@ -1,0 +1,25 @@
+// Stand-in for the game's server: the routes under /missionsapi (daily missions and achievements:
+// list and top up, skip, claim).
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Talvoto.BeatMyTeam.API.DTOs.MissionService;
+
+namespace Talvoto.BeatMyTeam.Server.Routes
+{
+    public static class MissionsApi
+    {
+        public static void Map(WebApplication app, State s)
+        {
+            var g = app.MapGroup("/missionsapi");
+
+            g.MapPost("mission/user/{userId:long}", async (HttpRequest request, long userId) =>
+            {
+                var requirements = await Api.Read<MissionDesiredStateRequirementsDto>(request);
+                return CoreApi.WithUser(s, userId, u => Api.Json(s.ActiveMissions(u, requirements?.DesiredMissions ?? new Dictionary<MissionLengths, int>())));
+            });
+            g.MapPut("mission/user/{userId:long}/missions/{userMissionId:long}/state/{state:int}", (long userId, long userMissionId, int state) =>
+                CoreApi.WithUser(s, userId, u => Api.Done(s.SetMissionState(u, userMissionId, (MissionStates)state), "the mission cannot take that state")));
+            g.MapGet("mission/skipallowance/user/{userId:long}", (long userId) => CoreApi.WithUser(s, userId, u => Api.Json(s.SkipsLeft(u))));
+        }
+    }
+}
