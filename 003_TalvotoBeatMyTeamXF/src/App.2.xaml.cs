@@ -2,11 +2,6 @@ namespace Talvoto.BeatMyTeam.XF
 {
     using FFImageLoading;
     using global::Xamarin.Forms;
-    using Talvoto.BeatMyTeam.XF.Model;
-    using Talvoto.BeatMyTeam.XF.Resources;
-    using Talvoto.BeatMyTeam.XF.Resources.Converters;
-    using Talvoto.BeatMyTeam.XF.Resources.NameDatabase;
-    using Talvoto.BeatMyTeam.XF.Resources.Transformations;
     using Talvoto.BeatMyTeam.XF.Services;
     using Talvoto.BeatMyTeam.XF.AppSettings;
     using Talvoto.BeatMyTeam.XF.Services.CachingServices;
@@ -21,8 +16,6 @@ namespace Talvoto.BeatMyTeam.XF
     using Prism.Ioc;
     using Xamarin.Essentials;
     using system = System;
-    using Talvoto.BeatMyTeam.XF.Model.HttpResponses;
-    using Talvoto.BeatMyTeam.XF.Model.HttpBodies;
     using Talvoto.BeatMyTeam.XF.ViewModels;
     using MainViewModel = Talvoto.BeatMyTeam.XF.ViewModels.MainViewModel;
     using Plugin.BazaarInAppBilling;

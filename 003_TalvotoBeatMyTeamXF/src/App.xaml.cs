@@ -204,7 +204,7 @@ namespace Talvoto.BeatMyTeam.XF
             base.ConfigureViewModelLocator();
 
             ViewModelLocationProvider.Register<Main>(() => Container.Resolve<MainViewModel>());
-            ViewModelLocationProvider.Register<Missions>(() => Container.Resolve<MissionsViewModel>());
+            ViewModelLocationProvider.Register<Views.Missions>(() => Container.Resolve<MissionsViewModel>());
             ViewModelLocationProvider.Register<Inventory>(() => Container.Resolve<InventoryViewModel>());
             // DailyMissions shares MissionsViewModel with Missions.
             ViewModelLocationProvider.Register<DailyMissions>(() => Container.Resolve<MissionsViewModel>());

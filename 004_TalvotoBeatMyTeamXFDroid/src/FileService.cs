@@ -2,6 +2,7 @@ using Talvoto.BeatMyTeam.XF.Interfaces;
 using Plugin.CurrentActivity;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Talvoto.BeatMyTeam.XF.Droid.FileService))]
 namespace Talvoto.BeatMyTeam.XF.Droid
 {
     public class FileService : IFileService

@@ -4,6 +4,7 @@ using Firebase.Analytics;
 using Talvoto.BeatMyTeam.XF.Interfaces;
 using System.Collections.Generic;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Talvoto.BeatMyTeam.XF.Droid.GoogleAnalyticsFirebase))]
 namespace Talvoto.BeatMyTeam.XF.Droid
 {
     public class GoogleAnalyticsFirebase : IGoogleAnalyticsService

@@ -4,6 +4,7 @@
 // is the last) or IsPlaying is set false. A pass lasts one second, or the frames of PlayFrameSegment at 60
 // frames a second, divided by Speed.
 using System;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 
 namespace Lottie.Forms
@@ -85,6 +86,30 @@ namespace Lottie.Forms
         public void PlayFrameSegment(int minFrame, int maxFrame)
         {
             Start(TimeSpan.FromSeconds(Math.Abs(maxFrame - minFrame) / FramesPerSecond));
+        }
+
+        /// <summary>Where the last progress play stopped, in frames.</summary>
+        public float Progress { get; set; }
+
+        /// <summary>
+        /// Plays from start (or the current Progress) to end (or progress), leaving Progress there; with
+        /// neither, plays to the animation's end. Completes when the pass finishes.
+        /// </summary>
+        public Task PlayWithProgress(float? progress = null, float? start = null, float? end = null)
+        {
+            var from = start ?? Progress;
+            var to = end ?? progress;
+            var finished = new TaskCompletionSource<bool>();
+            EventHandler onFinish = null;
+            onFinish = (sender, e) =>
+            {
+                OnFinish -= onFinish;
+                Progress = to ?? from;
+                finished.TrySetResult(true);
+            };
+            OnFinish += onFinish;
+            Start(to.HasValue ? TimeSpan.FromSeconds(Math.Abs(to.Value - from) / FramesPerSecond) : DefaultPassLength);
+            return finished.Task;
         }
 
         private void AutoPlayIfSet()

@@ -9,14 +9,27 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Ads
     {
         ContestRewardBoost = 1,
         PackCardsIncrease = 2,
+        PackCardIncrease = PackCardsIncrease,
         TrainingCooldownSkip = 3,
+        TrainingCooldown = TrainingCooldownSkip,
         PackOpeningTimerSkip = 4,
         NewcomersSpecial = 5,
         FreeDiamonds = 6,
+        Diamonds = FreeDiamonds,
         FreeCoins = 7,
+        Coins = FreeCoins,
         FreeActiveMissionRefresh = 8,
         FreeRerollinCardGame = 9,
-        FreePackOpeningTimerSkip = 10
+        FreePackOpeningTimerSkip = 10,
+        Multiplier = 11,
+        PackOpeningCooldown = 12,
+        FreePackOpeningCooldown = 13,
+        PackOpeningInstant = 14,
+        BoosterOpeningTimerSkip = 15,
+        Opening_Pack = 16,
+        MinigameMission = 17,
+        VContestOpenContest = 18,
+        Video = 19
     }
     /// <summary>
     /// Init is 0, so a response whose Status was never set reports Init.
@@ -25,7 +38,8 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Ads
     {
         Init = 0,
         Completed = 1,
-        Failed = 2
+        Failed = 2,
+        Success = Completed
     }
     public class AdDto
     {

@@ -18,7 +18,8 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Bundles
         /// <summary>
         /// Bundles for upgrading a players level
         /// </summary>
-        PlayerUpgrade = 2
+        PlayerUpgrade = 2,
+        WeeklyDynamicPack = 3
     }
 
     /// <summary>
@@ -41,7 +42,17 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Bundles
         /// <summary>
         /// For upgrading a player to legend level
         /// </summary>
-        LegendPlayerUpgrade = 4
+        LegendPlayerUpgrade = 4,
+        StartedBundle = 5,
+        WeeklyBundle = 6,
+        PlayerPack = 7,
+        PlayerUpgrade = 8,
+        PlayerUpgradeBundle = PlayerUpgrade,
+        PlayerUpgradeFreeBundle = 9,
+        Upgrade = 10,
+        Bonus = 11,
+        Offer = 12,
+        Scout = 13
     }
 
     /// <summary>
@@ -79,7 +90,8 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Bundles
     {
         Initiated = 1,
         Completed = 2,
-        Failed = 3
+        Failed = 3,
+        Redeemed = 4
     }
 
     public class UserBundleGroupDto

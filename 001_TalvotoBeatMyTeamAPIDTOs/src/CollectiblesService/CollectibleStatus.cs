@@ -8,6 +8,9 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CollectiblesService
         Available = 0,
         Reserved = 1,
         Claimed = 2,
-        Completed = 3
+        Completed = 3,
+        Creating = 4,
+        MintedInAssetFolder = 5,
+        Collected = 6
     }
 }

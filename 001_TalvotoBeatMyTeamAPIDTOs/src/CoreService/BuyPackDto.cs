@@ -34,7 +34,8 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         public enum BuyPackStatus
         {
             Succeeded,
-            NotEnoughFunds
+            NotEnoughFunds,
+            Success = Succeeded
         }
     }
 }

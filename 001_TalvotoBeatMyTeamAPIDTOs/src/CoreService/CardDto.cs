@@ -24,7 +24,13 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         {
             Coin = 1,
             Diamond,
-            Person
+            Person,
+            COIN = Coin,
+            DIAMOND = Diamond,
+            PERSON = Person,
+            PersonCard = Person,
+            Gems = 4,
+            Priority = 5
         }
     }
 }

@@ -15,26 +15,45 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
     /// </summary>
     public enum PackType
     {
+        // Other spellings sit beside the member they equal, placed so that Enum.ToString prints that member's name.
+        PersonStarterPack = Starter,
         Starter = 1 /*DEPRECATED*/,
         StarterJoin = 2 /*DEPRECATED*/,
         Free = 3,
+        PersonBeatPack = Beat,
         Beat = 4 /*DEPRECATED*/,
         Top = 5,
+        PersonTopPack = Top,
         Super = 6,
+        PersonSuperPack = Super,
         Mega = 7,
+        PersonMegaPack = Mega,
+        PersonContentPack = Contest,
         Contest = 8,
+        PersonRescuePack = Rescue,
         Rescue = 9,
         Combination = 10,
+        PersonCombinationPack = Combination,
         Retention = 11,
         SpecialOffer1 = 12,
         SpecialOffer2 = 13,
         SpecialOffer3 = 14,
+        PersonSteadyPack = Steady,
         Steady = 15,
         Welcome = 16,
         Classic = 17,
         Extra = 18,
         Ultra = 19,
-        TenGoal = 20
+        TenGoal = 20,
+        PersonCardPack = 21,
+        Booster = 22,
+        Bronze = 23,
+        Silver = 24,
+        Gold = 25,
+        Diamond = 26,
+        Legend = 27,
+        League = 28,
+        Nakkipaketti = 29
     }
     /// <summary>
     /// MedalType counts from Gold = 0, while Medal counts from Gold = 1, so casting one to the
@@ -53,19 +72,28 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         TopPack = 3,
         Gp = 4,
         Hc = 5,
+        // Other spellings sit beside the member they equal, placed so that Enum.ToString prints that member's name.
+        HardCurrency = Hc,
+        SoftCurrency = Sc,
         Sc = 6,
         DoubleScorerBooster = 7,
+        DoubleScorer = DoubleScorerBooster,
         ConfidenceBooster = 8,
+        YCInsurance = YellowCardInsuranceBooster,
         YellowCardInsuranceBooster = 9,
         FansSupportBooster = 10,
         TeamSpiritBooster = 11,
         NilNilInsuranceBooster = 12,
         OoopsBooster = 13,
+        Ooops = OoopsBooster,
         WeareunstoppableBooster = 14,
         GivethemachanceBooster = 15,
+        GiveChance = GivethemachanceBooster,
         RedCardInsuranceBooster = 16,
+        TeamPerfect = TeamPerfectBooster,
         TeamPerfectBooster = 17,
         InsuranceBooster = 18,
+        Insurance = InsuranceBooster,
         StrengthindiversityBooster = 19,
         PremiumBooster = 20,
         SuperPack = 21,
@@ -82,8 +110,51 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         CardInsuranceBooster = 32,
         PerfectTeamBooster = 33,
         MultipleScorerBooster = 34,
+        MultipleScorer = MultipleScorerBooster,
         CollectiblePlayerCard = 35,
         CollectibleCard = 36,
+        Coin = 37,
+        Coins = Coin,
+        Diamond = 38,
+        Dust = 39,
+        ScorePoints = 40,
+        Pack = 41,
+        Person = 42,
+        FreePerson = 43,
+        TopPerson = 44,
+        SuperPerson = 45,
+        MegaPerson = 46,
+        BeatPerson = 47,
+        SteadyPerson = 48,
+        RescuePerson = 49,
+        ThrillerPerson = 50,
+        OoopsPerson = 51,
+        CaptainCharismaSmall = 52,
+        CaptainCharismaMedium = 53,
+        CaptainCharismaLarge = 54,
+        Goalstopper = 55,
+        StrengthInTeamVariety = 56,
+        HoldPremium = 57,
+        TeamPerfectOld = 58,
+        CoinPack = 59,
+        DiamondPack = 60,
+        BmtPack = 61,
+        SilverSuperPack = 62,
+        GoldSuperPack = 63,
+        BondzeSuperPack = 64,
+        SmallFanSurprisePack = 65,
+        MediumFanSurprisePack = 66,
+        LargeFanSurprisePack = 67,
+        WallOfFame = 68,
+        StadiumPack = 69,
+        ChampionPack = 70,
+        FanChosenPack = 71,
+        MissionCollectible = 72,
+        MissionCollectibleV2 = 73,
+        Ad3 = 74,
+        Ad3x2 = 75,
+        Ad5 = 76,
+        Ad10 = 77,
     } //Caution: Based on machine QC data. Be careful when changing the values
 
     public enum PrizeTypeCategory
@@ -95,6 +166,18 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         GP = 5,
         Unknown = 6,
         Collectible = 7,
+        Packs = Pack,
+        Boosters = Booster,
+        Coins = 8,
+        MatchCurrency = 9,
+        Medals = 10,
+        CardPack = 11,
+        BoosterPack = 12,
+        PersonPack = 13,
+        Persons = 14,
+        InventoryPerson = 15,
+        ItemCollectible = 16,
+        PlayerCollectible = 17,
     }
 
     public enum InventoryPersonLevel
@@ -108,7 +191,10 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         Level7 = 7,
         Level8 = 8,
         Level9 = 9,
-        Level10 = 10
+        Level10 = 10,
+        HighLevel = 11,
+        M = 12,
+        Xp = 13
     }
 
     public enum InventoryPersonUpgradeCurrency
@@ -124,13 +210,17 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
     {
         Succeeded = 0,
         NotUpgradable = 1,
-        NotEnoughCoins = 2
+        NotEnoughCoins = 2,
+        Success = Succeeded
     }
 
     public enum UpgradeInventoryPersonsToMaxStatus
     {
         Succeeded = 0,
         NotEnoughCoins = 1,
+        Ok = Succeeded,
+        Success = Succeeded,
+        InsufficientCoinsError = NotEnoughCoins,
     }
     public enum Medal { Gold = 1, Silver = 2, Bronze = 3 }
 
@@ -148,7 +238,9 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         Succeeded = 0,
         NotEnoughDiamonds = 1,
         NotEnoughFSS = 2,
-        NotEnoughFSM = 3
+        NotEnoughFSM = 3,
+        Ok = Succeeded,
+        Success = Succeeded
     }
 
     /// <summary>
@@ -161,7 +253,8 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         Diamond = 2,
         USD = 3,
         FansSupportSmallBooster = 4,
-        FansSupportMediumBooster = 5
+        FansSupportMediumBooster = 5,
+        Diamonds = Diamond
     }
 
     public enum ChangeFavoriteCompetitionStatus { Succeeded = 0, NotEnoughFunds = 1 }
@@ -182,12 +275,13 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
 
     public enum PackPurchaseCurrency
     {
-        Diamond = 1
+        Diamond = 1,
+        Euro = 2
     }
 
     /// <summary>
     /// Top is 0 here but 5 in PackType, so the two do not convert by number.
     /// </summary>
-    public enum ShopPersonPackType { Top = 0, Super = 1, Mega = 2, Contest = 3 }
+    public enum ShopPersonPackType { Top = 0, Super = 1, Mega = 2, Contest = 3, ContestPack = Contest }
 
 }

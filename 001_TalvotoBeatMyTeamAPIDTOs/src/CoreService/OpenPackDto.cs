@@ -31,7 +31,10 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService
         public enum OpenPackStatus
         {
             Succeeded,
-            NotEnoughFunds
+            NotEnoughFunds,
+            Ok = Succeeded,
+            Success = Succeeded,
+            SUCCESS = Succeeded
         }
 
     }

@@ -3,8 +3,8 @@ namespace Talvoto.BeatMyTeam.API.DTOs.ShopService
     /// <summary>
     /// Succeeded is 0 in both enums, so a status that was never assigned reads as success.
     /// </summary>
-    public enum BuyCoinPackStatus { Succeeded = 0, NotEnoughFunds = 1 }
-    public enum BuyCoinsStatus { Succeeded = 0, NotEnoughFunds = 1 }
+    public enum BuyCoinPackStatus { Succeeded = 0, NotEnoughFunds = 1, Success = Succeeded }
+    public enum BuyCoinsStatus { Succeeded = 0, NotEnoughFunds = 1, Ok = Succeeded, Success = Succeeded }
     
     public enum ShopCoinPackPurchaseCurrency
     {
@@ -14,7 +14,7 @@ namespace Talvoto.BeatMyTeam.API.DTOs.ShopService
         Diamond = 1
     }
 
-    public enum ShopCoinPackType { Type1 = 1, Type2 = 2, Type3 = 3, Type4 = 4, Type5 = 5 }
+    public enum ShopCoinPackType { Type1 = 1, Type2 = 2, Type3 = 3, Type4 = 4, Type5 = 5, Type1_0 = Type1, Type2_0 = Type2, Type3_0 = Type3, Type4_0 = Type4 }
 
     /// <summary>
     /// The numbers match BundlePurchaseCurrency, from USD 1 to IRR 5.
@@ -28,6 +28,6 @@ namespace Talvoto.BeatMyTeam.API.DTOs.ShopService
         IRR = 5
     }
 
-    public enum ShopDiamondPackType { Type1 = 1, Type2 = 2, Type3 = 3, Type4 = 4, Type5 = 5, Type6 = 6 }
+    public enum ShopDiamondPackType { Type1 = 1, Type2 = 2, Type3 = 3, Type4 = 4, Type5 = 5, Type6 = 6, Type1_0 = Type1, Type2_0 = Type2, Type3_0 = Type3, Type4_0 = Type4, Type5_0 = Type5 }
 
 }

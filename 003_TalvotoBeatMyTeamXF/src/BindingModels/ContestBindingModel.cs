@@ -11,6 +11,7 @@ using FFImageLoading.Forms;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism;
 using Prism.Commands;
 using Prism.Navigation;

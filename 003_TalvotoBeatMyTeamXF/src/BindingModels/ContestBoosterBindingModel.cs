@@ -5,6 +5,7 @@ using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism;
 using Prism.Commands;
 using System.Threading.Tasks;

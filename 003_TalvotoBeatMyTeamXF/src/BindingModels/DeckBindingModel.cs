@@ -498,11 +498,11 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                     {
                         if (Settings.UserInfo.DivisionLevel >= booster.UnlockDivisionLevel)
                         {
-                            deckBoosterList.Add(new DeckInventoryBoosterBindingModel(booster, isBoosterlocked: false));
+                            deckBoosterList.Add(new DeckInventoryBoosterBindingModel(booster, isLocked: false));
                         }
                         else
                         {
-                            deckBoosterList.Add(new DeckInventoryBoosterBindingModel(booster, isBoosterlocked: true));
+                            deckBoosterList.Add(new DeckInventoryBoosterBindingModel(booster, isLocked: true));
                         }
                     }
                 }

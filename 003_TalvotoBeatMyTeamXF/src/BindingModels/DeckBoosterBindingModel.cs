@@ -6,6 +6,7 @@ using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism.Commands;
 using Prism.Ioc;
 using System.Threading.Tasks;

@@ -3,7 +3,6 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
     using Talvoto.BeatMyTeam.API.DTOs.Enums;
     using Talvoto.BeatMyTeam.XF.Enums;
     using Talvoto.BeatMyTeam.XF.Events;
-    using Talvoto.BeatMyTeam.XF.Models.ContestModel;
     using Talvoto.BeatMyTeam.XF.Services;
     using Talvoto.BeatMyTeam.XF.Views;
     using Prism;
@@ -283,12 +282,12 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
             {
                 // Without a contest request map nothing is toggled, and the busy flag is released
                 // at once.
-                if (ContestBindingModel.ContestRequestMap != null)
+                if (Models.ContestModel.ContestBindingModel.ContestRequestMap != null)
                 {
                     // The local state flips first so the map and the message both carry the new
                     // value.
                     NotificationState = !NotificationState;
-                    ContestBindingModel.ContestRequestMap.ReceiveNotifications = NotificationState;
+                    Models.ContestModel.ContestBindingModel.ContestRequestMap.ReceiveNotifications = NotificationState;
 
                     MessagingCenter.Send<object, bool>(this, MessagingEvents.ToggleDeckNotification, NotificationState);
                 }

@@ -43,7 +43,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         private long _Id;
         private DelegateCommand _UpgradeTappedCommand;
         private int _requiredCopies;
-        private int _ProgressBarColumnSpan;
+        private int _ProgressBarColumnSpan = 1;
         private bool _UpgradeBarIsVisible;
         private string _Image;
         private string _Rarity;

@@ -1,6 +1,5 @@
 using Talvoto.BeatMyTeam.API.DTOs.ContestService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
-using Talvoto.BeatMyTeam.XF.BindingModels.SimpleContests;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;

@@ -1,3 +1,4 @@
+using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;

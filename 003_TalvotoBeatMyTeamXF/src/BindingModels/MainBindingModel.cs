@@ -80,6 +80,15 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         public bool IsStarted { get; internal set; }
 
         /// <summary>
+        /// Read by Views.Main to resume its mission and medal animations and the shown banner.
+        /// </summary>
+        public int MissionAnimationProgress { get; set; }
+        public int MissionEnd { get; set; }
+        public int AchievementAnimationProgress { get; set; }
+        public bool IsJoinNextContest { get; set; }
+        public int CurrentIndicatorIndex { get; set; }
+
+        /// <summary>
         /// Indicator is created empty here so the banner methods never dereference null. Packs and
         /// Bundles stay null until they are assigned.
         /// </summary>

@@ -7,7 +7,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Xamarin.Forms;
-using static Talvoto.BeatMyTeam.API.DTOs.MissionService.MissionResponse;
 
 namespace Talvoto.BeatMyTeam.XF.BindingModels
 {

@@ -1,5 +1,3 @@
-using static Talvoto.BeatMyTeam.API.DTOs.MissionService.MissionResponse;
-
 namespace Talvoto.BeatMyTeam.XF.BindingModels
 {
     /// <summary>

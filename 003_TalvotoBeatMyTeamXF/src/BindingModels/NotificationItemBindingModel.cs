@@ -1,5 +1,3 @@
-using Talvoto.BeatMyTeam.API.DTOs.CommonModels;
-using Talvoto.BeatMyTeam.API.DTOs.Constants;
 using Talvoto.BeatMyTeam.XF.Events;
 using Prism.Commands;
 using System;

@@ -124,7 +124,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
                 var animation = new Animation();
                 animation.Add(0f, 0.5f, new Animation(v => mrGrid.Opacity = v, mrGrid.Opacity, 0.3));
                 animation.Add(0.5f, 1f, new Animation(v => mrGrid.Opacity = v, 0.3, 1));
-                _ = animation.Commit(mrGrid, "CA", 16, 1500, null, null, () => mrGrid.IsLoadingAnimation);
+                animation.Commit(mrGrid, "CA", 16, 1500, null, null, () => mrGrid.IsLoadingAnimation);
                 return;
             }
             // When turned off, opacity returns to 1 over 250 ms; the loop ends after its current
@@ -143,7 +143,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
                 // true.
                 animation.Add(0f, 0.5f, new Animation(v => mrGrid.Scale = v, 1, 0.95));
                 animation.Add(0.5f, 1f, new Animation(v => mrGrid.Scale = v, 0.95, 1));
-                _ = animation.Commit(mrGrid, "CA1", 16, 1500, Easing.Linear, null, () => mrGrid.IsScaleAnimation);
+                animation.Commit(mrGrid, "CA1", 16, 1500, Easing.Linear, null, () => mrGrid.IsScaleAnimation);
             }
         }
 
@@ -159,7 +159,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
                 // replaces that animation.
                 animation.Add(0f, 0.5f, new Animation(v => mrGrid.Opacity = v, 1, 0.75));
                 animation.Add(0.5f, 1f, new Animation(v => mrGrid.Opacity = v, 0.75, 1));
-                _ = animation.Commit(mrGrid, "CA1", 16, 1500, Easing.Linear, null, () => mrGrid.IsFadeAnimation);
+                animation.Commit(mrGrid, "CA1", 16, 1500, Easing.Linear, null, () => mrGrid.IsFadeAnimation);
             }
         }
         #endregion

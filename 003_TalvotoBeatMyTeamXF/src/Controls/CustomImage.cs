@@ -101,7 +101,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
 
                 // Every loop in this class uses the handle "CA1", so starting another effect on
                 // the same image replaces the running one.
-                _ = animation.Commit(cImage, "CA1", 16, 1500, null, null, () => true);
+                animation.Commit(cImage, "CA1", 16, 1500, null, null, () => true);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
                 animation.Add(0f, 0.45f, new Animation(v => cImage.Rotation = v, 0, 360, Easing.Linear));
                 animation.Add(0.55f, 0.95f, new Animation(v => cImage.Scale = v, 1.7, 1.5, Easing.Linear));
                 animation.Add(0.55f, 0.95f, new Animation(v => cImage.Rotation = v, 360, 0, Easing.Linear));
-                _ = animation.Commit(cImage, "CA1", 16, 2000, null, null, () => true);
+                animation.Commit(cImage, "CA1", 16, 2000, null, null, () => true);
             }
         }
 
@@ -134,7 +134,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
                 // cycle, holding between 0.45 and 0.55.
                 animation.Add(0f, 0.45f, new Animation(v => cImage.TranslationX = v, 0, Converter.ToScreenWidth(5), Easing.SinInOut));
                 animation.Add(0.55f, 1f, new Animation(v => cImage.TranslationX = v, Converter.ToScreenWidth(5), 0, Easing.SinInOut));
-                _ = animation.Commit(cImage, "CA1", 16, 5000, null, null, () => true);
+                animation.Commit(cImage, "CA1", 16, 5000, null, null, () => true);
             }
 
         }
@@ -151,7 +151,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
                 // from that value before growing to 1.1.
                 animation.Add(0f, 0.5f, new Animation(v => cImage.Scale = v, cImage.Scale, 0.9, Easing.SpringOut));
                 animation.Add(0.5f, 1f, new Animation(v => cImage.Scale = v, cImage.Scale, 1.1, Easing.SpringOut));
-                _ = animation.Commit(cImage, "CA1", 16, 1000, null, null, () => true);
+                animation.Commit(cImage, "CA1", 16, 1000, null, null, () => true);
             }
         }
         #endregion

@@ -1,5 +1,5 @@
 using Talvoto.BeatMyTeam.XF.Helpers;
-using Talvoto.BeatMyTeam.XF.Models.ContestModel;
+using static Talvoto.BeatMyTeam.XF.Models.ContestModel;
 using Lottie.Forms;
 using System;
 using System.Globalization;

@@ -12,7 +12,7 @@ using MatchEventType = Talvoto.BeatMyTeam.XF.SignalR.Models.MatchEventTypes;
 
 namespace Talvoto.BeatMyTeam.XF.Helpers
 {
-    public class Converter
+    public static class Converter
     {
         /// <summary>
         /// Returns null outside 0..3999, and an empty string for 0. Example: 1994 gives M + CM + XC
@@ -175,7 +175,7 @@ namespace Talvoto.BeatMyTeam.XF.Helpers
             return thickness;
         }
 
-        public static double ToScreenWidth(double val)
+        public static double ToScreenWidth(this double val)
         {
             var result = Settings.ScreenWidth * val / 100;
             return result;
@@ -201,7 +201,7 @@ namespace Talvoto.BeatMyTeam.XF.Helpers
         /// Larger values round to one decimal with an invariant-style "en" point. Example: 1250
         /// gives "1.3K" and 2500000 gives "2.5M".
         /// </summary>
-        public static string ToFormattedString(double val)
+        public static string ToFormattedString(this double val)
         {
             if (val < 0)
                 return val.ToString();
@@ -223,7 +223,7 @@ namespace Talvoto.BeatMyTeam.XF.Helpers
         /// <summary>
         /// Any event type not listed maps to Goal.
         /// </summary>
-        public static Talvoto.BeatMyTeam.API.DTOs.Enums.MatchEventType ToLocalMatchEventType(MatchEventType matchEventTypes)
+        public static Talvoto.BeatMyTeam.API.DTOs.Enums.MatchEventType ToLocalMatchEventType(this MatchEventType matchEventTypes)
         {
             switch (matchEventTypes)
             {
@@ -248,7 +248,7 @@ namespace Talvoto.BeatMyTeam.XF.Helpers
         /// <summary>
         /// Same mapping for virtual match events; anything not listed also becomes Goal.
         /// </summary>
-        public static Talvoto.BeatMyTeam.API.DTOs.Enums.MatchEventType ToLocalMatchEventType(VirtualMatchEventTypes matchEventTypes)
+        public static Talvoto.BeatMyTeam.API.DTOs.Enums.MatchEventType ToLocalMatchEventType(this VirtualMatchEventTypes matchEventTypes)
         {
             switch (matchEventTypes)
             {

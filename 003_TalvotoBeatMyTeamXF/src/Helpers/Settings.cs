@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Talvoto.BeatMyTeam.XF.Services;
-using Talvoto.BeatMyTeam.XF.Messages;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.XF.Models;
 using Prism;

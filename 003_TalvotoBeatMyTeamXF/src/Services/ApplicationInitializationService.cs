@@ -1,5 +1,4 @@
 using FFImageLoading;
-using Talvoto.BeatMyTeam.Services.Dtos;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.AppSettings;
 using Talvoto.BeatMyTeam.XF.Enums;

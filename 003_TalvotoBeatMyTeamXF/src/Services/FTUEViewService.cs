@@ -8,6 +8,7 @@ using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Services.MetricTriggers;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Talvoto.BeatMyTeam.XF.Views.Components.NTF;
 using Talvoto.BeatMyTeam.XF.Views.FTUE;
 using Talvoto.BeatMyTeam.XF.Views.Popups;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Talvoto.BeatMyTeam.Resources.Localization;
 using Talvoto.BeatMyTeam.XF.Views.Popups;
 using Talvoto.BeatMyTeam.XF.Views.Shared;
 using Prism;

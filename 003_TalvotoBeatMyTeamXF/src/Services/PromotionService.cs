@@ -2,6 +2,7 @@ using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 namespace Talvoto.BeatMyTeam.XF.Services

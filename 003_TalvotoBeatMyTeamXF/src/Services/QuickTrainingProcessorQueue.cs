@@ -33,16 +33,15 @@ namespace Talvoto.BeatMyTeam.XF.Services
             switch (job.GetType().Name)
             {
                 case nameof(VirtualContestGoalEvent):
-                    // Interval must be positive, so a ProcessSecond of 0 makes the Timer throw.
-                    // Callers enqueue only events more than zero seconds ahead, but truncation can
-                    // still yield 0.
-                    var goalTimer = new Timer() { Interval = ((VirtualContestGoalEvent)job).ProcessSecond * 1000, };
+                    // Interval must be positive: an event less than a second ahead (its
+                    // ProcessSecond truncated to 0) waits one second.
+                    var goalTimer = new Timer() { Interval = Math.Max(((VirtualContestGoalEvent)job).ProcessSecond, 1) * 1000, };
                     goalTimer.Elapsed += (s, e) => GoalTimerElapsed(s, e, (VirtualContestGoalEvent)job);
                     goalTimer.Start();
                     eventTimer.Add(goalTimer);
                     break;
                 case nameof(VirtualContestStatusEvent):
-                    var customTimer = new Timer() { Interval = ((VirtualContestStatusEvent)job).ProcessSecond * 1000, };
+                    var customTimer = new Timer() { Interval = Math.Max(((VirtualContestStatusEvent)job).ProcessSecond, 1) * 1000, };
                     customTimer.Elapsed += (s, e) => ContestStatusEventElapsed(s, e, (VirtualContestStatusEvent)job);
                     customTimer.Start();
                     eventTimer.Add(customTimer);

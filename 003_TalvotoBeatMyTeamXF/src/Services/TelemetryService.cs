@@ -85,7 +85,7 @@ namespace Talvoto.BeatMyTeam.XF.Services
 
             // Google Analytics receives events only in the production environment; App Center
             // receives them in every environment.
-            if (App.ConfigurationSettings.BeatMyTeamService.Environment == Settings.Environment.Production)
+            if (App.ConfigurationSettings.BeatMyTeamService.Environment == Environment.Production)
             {
                 var googleAnalytics = DependencyService.Get<IGoogleAnalyticsService>();
                 googleAnalytics.TrackEvent(name, properties);

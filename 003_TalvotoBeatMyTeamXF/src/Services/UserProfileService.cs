@@ -136,11 +136,11 @@ namespace Talvoto.BeatMyTeam.XF.Services
         /// Each null argument keeps the current value. Reading CurrentSettings when nothing is
         /// stored yet returns null and throws here, so the first save fails.
         /// </summary>
-        public async Task SaveSettings(bool? isSfx = null, bool? isMusic = null, FTUESteps? fTUESteps = null)
+        public async Task SaveSettings(bool? isSfx = null, bool? isMusic = null, FTUESteps? ftueStep = null)
         {
             var newSettings = new UserSettingsModel
             {
-                FTUEStep = fTUESteps ?? CurrentSettings.FTUEStep,
+                FTUEStep = ftueStep ?? CurrentSettings.FTUEStep,
                 IsSFx = isSfx ?? CurrentSettings.IsSFx,
                 IsMusic = isMusic ?? CurrentSettings.IsMusic
             };

@@ -1,4 +1,5 @@
 using Talvoto.BeatMyTeam.XF.Events;
+using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

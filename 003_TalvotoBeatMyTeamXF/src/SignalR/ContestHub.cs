@@ -1,10 +1,10 @@
-using Talvoto.BeatMyTeam.XF.API.CachingApi;
 using Talvoto.BeatMyTeam.XF.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.SignalR.Models;
 using Prism;
 using Prism.Ioc;
+using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

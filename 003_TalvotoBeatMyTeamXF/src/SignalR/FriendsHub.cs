@@ -1,10 +1,10 @@
-using Talvoto.BeatMyTeam.XF.API;
 using Talvoto.BeatMyTeam.XF.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Prism;
 using Prism.Ioc;
+using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,6 +1,7 @@
 using Talvoto.BeatMyTeam.XF.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.SignalR.Models;
+using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,9 +1,9 @@
-using Talvoto.BeatMyTeam.XF.API.CachingApi;
 using Talvoto.BeatMyTeam.XF.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.SignalR.Models;
 using Prism;
 using Prism.Ioc;
+using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

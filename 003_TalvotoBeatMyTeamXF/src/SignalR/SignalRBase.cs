@@ -1,4 +1,3 @@
-using Talvoto.BeatMyTeam.XF.API;
 using Talvoto.BeatMyTeam.XF.Services;
 using Microsoft.AspNetCore.SignalR.Client;
 using System;

@@ -1,9 +1,9 @@
-using Talvoto.BeatMyTeam.XF.API;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Prism;
 using Prism.Ioc;
+using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -7,7 +7,6 @@ using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Services;
-using Talvoto.BeatMyTeam.XF.Views.Dialogs;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 

@@ -14,6 +14,7 @@ using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.SignalR.Models;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Talvoto.BeatMyTeam.XF.Views.Components.MyContest;
 using Prism.Commands;
 using System;
@@ -317,7 +318,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     var contest = Model.UpcommingCarouselBindingModel.Contests.FirstOrDefault(c => c.CombinationId == deckModel.Model.ContestBindingModel.CombinationId);
                     if (contest != null)
                     {
-                        var count = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Champion && p.Coach == false).ToList().Count;
+                        var count = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Person && p.Coach == false).ToList().Count;
                         contest.ButtonDynamicText = count > 0 ? Translations.Get("EDIT") : Translations.Get("ADD PLAYERS");
                     }
                 }
@@ -326,7 +327,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     var contest = Model.RunningCarouselBindingModel.Contests.FirstOrDefault(c => c.CombinationId == deckModel.Model.ContestBindingModel.CombinationId);
                     if (contest != null)
                     {
-                        var count = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Champion && p.Coach == false).ToList().Count;
+                        var count = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Person && p.Coach == false).ToList().Count;
                         contest.ButtonDynamicText = count > 0 ? Translations.Get("EDIT") : Translations.Get("ADD PLAYERS");
                     }
                 }

@@ -1,6 +1,5 @@
 using Talvoto.BeatMyTeam.XF.Enumerations;
 using Talvoto.BeatMyTeam.XF.Events;
-using Talvoto.BeatMyTeam.XF.External.Native_Methods;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Services;
 using Prism.Commands;

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Talvoto.BeatMyTeam.API.DTOs.Community;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.API.DTOs.Shared;
 using Talvoto.BeatMyTeam.API.DTOs.ShopService;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.BindingModels;
-using Talvoto.BeatMyTeam.XF.BindingModels.ContestService;
 using Talvoto.BeatMyTeam.XF.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
@@ -17,6 +15,7 @@ using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism.Navigation;
 using Xamarin.Forms;
 
@@ -344,7 +343,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
             try
             {
-                if (Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.PlayerInventory).Count() == 0)
+                if (Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Person).Count() == 0)
                 {
                     await _navigationService.Navigate(new Views.Components.Deck.NoAddedTeam(true), PageType.Popup);
                 }

@@ -11,6 +11,7 @@ using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Talvoto.BeatMyTeam.XF.Views.Components.Inventory;
 using Talvoto.BeatMyTeam.XF.Views.Popups;
 using Prism.Commands;
@@ -52,7 +53,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 if (result == null)
                 {
                     _telemetryService.TrackException(new Exception($"result is null for _inventoryService.UpgradePersonsToMaxAsync : 'userid':{Settings.UserInfo.Id}"));
-                    MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message"), isError: true));
+                    MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message")));
                     return;
                 }
 
@@ -91,7 +92,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             catch (Exception ex)
             {
                 _telemetryService.TrackException(ex);
-                MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message"), isError: true));
+                MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message")));
             }
             finally
             {
@@ -184,9 +185,9 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     for (int i = 0; i < playerSortedList.Count; i++)
                     {
                         // Skip(1) keeps slot 0 out of the player fill, because that slot takes the
-                        // coach below. Each pass fills the first remaining deck card whose type is
-                        // still Player.
-                        var cardToFill = Model.PersonCarouselModel.DeckPersons.Skip(1).FirstOrDefault(person => person.CardType == CardType.Player);
+                        // coach below. Each pass fills the first remaining deck card that is still
+                        // an empty slot (PlayerCard).
+                        var cardToFill = Model.PersonCarouselModel.DeckPersons.Skip(1).FirstOrDefault(person => person.CardType == CardType.PlayerCard);
 
                         if (cardToFill != null)
                         {
@@ -205,18 +206,17 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
                     }
 
-                    // The best coach goes into slot 0, but only while that slot still holds a
-                    // Player-type card.
-                    if (coachSortedList.Count > 0 && Model.PersonCarouselModel.DeckPersons[0].CardType == CardType.Player)
+                    // The best coach goes into slot 0, but only while that slot is still empty.
+                    if (coachSortedList.Count > 0 && Model.PersonCarouselModel.DeckPersons[0].CardType == CardType.PlayerCard)
                     {
                         coachSortedList[0].Coach = true;
                         Model.PersonCarouselModel.DeckPersons[0].Update(coachSortedList[0]);
                     }
 
-                    // If slot 1 is not a Player-type card and no deck card is captain yet, slot 1
+                    // If slot 1 is not an empty slot and no deck card is captain yet, slot 1
                     // is made captain. Its inventory entry is also flagged when that entry can be
                     // found.
-                    if (Model.PersonCarouselModel.DeckPersons[1].CardType != CardType.Player)
+                    if (Model.PersonCarouselModel.DeckPersons[1].CardType != CardType.PlayerCard)
                     {
                         var deckCaptain = Model.PersonCarouselModel.DeckPersons.FirstOrDefault(p => p.Captain);
 
@@ -287,13 +287,13 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 }
                 else
                 {
-                    MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message"), isError: true));
+                    MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message")));
                 }
             }
             catch (Exception ex)
             {
                 _telemetryService.TrackException(ex);
-                MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message"), isError: true));
+                MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message")));
             }
 
             // The overlay is cleared after both success and failure, because the catch block does

@@ -26,12 +26,12 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             {
                 DeckInventoryPersonBindingModel model = (DeckInventoryPersonBindingModel)obj;
 
-                if (model.CardType == CardType.PersonInventory && !model.Coach)
+                if (model.CardType == CardType.Person && !model.Coach)
                 {
                     // Slot 0 is the coach slot, so player cards skip it and fill the first empty
                     // slot after it. A full lineup yields null and falls through to the "No empty
                     // slot" message.
-                    DeckPersonBindingModel deckModel = Model.PersonCarouselModel.DeckPersons.Skip(1).FirstOrDefault(person => person.CardType == CardType.PersonEmpty);
+                    DeckPersonBindingModel deckModel = Model.PersonCarouselModel.DeckPersons.Skip(1).FirstOrDefault(person => person.CardType == CardType.PlayerCard);
                     if (deckModel != null)
                     {
                         int index = Model.PersonCarouselModel.DeckPersons.IndexOf(deckModel);
@@ -50,11 +50,11 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                         MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("No empty slot"), false, true, null));
                     }
                 }
-                else if (model.CardType == CardType.PersonInventory && model.Coach)
+                else if (model.CardType == CardType.Person && model.Coach)
                 {
                     // The coach always occupies slot 0; any card type there other than empty means
                     // a coach is already placed.
-                    if (Model.PersonCarouselModel.DeckPersons.First().CardType != CardType.PersonEmpty)
+                    if (Model.PersonCarouselModel.DeckPersons.First().CardType != CardType.PlayerCard)
                     {
                         MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("You already have coach"), false, true, null));
                     }
@@ -162,8 +162,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             if (Model.PersonCarouselModel.InventoryPersons.Any(p => p.Added))
             {
                 DeckInventoryBoosterBindingModel inventoryBoosterModel = (DeckInventoryBoosterBindingModel)obj;
-                // Empty booster slots are marked with the PersonEmpty card type as well.
-                var deckModel = Model.BoosterCarouselModel.DeckBoosters.FirstOrDefault(x => x.CardType == CardType.PersonEmpty);
+                // Empty booster slots are marked with the PlayerCard card type as well.
+                var deckModel = Model.BoosterCarouselModel.DeckBoosters.FirstOrDefault(x => x.CardType == CardType.PlayerCard);
                 if (deckModel == null)
                 {
                     Model.BoosterCarouselModel.DeckInventoryBoosterSelected.Hide();
@@ -203,7 +203,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         {
             // The last remaining player card cannot be removed. The selection popup is hidden
             // after a short delay so the message appears first.
-            if (Model.PersonCarouselModel.DeckPersons.Where(x => x.Image != null && x.CardType == CardType.PersonInventory).Count() == 1)
+            if (Model.PersonCarouselModel.DeckPersons.Where(x => x.Image != null && x.CardType == CardType.Person).Count() == 1)
             {
                 CanExecute = true;
                 MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Your lineup cannot be empty"), false, true, null));
@@ -268,7 +268,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     for (int i = index; i < Model.PersonCarouselModel.DeckPersons.Count - 1; i++)
                     {
                         var next = Model.PersonCarouselModel.DeckPersons[i + 1];
-                        if (next.CardType == CardType.Locked || next.CardType == CardType.PersonEmpty)
+                        if (next.CardType == CardType.Player || next.CardType == CardType.PlayerCard)
                         {
                             Model.PersonCarouselModel.DeckPersons.RemoveAt(i);
                             Model.PersonCarouselModel.DeckPersons.Insert(i, new DeckPersonBindingModel(i));
@@ -292,7 +292,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 int captainCount = Model.PersonCarouselModel.DeckPersons.Count(x => x.Captain);
                 // If players remain and no captain is left, slot 1 becomes captain. Compaction
                 // keeps the remaining players packed from slot 1, so slot 1 holds a player.
-                if (Model.PersonCarouselModel.DeckPersons.Count(x => x.Image != null && x.CardType == CardType.PersonInventory) > 0 && captainCount == 0)
+                if (Model.PersonCarouselModel.DeckPersons.Count(x => x.Image != null && x.CardType == CardType.Person) > 0 && captainCount == 0)
                 {
                     Model.PersonCarouselModel.DeckPersons[1].Captain = true;
                     var person = Model.PersonCarouselModel.InventoryPersons.FirstOrDefault(p => p.Id == Model.PersonCarouselModel.DeckPersons[1].Id);

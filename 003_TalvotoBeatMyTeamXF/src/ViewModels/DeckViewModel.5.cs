@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.Services.Interfaces;
-using Talvoto.BeatMyTeam.XF.BaseComponents;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
@@ -13,6 +12,7 @@ using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Xamarin.Forms;
 
 namespace Talvoto.BeatMyTeam.XF.ViewModels
@@ -86,16 +86,16 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 }
 
                 // Slots close the gap: each one from the removed index onward takes the contents
-                // of the next one. The shifting stops at the first following slot that is empty, a
-                // dummy or automatic, and that slot's predecessor is cleared. Example: with slots
+                // of the next one. The shifting stops at the first following slot that is empty,
+                // locked or automatic, and that slot's predecessor is cleared. Example: with slots
                 // [A, B, C, empty] and B removed (index 1), slot 1 takes C, then slot 2 sees the
                 // empty slot 3 and is cleared, giving [A, C, empty, empty]. Automatic boosters
                 // never move this way.
                 for (var i = index; i < Model.BoosterCarouselModel.DeckBoosters.Count - 1; i++)
                 {
                     var model = Model.BoosterCarouselModel.DeckBoosters[i + 1];
-                    if (model.CardType == CardType.None ||
-                        model.CardType == CardType.Dummy || model.Automatic)
+                    if (model.CardType == CardType.PlayerCard ||
+                        model.CardType == CardType.Player || model.Automatic)
                     {
                         // The argument passed is the original removed index, not i.
                         Model.BoosterCarouselModel.DeckBoosters[i].Remove(index);
@@ -222,10 +222,10 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     .FirstOrDefault(p => p.Coach);
                 // The coach is excluded here and sent on its own as CoachCardId.
                 var cards = Model.PersonCarouselModel.DeckPersons
-                    .Where(p => p.CardType == CardType.Player && !p.Coach).ToList();
+                    .Where(p => p.CardType == CardType.Person && !p.Coach).ToList();
                 if (cards.Any())
                 {
-                    persons = cards.Where(person => person.CardType == CardType.Player)
+                    persons = cards.Where(person => person.CardType == CardType.Person)
                         .Select(person => person.Id)
                         .ToList();
 
@@ -237,13 +237,13 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 // Training contests send no boosters, so both booster lists are sent empty.
                 if (Model.ContestBindingModel.SimpleContestType != ContestBindingModel.SimplifiedContestType.Training)
                 {
-                    var customBoosters = Model.BoosterCarouselModel.DeckBoosters.Where(booster => booster.CardType == CardType.Booster && !booster.Automatic).ToList();
+                    var customBoosters = Model.BoosterCarouselModel.DeckBoosters.Where(booster => booster.CardType == CardType.ContestBooster && !booster.Automatic).ToList();
                     if (customBoosters.Any())
                     {
                         boosters = customBoosters.Select(b => b.Id)
                         .ToList();
                     }
-                    var customAutoBoosters = Model.BoosterCarouselModel.DeckBoosters.Where(booster => booster.CardType == CardType.Booster && booster.Automatic).ToList();
+                    var customAutoBoosters = Model.BoosterCarouselModel.DeckBoosters.Where(booster => booster.CardType == CardType.ContestBooster && booster.Automatic).ToList();
                     if (customAutoBoosters.Any())
                     {
                         autoBoosters = customAutoBoosters.Select(b => b.Id)

@@ -1,6 +1,4 @@
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
-using Talvoto.BeatMyTeam.API.DTOs.Requests;
-using Talvoto.BeatMyTeam.API.DTOs.Responses;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Extensions;

@@ -8,14 +8,11 @@ using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Extensions;
 using Talvoto.BeatMyTeam.XF.Helpers;
-using Talvoto.BeatMyTeam.XF.Helpers.Extensions;
-using Talvoto.BeatMyTeam.XF.Helpers.FTUEHelpers;
 using Talvoto.BeatMyTeam.XF.Interfaces;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Views;
-using Talvoto.BeatMyTeam.XF.Views.DailyReward;
-using Talvoto.BeatMyTeam.XF.Views.Wallet;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism.Navigation;
 using Xamarin.Forms;
 
@@ -113,7 +110,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 						_telemetryService.TrackException(e);
 					}
 				}
-				);
+				, nameof(DeckViewModel));
 
 			// Same as the refresh handler but for a single booster; the total is still recomputed
 			// over the whole list.
@@ -137,7 +134,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 						_telemetryService.TrackException(e);
 					}
 				}
-				);
+				, nameof(DeckViewModel));
 
 			// Replaces a changed person with a new binding model in place, keeping its position
 			// and the deck state flags so the carousel order does not jump.
@@ -202,7 +199,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 						_telemetryService.TrackException(e);
 					}
 				}
-				);
+				, nameof(DeckViewModel));
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Talvoto.BeatMyTeam.API.DTOs.ContestService;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
-using Talvoto.BeatMyTeam.API.DTOs.Notifications;
 using Talvoto.BeatMyTeam.API.DTOs.Shared;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.BindingModels;
@@ -13,7 +12,6 @@ using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Interfaces;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
-using Talvoto.BeatMyTeam.XF.ViewModels.Common;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;
@@ -79,8 +77,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
             // The caching services are told to stop listening before DeckClosing is broadcast, so
             // listeners reacting to that message do not see this screen's caches still attached.
-            _inventoryBoostersService.Unsubscribe();
-            _inventoryPersonsCachingService.Unsubscribe();
+            _inventoryBoostersService.Unsubscribe(nameof(DeckViewModel));
+            _inventoryPersonsCachingService.Unsubscribe(nameof(DeckViewModel));
             MessagingCenter.Send<object>(this, MessagingEvents.DeckClosing);
 
             // Each match is disposed once the screen is gone; the Model.Matches collection itself

@@ -1,16 +1,12 @@
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.API.DTOs.Shared;
-using Talvoto.BeatMyTeam.Services.Caching;
-using Talvoto.BeatMyTeam.Services.Core;
-using Talvoto.BeatMyTeam.Services.Resource;
-using Talvoto.BeatMyTeam.Services.Shop;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
-using Talvoto.BeatMyTeam.XF.Tapi;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism.Navigation;
 using System;
 using System.Collections.ObjectModel;
@@ -24,7 +20,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
     internal partial class DeckViewModel : ViewModelBase
     {
         //Packs
-        private async Task InfoPack()
+        private async Task BuyPack()
         {
             // Re-entrancy guard. A second tap while a call is still running returns at once, so
             // only one popup opens.

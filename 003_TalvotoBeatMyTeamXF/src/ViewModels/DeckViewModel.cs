@@ -1,16 +1,11 @@
-using Talvoto.BeatMyTeam.API.DTOs.CompetitionService;
 using Talvoto.BeatMyTeam.API.DTOs.ContestService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
-using Talvoto.BeatMyTeam.API.DTOs.InventoryService;
-using Talvoto.BeatMyTeam.API.DTOs.PackService;
 using Talvoto.BeatMyTeam.API.DTOs.ShopService;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.BindingModels;
-using Talvoto.BeatMyTeam.XF.Effects;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Models;
-using Talvoto.BeatMyTeam.XF.Providers;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Views;
@@ -91,7 +86,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                             int actionsNumber = _actions;
                             await Task.Delay(60000); 
                             if (_inactive && actionsNumber == _actions) 
-                                await Save(isBack: false);
+                                await Save(false);
                         });
                     }
                     else
@@ -211,7 +206,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         private void CheckBoostersIsAdded()
         {
             ObservableCollection<DeckInventoryBoosterBindingModel> boosterInventoryList = Model.BoosterCarouselModel.InventoryBoosters;
-            Model.BoosterCarouselModel.DeckBoosters.Where((booster) => booster.CardType == CardType.Booster).ForEach((booster) =>
+            Model.BoosterCarouselModel.DeckBoosters.Where((booster) => booster.CardType == CardType.ContestBooster).ForEach((booster) =>
             {
                 // Deck boosters are matched to inventory by type, not by id. Only the first
                 // inventory entry of each type gets marked as added.

@@ -1,5 +1,4 @@
 using Talvoto.BeatMyTeam.API.DTOs.Ads;
-using Talvoto.BeatMyTeam.API.DTOs.Shared.Enums;
 using Talvoto.BeatMyTeam.Resources;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.BindingModels;

@@ -21,6 +21,7 @@ using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.SignalR.Models;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Talvoto.BeatMyTeam.XF.Views.Components;
 using Talvoto.BeatMyTeam.XF.Views.Components.JoinContest;
 using Prism.Commands;
@@ -762,10 +763,10 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         {
             try
             {
-                // These are all coach-type cards. A card with the Coach flag is the lineup's
+                // These are all filled lineup cards. A card with the Coach flag is the lineup's
                 // coach, and the rest are the cards the boosters judge.
                 var coaches = Model.PersonList.Where(dp =>
-                    dp.CardType == CardType.Coach).ToList();
+                    dp.CardType == CardType.CompetitionPlayer).ToList();
                 foreach (var deckBooster in
                          Model.BoosterList.Where(db => db.Automatic).ToList())
                 {

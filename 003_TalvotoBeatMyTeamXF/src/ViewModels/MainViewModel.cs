@@ -67,6 +67,15 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         MissionBindingModel _permanentMission;
 
         public MainBindingModel Model { get; }
+        /// <summary>
+        /// The models the Main view takes its slider from; each view model adds its own when built.
+        /// </summary>
+        public static List<MainBindingModel> AnimationModels { get; } = new List<MainBindingModel>();
+        /// <summary>
+        /// The model's flags, raised on this view model too, where the Main view listens for them.
+        /// </summary>
+        public bool IsMissions => Model.IsMissions;
+        public bool IsAchievements => Model.IsAchievements;
         public MissionBindingModel CollectiblesMission { get => _collectiblesMission; set => SetProperty(ref _collectiblesMission, value); }
         public MissionBindingModel PermanentMission { get => _permanentMission; set => SetProperty(ref _permanentMission, value); }
         public CollectiblesViewModel CollectiblesViewModel => _collectiblesViewModel;
@@ -638,7 +647,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     var req = PromotedRequirements.Get(reachedDivisionLevelId.Value);
                     // Goal promotions show the goal count; medal promotions use the singular text
                     // only for exactly one medal.
-                    return req.PrometedType == PromotedType.Goal ?
+                    return req.PrometedType == PrometedType.Goal ?
                         string.Format(Translations.Get("You scored goals!"), req.RequiredCount) :
                         req.RequiredCount > 1 ? string.Format(Translations.Get("You won medals!"), req.RequiredCount) : string.Format(Translations.Get("You won medal!"), req.RequiredCount);
             }
@@ -677,7 +686,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             try
             {
                 if (Settings.HasNotch)
-                    _telemetryService.TrackFacebookEvent("HasNotch", new Dictionary<string, string> { { "phoneModel", DeviceInfo.Model } });
+                    _telemetryService.TrackFacebookEvent("HasNotch", new Dictionary<string, string> { { "phoneModel", Xamarin.Essentials.DeviceInfo.Model } });
             }
             catch (Exception ex)
             {
@@ -953,7 +962,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
         async Task NavigateAchivements()
         {
-            await _navigationService.Navigate(new Missions(), PageType.Popup);
+            await _navigationService.Navigate(new Views.Missions(), PageType.Popup);
         }
 
         async Task NavitageNFTPopupInfo()
@@ -1493,6 +1502,12 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             ICampaignsService campaignsService)
         {
             Model = new MainBindingModel();
+            AnimationModels.Add(Model);
+            Model.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(IsMissions) || e.PropertyName == nameof(IsAchievements))
+                    RaisePropertyChanged(e.PropertyName);
+            };
 
             DependencyService.Get<IFacebookManager>();
 

@@ -1,6 +1,7 @@
 using Talvoto.BeatMyTeam.API.DTOs.Ads;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.MissionService;
+using MissionService = Talvoto.BeatMyTeam.API.DTOs.MissionService;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Enums;

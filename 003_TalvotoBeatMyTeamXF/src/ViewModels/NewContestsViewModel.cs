@@ -11,6 +11,7 @@ using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Talvoto.BeatMyTeam.XF.Views.Components.NewContest;
 using Prism.Commands;
 using System;
@@ -251,7 +252,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
                 if (currentContest != null)
                 {
-                    var persons = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Player && p.Coach == false).ToList();
+                    var persons = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Person && p.Coach == false).ToList();
                     // Counts only non-coach player cards, so a deck that holds only a coach still
                     // shows "ADD PLAYERS".
                     currentContest.ButtonDynamicText = persons.Count > 0 ? Translations.Get("EDIT") : Translations.Get("ADD PLAYERS");
@@ -263,7 +264,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
                 if (currentContestInNext != null)
                 {
-                    var persons = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Player && p.Coach == false).ToList();
+                    var persons = deckModel.Model.PersonCarouselModel.DeckPersons.Where(p => p.CardType == CardType.Person && p.Coach == false).ToList();
                     currentContestInNext.ButtonDynamicText = persons.Count > 0 ? Translations.Get("EDIT") : Translations.Get("ADD PLAYERS");
                 }
             }

@@ -53,7 +53,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             // CanExecute stays false during navigation so the observed commands cannot start again
             // while the popup opens.
             CanExecute = false;
-            await _navigationService.Navigate(new NotificationPreferences(), PageType.Popup, addToNavigationStack: false);
+            await _navigationService.Navigate(new NotificationPreferences(), PageType.Popup, null, false);
             // The message is sent after navigation so the preferences view model, subscribed by
             // then, loads its data.
             MessagingCenter.Send<object>(this, MessagingEvents.SetNotificationPreferences);

@@ -9,6 +9,7 @@ using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism.Commands;
 using System;
 using System.Threading.Tasks;
@@ -112,6 +113,41 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             CanExecute = false;
             await _navigationService.BackNavigate();
             CanExecute = true;
+        }
+
+        /// <summary>
+        /// Fills the popup from the pack that SetPackInfo carries. An owned pack is opened by its
+        /// inventory id (PackId); a shop or contest pack is bought by the pack's own id (Id). The
+        /// cost in diamonds is the unlock price of a locked owned pack, else the purchase price.
+        /// </summary>
+        private void Set(InventoryPackBindingModel pack)
+        {
+            Model.Closed = false;
+            Model.Id = pack.Pack?.Id ?? pack.Id;
+            Model.PackId = pack.Id;
+            Model.Type = pack.Type;
+            Model.Name = pack.Type.ToString();
+            Model.IsInventoryPack = pack.IsInventoryPack;
+            Model.IsTrainingPack = pack.IsTrainingPack;
+            Model.CombinationId = pack.RespectiveCombinationId;
+            Model.Cost = (int)Math.Ceiling(pack.UnlockPrice ?? pack.Pack?.PurchasePrice ?? 0);
+            Model.CloseIsVisible = true;
+            if (pack.Pack != null)
+            {
+                Model.CardsNum = pack.Pack.TotalCards;
+                Model.PersonCardsNum = pack.Pack.PersonsCards.ToString();
+                Model.Coins = $"{pack.Pack.MinCoins}-{pack.Pack.MaxCoins}";
+                Model.Diamonds = $"{pack.Pack.MinDiamonds}-{pack.Pack.MaxDiamonds}";
+                Model.RareCards = pack.Pack.GuaranteedRareCards;
+                Model.TopCards = pack.Pack.GuaranteedTopCards;
+                Model.LegendCards = pack.Pack.GuaranteedLegendCards;
+                Model.RareCardVisibility = Model.RareCards > 0;
+                Model.TopCardVisibility = Model.TopCards > 0;
+                Model.LegendCardVisibility = Model.LegendCards > 0;
+            }
+            Model.TimeVisibility = pack.IsTimer;
+            Model.LabelUnlockingTimeVisibility = pack.IsTimer;
+            Model.UnlockingDateTime = pack.UnlockDateTime?.ToLocalTime().ToString("g");
         }
 
         public override void Subscribe()

@@ -89,7 +89,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 default:
                 {
                     var promote = PromotedRequirements.Get(reachedDivisionLevelId.Value);
-                    if (promote.PrometedType == DivisionPrometedType.Goal)
+                    if (promote.PrometedType == PrometedType.Goal)
                     {
                         return string.Format(Translations.Get("You scored goals!"), promote.RequiredCount);
                     }

@@ -11,6 +11,7 @@ using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.Views;
+using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Prism.Commands;
 using System.Collections.ObjectModel;
 using Talvoto.BeatMyTeam.XF.Enums;
@@ -213,7 +214,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
             if (!o.IsAds)
             {
-                await _navigationService.Navigate(new CoinInfo(), PageType.Popup, parameters: null, useModalNavigation: false);
+                await _navigationService.Navigate(new CoinInfo(), PageType.Popup, null, false);
                 // Sent after navigation completes so the popup is already open to receive the
                 // pack.
                 MessagingCenter.Send(o, MessagingEvents.SetCoinInfo);
@@ -230,7 +231,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
             if (!o.IsAds)
             {
-                await _navigationService.Navigate(new DiamondInfo(), PageType.Popup, parameters: null, useModalNavigation: false);
+                await _navigationService.Navigate(new DiamondInfo(), PageType.Popup, null, false);
                 MessagingCenter.Send(o, MessagingEvents.SetDiamondInfo);
             }
         }

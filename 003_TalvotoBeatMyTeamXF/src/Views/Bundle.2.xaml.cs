@@ -1,11 +1,9 @@
 using Talvoto.BeatMyTeam.API.DTOs.Bundles;
-using Talvoto.BeatMyTeam.XF.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Bundle : ContentView
     {
         /// <summary>

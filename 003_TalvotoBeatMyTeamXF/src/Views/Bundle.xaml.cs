@@ -1,5 +1,4 @@
 using Talvoto.BeatMyTeam.API.DTOs.Bundles;
-using Talvoto.BeatMyTeam.XF.Services.Interfaces;
 using Prism.Ioc;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -120,6 +120,34 @@ namespace Talvoto.BeatMyTeam.XF.Views
         }
 
         /// <summary>
+        /// One entry of a bundle's content list: the prize image and its quantity.
+        /// </summary>
+        private View CreateBundleContentView()
+        {
+            var image = new CachedImage
+            {
+                Aspect = Aspect.AspectFit,
+                WidthRequest = (double)ProvideMarkupValue(new WidthExtension { Parameter = "8" })
+            };
+            image.SetBinding(CachedImage.SourceProperty, new Binding("PrizeType", converter: GetConverter("BundlesContentImageConverter")));
+
+            var quantity = new Label
+            {
+                FontFamily = (string)LookupStaticResource("SemiBoldFont"),
+                TextColor = Color.White,
+                VerticalOptions = LayoutOptions.Center
+            };
+            quantity.SetBinding(Label.TextProperty, new Binding("Quantity"));
+
+            return new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.Center,
+                Children = { image, quantity }
+            };
+        }
+
+        /// <summary>
         /// Row height is computed from the binding context through WidthConverter with the string
         /// parameter, so "55" and "1" are scale factors relative to width, not pixels.
         /// </summary>

@@ -69,7 +69,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 JustifyContent = FlexJustify.SpaceEvenly
             };
             bundlesLayout.SetBinding(BindableLayout.ItemsSourceProperty, "Bundles");
-            BindableLayout.SetItemTemplate(bundlesLayout, new DataTemplate(LoadBundleTemplate));
+            BindableLayout.SetItemTemplate(bundlesLayout, new DataTemplate(CreateBundleView));
 
             Content = bundlesLayout;
         }

@@ -27,10 +27,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // NewContests, 2 Main, 3 Inventory, 4 Shop. Each starts at (index − 2) × ScreenWidth,
             // so Shop begins at 2 × ScreenWidth.
             Main main = new Main();
-            Shop shop = new Shop() { TranslationX = Settings.ScreenWidth * 2 };
-            Inventory inventory = new Inventory() { TranslationX = Settings.ScreenWidth };
-            Contests mycontests = new Contests() { TranslationX = -Settings.ScreenWidth * 2 };
-            NewContests newContests = new NewContests() { TranslationX = -Settings.ScreenWidth };
+            Shop shop = new Shop() { TranslationX = Helpers.Settings.ScreenWidth * 2 };
+            Inventory inventory = new Inventory() { TranslationX = Helpers.Settings.ScreenWidth };
+            Contests mycontests = new Contests() { TranslationX = -Helpers.Settings.ScreenWidth * 2 };
+            NewContests newContests = new NewContests() { TranslationX = -Helpers.Settings.ScreenWidth };
             Children.Add(mycontests);
             Children.Add(newContests);
             Children.Add(main);
@@ -71,10 +71,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
                     await Task.WhenAll
                     (
                         gridContent[0]?.TranslateTo(0, 0, 250),
-                        gridContent[1]?.TranslateTo(Settings.ScreenWidth, 0, 250),
-                        gridContent[2]?.TranslateTo(Settings.ScreenWidth * 2, 0, 250),
-                        gridContent[3]?.TranslateTo(Settings.ScreenWidth * 3, 0, 250),
-                        gridContent[4].TranslateTo(Settings.ScreenWidth * 4, 0, 250)
+                        gridContent[1]?.TranslateTo(Helpers.Settings.ScreenWidth, 0, 250),
+                        gridContent[2]?.TranslateTo(Helpers.Settings.ScreenWidth * 2, 0, 250),
+                        gridContent[3]?.TranslateTo(Helpers.Settings.ScreenWidth * 3, 0, 250),
+                        gridContent[4].TranslateTo(Helpers.Settings.ScreenWidth * 4, 0, 250)
                     );
                     // Hidden only after every animation completes, so the target screen is the
                     // only one left visible.
@@ -87,11 +87,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 case 7:
                     await Task.WhenAll
                     (
-                        gridContent[0]?.TranslateTo(-Settings.ScreenWidth, 0, 250),
+                        gridContent[0]?.TranslateTo(-Helpers.Settings.ScreenWidth, 0, 250),
                         gridContent[1]?.TranslateTo(0, 0, 250),
-                        gridContent[2]?.TranslateTo(Settings.ScreenWidth, 0, 250),
-                        gridContent[3]?.TranslateTo(Settings.ScreenWidth * 2, 0, 250),
-                        gridContent[4].TranslateTo(Settings.ScreenWidth * 3, 0, 250)
+                        gridContent[2]?.TranslateTo(Helpers.Settings.ScreenWidth, 0, 250),
+                        gridContent[3]?.TranslateTo(Helpers.Settings.ScreenWidth * 2, 0, 250),
+                        gridContent[4].TranslateTo(Helpers.Settings.ScreenWidth * 3, 0, 250)
                     );
                     gridContent[0].IsVisible = false;
                     gridContent[2].IsVisible = false;
@@ -102,11 +102,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 case 5:
                     await Task.WhenAll
                     (
-                        gridContent[0]?.TranslateTo(-Settings.ScreenWidth * 2, 0, 250),
-                        gridContent[1]?.TranslateTo(-Settings.ScreenWidth, 0, 250),
+                        gridContent[0]?.TranslateTo(-Helpers.Settings.ScreenWidth * 2, 0, 250),
+                        gridContent[1]?.TranslateTo(-Helpers.Settings.ScreenWidth, 0, 250),
                         gridContent[2]?.TranslateTo(0, 0, 250),
-                        gridContent[3]?.TranslateTo(Settings.ScreenWidth, 0, 250),
-                        gridContent[4].TranslateTo(Settings.ScreenWidth * 2, 0, 250)
+                        gridContent[3]?.TranslateTo(Helpers.Settings.ScreenWidth, 0, 250),
+                        gridContent[4].TranslateTo(Helpers.Settings.ScreenWidth * 2, 0, 250)
                     );
                     gridContent[1].IsVisible = false;
                     gridContent[0].IsVisible = false;
@@ -117,11 +117,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 case 8:
                     await Task.WhenAll
                     (
-                        gridContent[0]?.TranslateTo(-Settings.ScreenWidth * 3, 0, 250),
-                        gridContent[1]?.TranslateTo(-Settings.ScreenWidth * 2, 0, 250),
-                        gridContent[2]?.TranslateTo(-Settings.ScreenWidth, 0, 250),
+                        gridContent[0]?.TranslateTo(-Helpers.Settings.ScreenWidth * 3, 0, 250),
+                        gridContent[1]?.TranslateTo(-Helpers.Settings.ScreenWidth * 2, 0, 250),
+                        gridContent[2]?.TranslateTo(-Helpers.Settings.ScreenWidth, 0, 250),
                         gridContent[3]?.TranslateTo(0, 0, 250),
-                        gridContent[4].TranslateTo(Settings.ScreenWidth, 0, 250)
+                        gridContent[4].TranslateTo(Helpers.Settings.ScreenWidth, 0, 250)
                     );
                     gridContent[1].IsVisible = false;
                     gridContent[2].IsVisible = false;
@@ -132,10 +132,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 case 9:
                     await Task.WhenAll
                     (
-                        gridContent[0]?.TranslateTo(-Settings.ScreenWidth * 4, 0, 250),
-                        gridContent[1]?.TranslateTo(-Settings.ScreenWidth * 3, 0, 250),
-                        gridContent[2]?.TranslateTo(-Settings.ScreenWidth * 2, 0, 250),
-                        gridContent[3]?.TranslateTo(-Settings.ScreenWidth, 0, 250),
+                        gridContent[0]?.TranslateTo(-Helpers.Settings.ScreenWidth * 4, 0, 250),
+                        gridContent[1]?.TranslateTo(-Helpers.Settings.ScreenWidth * 3, 0, 250),
+                        gridContent[2]?.TranslateTo(-Helpers.Settings.ScreenWidth * 2, 0, 250),
+                        gridContent[3]?.TranslateTo(-Helpers.Settings.ScreenWidth, 0, 250),
                         gridContent[4].TranslateTo(0, 0, 250)
                     );
                     gridContent[1].IsVisible = false;

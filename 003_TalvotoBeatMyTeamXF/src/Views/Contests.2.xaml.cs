@@ -13,6 +13,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
     [XamlFilePath("Views\\Pages\\Contests.xaml")]
     public partial class Contests : Xamarin.Forms.Grid
     {
+        private CarouselView carousel;
+        private Xamarin.Forms.Grid winningsImage;
+        private AnimationView cupAnim;
+
         /// <summary>
         /// Builds the page in code. Columns split 5:90:5, so the header sits in the middle 90%
         /// while backgrounds span all three.
@@ -27,16 +31,14 @@ namespace Talvoto.BeatMyTeam.XF.Views
             ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(5, GridUnitType.Star) });
 
             // Resources
-            var headerTemplate = new DataTemplate();
-            ((IDataTemplate)headerTemplate).LoadTemplate = new HeaderTemplateLoader { parentValues = new object[] { headerTemplate, this }, root = this }.LoadDataTemplate;
+            var headerTemplate = CreateContestHeaderTemplate();
             Resources.Add("HeaderTemplate", headerTemplate);
 
-            var contestRealTemplate = new DataTemplate();
-            ((IDataTemplate)contestRealTemplate).LoadTemplate = new ContestRealTemplateLoader { parentValues = new object[] { contestRealTemplate, this }, root = this }.LoadDataTemplate;
+            // Real and training contests share the one contest card template.
+            var contestRealTemplate = CreateContestTemplate();
             Resources.Add("ContestRealTemplate", contestRealTemplate);
 
-            var contestTrainingTemplate = new DataTemplate();
-            ((IDataTemplate)contestTrainingTemplate).LoadTemplate = new ContestTrainingTemplateLoader { parentValues = new object[] { contestTrainingTemplate, this }, root = this }.LoadDataTemplate;
+            var contestTrainingTemplate = CreateContestTemplate();
             Resources.Add("ContestTrainingTemplate", contestTrainingTemplate);
 
             var contestContentTemplate = new ContestContentDataTemplates
@@ -47,12 +49,13 @@ namespace Talvoto.BeatMyTeam.XF.Views
             };
             Resources.Add("ContestContentTemplate", contestContentTemplate);
 
-            var myContestTemplate = new DataTemplate();
-            ((IDataTemplate)myContestTemplate).LoadTemplate = new MyContestTemplateLoader { parentValues = new object[] { myContestTemplate, this }, root = this }.LoadDataTemplate;
+            // Running and upcoming lists (empty view offers to join more); finished ones page with
+            // "show more".
+            var myContestTemplate = CreateContestsListTemplate();
             Resources.Add("MyContestTemplate", myContestTemplate);
 
             var finishedContestTemplate = new DataTemplate();
-            ((IDataTemplate)finishedContestTemplate).LoadTemplate = new FinishedContestTemplateLoader { parentValues = new object[] { finishedContestTemplate, this }, root = this }.LoadDataTemplate;
+            ((IDataTemplate)finishedContestTemplate).LoadTemplate = new ContestsListTemplate { parentValues = new object[] { finishedContestTemplate, this }, root = this }.LoadDataTemplate;
             Resources.Add("FinishedContestTempalte", finishedContestTemplate);
 
             var contestTemplateSelector = new ContestDataTemplates

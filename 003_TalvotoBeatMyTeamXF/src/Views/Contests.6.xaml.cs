@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Contests : Grid
     {
-        public Contests()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds a fresh CollectionView each time the template is instantiated, so bindings
         /// resolve against whatever BindingContext the created view receives.

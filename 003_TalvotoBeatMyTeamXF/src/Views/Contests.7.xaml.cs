@@ -15,6 +15,9 @@ namespace Talvoto.BeatMyTeam.XF.Views
     {
         private sealed partial class ContestsListTemplate
         {
+            internal object[] parentValues;
+            internal Contests root;
+
             /// <summary>
             /// This builds the contest list with its "show more" footer and returns it as the
             /// template's root.
@@ -43,7 +46,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
                     VisualElement.HeightRequestProperty, nameScope, 241, 34, footer, collectionView);
                 footer.Padding = (Thickness)ProvideValue(
                     new ThicknessExtension { Parameter = new Thickness(0, 10, 0, 5) },
-                    Layout.PaddingProperty, nameScope, 241, 83, footer, collectionView);
+                    Xamarin.Forms.Layout.PaddingProperty, nameScope, 241, 83, footer, collectionView);
                 // The footer, and the button with it, is shown only while IsShowMore is true.
                 footer.SetBinding(VisualElement.IsVisibleProperty, "IsShowMore");
 

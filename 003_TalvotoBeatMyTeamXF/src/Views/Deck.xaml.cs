@@ -40,18 +40,5 @@ namespace Talvoto.BeatMyTeam.XF.Views
 			carousel.SetBinding(Xamarin.Forms.CarouselView.CurrentItemChangedCommandProperty, "CarouselPositionChangedCommand");
 
 		}
-
-		[System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-		private Grid content;
-		[System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-		private TabButton boosterButton;
-		[System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-		private Xamarin.Forms.CarouselView carousel;
-		[System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-		private Label developerContestId;
-		[System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-		private Grid matchesPopup;
-		[System.CodeDom.Compiler.GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-		private CustomMrFrame popup1;
     }
 }

@@ -1,4 +1,3 @@
-using Talvoto.BeatMyTeam.API.DTOs.Card.Enums;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,10 +1,8 @@
 using System.Threading.Tasks;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
-using Talvoto.BeatMyTeam.XF.Events.EventArgs;
 using Talvoto.BeatMyTeam.XF.Extensions;
 using Talvoto.BeatMyTeam.XF.Helpers;
-using Talvoto.BeatMyTeam.XF.Services.Abstractions;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Prism.Events;
 using Prism.Ioc;

@@ -8,16 +8,10 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DeckInventoryPersonSelected : Grid
     {
-        public DeckInventoryPersonSelected()
-        {
-            InitializeComponent ();
-
-            VerticalOptions = LayoutOptions.Start;
-            HorizontalOptions = LayoutOptions.Start;
-        }
+        private Label Level;
+        private DeckInventoryPersonOuter outerContent;
 
         /// <summary>
         /// Children are added back to front, so the glow and the outer overlay draw on top of the
@@ -79,10 +73,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
                     EndPoint = new Point(1, 1),
                     GradientStops =
                     {
-                        new GradientStop(Color.Transparent, 0.1f),
-                        new GradientStop(Color.Transparent, 0.2f),
-                        new GradientStop(Color.FromRgba(0, 0, 0, 0.6), 0.3f),
-                        new GradientStop(Color.Black, 0.7f)
+                        new Xamarin.Forms.GradientStop(Color.Transparent, 0.1f),
+                        new Xamarin.Forms.GradientStop(Color.Transparent, 0.2f),
+                        new Xamarin.Forms.GradientStop(Color.FromRgba(0, 0, 0, 0.6), 0.3f),
+                        new Xamarin.Forms.GradientStop(Color.Black, 0.7f)
                     }
                 }
             };

@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DeckTraining : Grid
     {
-        public DeckTraining()
-        {
-            InitializeComponent();
-        }
-
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);

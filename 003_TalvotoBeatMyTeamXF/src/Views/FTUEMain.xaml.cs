@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views {
-    [XamlFilePath("Views\\FTUE\\FTUEMain.xaml")]
     public partial class FTUEMain : global::Xamarin.Forms.ContentView {
         public FTUEMain() {
             InitializeComponent();

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views {
-    [XamlFilePath("Views\\FTUE\\FTUETutorial.xaml")]
     public partial class FTUETutorial : global::Xamarin.Forms.ContentView {
         /// <summary>
         /// Unlike FTUEMain, this carousel has no ItemTemplate in XAML, so the selector set here

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FTUEWorkFlow : ContentView
     {
 
@@ -26,11 +25,6 @@ namespace Talvoto.BeatMyTeam.XF.Views
         public static readonly BindablePropertyKey SecondFlowPropertyKey;
         public static readonly BindablePropertyKey ThirdFlowPropertyKey;
         public static readonly BindablePropertyKey NextCommandPropertyKey;
-        
-        public FTUEWorkFlow()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Returns the shared editor rather than a copy of its value, so reads and writes go

@@ -30,7 +30,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             VerticalOptions = LayoutOptions.Center;
             Margin = Provide<Thickness>(new ThicknessExtension { Parameter = new Thickness(2d, 0d) });
 
-            var leaderboardTemplate = new DataTemplate(LoadLeaderboardTemplate);
+            var leaderboardTemplate = new DataTemplate(CreateLeaderboardItem);
             Resources.Add("LeaderboardTemplate", leaderboardTemplate);
 
             var mainGrid = new Grid();

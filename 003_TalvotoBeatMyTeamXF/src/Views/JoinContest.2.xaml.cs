@@ -3,17 +3,9 @@ using AiForms.Layouts;
 using FFImageLoading.Forms;
 
 using Talvoto.BeatMyTeam.API.DTOs;
-using Talvoto.BeatMyTeam.API.DTOs.Booster;
-using Talvoto.BeatMyTeam.API.DTOs.Match;
-using Talvoto.BeatMyTeam.API.DTOs.Market;
-using Talvoto.BeatMyTeam.API.DTOs.Person;
-using Talvoto.BeatMyTeam.API.DTOs.Player;
-using Talvoto.BeatMyTeam.API.DTOs.PlayMatch.MatchOption;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Controls;
-using Talvoto.BeatMyTeam.XF.Controls.Betting.Stake.Match;
 using Talvoto.BeatMyTeam.XF.Services;
-using Talvoto.BeatMyTeam.XF.Utils.Extensions;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Talvoto.BeatMyTeam.XF.Views.Pages;
 

@@ -9,7 +9,6 @@ namespace Talvoto.BeatMyTeam.XF.Views
     /// <summary>
     /// Extends XAML <see cref="Grid"/>.
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JoinContest : Grid
     {
     }

@@ -1,3 +1,4 @@
+using AiForms.Layouts;
 using FFImageLoading.Forms;
 using Talvoto.BeatMyTeam.XF.Controls;
 using Talvoto.BeatMyTeam.XF.Events;
@@ -28,10 +29,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // The collapse flags live in Settings, so they outlast this view; resetting them here
             // stops a new screen from starting with a stale "collapsing" lock that would ignore
             // every tap.
-            Settings.IsMatchesCollapsed = false;
-            Settings.IsMatchesCollapsing = false;
-            Settings.IsBoosterCollapsing = false;
-            Settings.IsPersonCollapsing = false;
+            Helpers.Settings.IsMatchesCollapsed = false;
+            Helpers.Settings.IsMatchesCollapsing = false;
+            Helpers.Settings.IsBoosterCollapsing = false;
+            Helpers.Settings.IsPersonCollapsing = false;
 
             // Twelve rows in all; the overlays span exactly 12 rows and 6 columns, so adding or
             // removing a row means updating those spans too.
@@ -113,14 +114,14 @@ namespace Talvoto.BeatMyTeam.XF.Views
         {
             try
             {
-                if (Settings.IsPersonCollapsing)
+                if (Helpers.Settings.IsPersonCollapsing)
                 {
                     return;
                 }
                 // The lock is released after the catch, so a thrown error cannot leave the section
                 // unable to toggle; the early return above also releases it, which is harmless
                 // because it fires only while a toggle is already running.
-                Settings.IsPersonCollapsing = true;
+                Helpers.Settings.IsPersonCollapsing = true;
 
                 if (IsPersonCollapsed)
                 {
@@ -180,7 +181,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             {
                 PrismApplicationBase.Current.Container.Resolve<Services.ITelemetryService>().TrackException(ex);
             }
-            Settings.IsPersonCollapsing = false;
+            Helpers.Settings.IsPersonCollapsing = false;
         }
 
         /// <summary>
@@ -192,11 +193,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
             try
             {
 
-                if (Settings.IsBoosterCollapsing)
+                if (Helpers.Settings.IsBoosterCollapsing)
                 {
                     return;
                 }
-                Settings.IsBoosterCollapsing = true;
+                Helpers.Settings.IsBoosterCollapsing = true;
 
                 if (IsBoosterCollapsed)
                 {
@@ -243,7 +244,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             {
                 PrismApplicationBase.Current.Container.Resolve<Services.ITelemetryService>().TrackException(ex);
             }
-            Settings.IsBoosterCollapsing = false;
+            Helpers.Settings.IsBoosterCollapsing = false;
         }
 
         /// <summary>
@@ -254,11 +255,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
         {
             try
             {
-                if (Settings.IsMatchesCollapsing)
+                if (Helpers.Settings.IsMatchesCollapsing)
                 {
                     return;
                 }
-                Settings.IsMatchesCollapsing = true;
+                Helpers.Settings.IsMatchesCollapsing = true;
 
                 // h, c and itemHeightMatches are worked out here but not read below.
                 var h = Converter.ToScreenWidth(9);
@@ -284,7 +285,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 
                     // Settings.IsMatchesCollapsed is set as well as the local property, so the
                     // folded state can be read outside this view.
-                    Settings.IsMatchesCollapsed = false;
+                    Helpers.Settings.IsMatchesCollapsed = false;
                     matchesList.Margin = Converter.Thickness(0, 0, 0, 3);
                     IsMatchesCollapsed = false;
                 }
@@ -297,7 +298,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 
                     await Task.Delay(500); // 0.5 secs
 
-                    Settings.IsMatchesCollapsed = true;
+                    Helpers.Settings.IsMatchesCollapsed = true;
                     matchesList.Margin = Converter.Thickness(0, 0, 0, 0);
                     // Hidden only after the wait, letting the items finish hiding first.
                     matchesList.IsVisible = false;
@@ -308,7 +309,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             {
                 PrismApplicationBase.Current.Container.Resolve<Services.ITelemetryService>().TrackException(ex);
             }
-            Settings.IsMatchesCollapsing = false;
+            Helpers.Settings.IsMatchesCollapsing = false;
         }
 
         /// <summary>

@@ -20,11 +20,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // Settings.IsLeaderBoardCollapsing blocks re-entry while an expand or collapse is
             // still running, so rapid taps cannot start competing animations or flip
             // IsLeaderboardCollapsed twice.
-            if (Settings.IsLeaderBoardCollapsing)
+            if (Helpers.Settings.IsLeaderBoardCollapsing)
             {
                 return;
             }
-            Settings.IsLeaderBoardCollapsing = true;
+            Helpers.Settings.IsLeaderBoardCollapsing = true;
 
             double height = 0;
             // The collapse height depends on the visible list, picked by opacity; only the contest
@@ -70,7 +70,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // The 500 ms delay matches the animation length; the flag is released only after the
             // animation should have finished.
             await System.Threading.Tasks.Task.Delay(500);
-            Settings.IsLeaderBoardCollapsing = false;
+            Helpers.Settings.IsLeaderBoardCollapsing = false;
         }
 
         private void ContestLeaderboard_Tapped(object sender, System.EventArgs e)

@@ -1,4 +1,5 @@
 using Talvoto.BeatMyTeam.Resources;
+using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using System.Globalization;
 using Xamarin.Forms;
@@ -25,11 +26,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 // is formatted.
                 if (GetProp(Vm, _=>_?.Model?.Cards) is var card && card.IsSuccess)
                 {
-                    return $"{Strings.UI_Max}: {card.Value.ToString(CultureInfo.CurrentCulture)}";
+                    return $"{Translations.Get("UI_Max")}: {card.Value.ToString(CultureInfo.CurrentCulture)}";
                 }
                 else
                 {
-                    return $"{Strings.UI_Max}: ?";
+                    return $"{Translations.Get("UI_Max")}: ?";
                 }
             }
             set
@@ -49,11 +50,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 // The local is named card but holds the join count.
                 if (GetProp(Vm, _ => _?.Model?.Joins) is var card && card.IsSuccess)
                 {
-                    return $"{Strings.UI_Max}: {card.Value.ToString(CultureInfo.CurrentCulture)}";
+                    return $"{Translations.Get("UI_Max")}: {card.Value.ToString(CultureInfo.CurrentCulture)}";
                 }
                 else
                 {
-                    return $"{Strings.UI_Max}: ?";
+                    return $"{Translations.Get("UI_Max")}: ?";
                 }
             }
             set

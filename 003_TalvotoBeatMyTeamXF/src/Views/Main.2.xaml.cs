@@ -43,10 +43,9 @@ namespace Talvoto.BeatMyTeam.XF.Views
             }
         }
 
-        public Main()
+        // Called by the constructor (Main.xaml.cs) once the XAML is loaded.
+        private void SubscribeViewModel()
         {
-            InitializeComponent();
-
             // The handler is attached only if a MainViewModel is already the binding context when
             // construction finishes; later context changes attach nothing here.
             if(BindingContext is MainViewModel vm)

@@ -25,6 +25,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             (Content as Grid).RowDefinitions.Add(new RowDefinition { Height = Converter.ToScreenWidth(9) });
             (Content as Grid).RowDefinitions.Add(new RowDefinition { Height = Converter.ToScreenWidth(9) });
             (Content as Grid).RowDefinitions.Add(new RowDefinition { Height = Converter.ToScreenWidth(45) });
+            SubscribeViewModel();
         }
 	}
 }

@@ -61,7 +61,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             {
                 // While the first-time experience is unfinished, back presses are swallowed so the
                 // user cannot leave it.
-                if (Settings.UserInfo != null && !Settings.UserInfo.FtueCompleted)
+                if (Helpers.Settings.UserInfo != null && !Helpers.Settings.UserInfo.FtueCompleted)
                     return true;
 
                 switch (_CardBattleLoadType)

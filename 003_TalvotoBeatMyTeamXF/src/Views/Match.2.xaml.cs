@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class Match : Grid
 	{
 		private Match content;
@@ -25,11 +24,6 @@ namespace Talvoto.BeatMyTeam.XF.Views
 		private Span labelAwayTeamScore;
 		private Grid matchesList;
 		private RepeatableStack homeList;
-
-		public Match()
-		{
-			InitializeComponent();
-		}
 
 		/// <summary>
 		/// Resources must be added before FindResource reads them.

@@ -29,7 +29,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             InitializeComponent();
             // The collapsing flag lives in shared Settings, so creating any card clears a guard
             // that another card's running animation may still hold.
-            Settings.IsMatchesCollapsing = false;
+            Helpers.Settings.IsMatchesCollapsing = false;
         }
 
         protected override void OnBindingContextChanged()
@@ -252,19 +252,19 @@ namespace Talvoto.BeatMyTeam.XF.Views
         {
             // This is a re-entrancy guard. While one card is animating, collection changes from
             // any card are ignored until the flag is cleared below.
-            if (Settings.IsMatchesCollapsing)
+            if (Helpers.Settings.IsMatchesCollapsing)
             {
                 return;
             }
 
-            if (Settings.IsMatchesCollapsed)
+            if (Helpers.Settings.IsMatchesCollapsed)
             {
                 return;
             }
 
             // The flag is set before any await or animation, so a second CollectionChanged raised
             // during this call returns early.
-            Settings.IsMatchesCollapsing = true;
+            Helpers.Settings.IsMatchesCollapsing = true;
             var details = BindingModel.MatchesDetails;
 
             try
@@ -305,7 +305,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // The delay sits outside the try block, so the flag is always released after about 500
             // ms, even when the animation setup throws.
             await Task.Delay(500);
-            Settings.IsMatchesCollapsing = false;
+            Helpers.Settings.IsMatchesCollapsing = false;
         }
     }
 }

@@ -5,6 +5,12 @@ namespace Talvoto.BeatMyTeam.XF.Views
 {
     public partial class Missions
     {
+        public Missions()
+        {
+            InitializeComponent();
+            missionList.ItemTemplate = CreateMissionTemplate();
+        }
+
         #region
 
         /// <summary>

@@ -14,11 +14,6 @@ namespace Talvoto.BeatMyTeam.XF.Views
     [DesignTimeVisible(false)]
     public partial class NewContests : Grid
     {
-        public NewContests()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one contest row. All path bindings have no explicit source, so they resolve
         /// against whatever binding context the card inherits where it is placed.
@@ -106,8 +101,8 @@ namespace Talvoto.BeatMyTeam.XF.Views
             };
             Grid.SetColumn(prizeStack, 2);
             prizeStack.SetBinding(RepeatableStack.ItemsSourceProperty, "PrizeList");
-            // The template calls CreatePrizeView once per item of PrizeList.
-            prizeStack.SetValue(RepeatableStack.ItemTemplateProperty, new DataTemplate(CreatePrizeView));
+            // The template (NewContests.6) builds one view per item of PrizeList.
+            prizeStack.SetValue(RepeatableStack.ItemTemplateProperty, CreatePrizeTemplate());
             content.Children.Add(prizeStack);
 
             var joinButton = new CustomMrGrid

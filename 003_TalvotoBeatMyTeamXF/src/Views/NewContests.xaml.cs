@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Talvoto.BeatMyTeam.XF.ViewModels.UserControls;
 using Talvoto.BeatMyTeam.XF.Controls;
 
 namespace Talvoto.BeatMyTeam.XF.Views
@@ -12,6 +11,11 @@ namespace Talvoto.BeatMyTeam.XF.Views
         public NewContests()
         {
             InitializeComponent();
+
+            // Row and page templates built in code (NewContests.5 and .7).
+            BindableLayout.SetItemTemplate(virtualContests, new DataTemplate(CreateVirtualContestView));
+            carousel.ItemTemplate = CreateContestsListTemplate();
+            carouselNextWeek.ItemTemplate = CreateContestsListTemplate();
 
             // Bindings are string paths resolved against the inherited BindingContext, so a
             // renamed view-model property fails silently and leaves the carousel unbound.

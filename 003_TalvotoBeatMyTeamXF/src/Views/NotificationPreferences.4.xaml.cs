@@ -190,7 +190,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 
 			private Thickness GetThickness(Thickness parameter, Layout target)
 			{
-				return (Thickness)ProvideValue(new ThicknessExtension { Parameter = parameter }, target, Layout.PaddingProperty);
+				return (Thickness)ProvideValue(new ThicknessExtension { Parameter = parameter }, target, Xamarin.Forms.Layout.PaddingProperty);
 			}
 
 			private string GetTranslation(string text, Label target)

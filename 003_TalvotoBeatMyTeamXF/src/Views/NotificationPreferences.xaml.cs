@@ -9,6 +9,16 @@ namespace Talvoto.BeatMyTeam.XF.Views
         {
             // Builds the layout from the markup; named elements stay null until this runs.
             InitializeComponent();
+
+            // One row per notification type, built by cu (NotificationPreferences.4.xaml.cs); the
+            // NoficationTemplate resource holds no row.
+            preferencesList.ItemTemplate = new DataTemplate(new cu { parentValues = new object[] { this } }.LoadDataTemplate);
+        }
+
+        private sealed partial class cu
+        {
+            // The ancestors whose resources the row's markup extensions search.
+            internal object[] parentValues;
         }
     }
 }

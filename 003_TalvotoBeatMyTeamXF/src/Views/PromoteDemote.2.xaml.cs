@@ -6,16 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PromoteDemote : ContentView
     {
-        public PromoteDemote()
-        {
-            InitializeComponent();
-            // The view makes its own view model rather than taking one from its parent.
-            BindingContext = new PromoteDemoteViewModel();
-        }
-
         private DataTemplate CreateRewardItemTemplate()
         {
             return new DataTemplate(() =>

@@ -1,5 +1,4 @@
 using Talvoto.BeatMyTeam.XF.Extensions;
-using Talvoto.BeatMyTeam.XF.ViewModels.Popups;
 
 using AiForms.Layouts;
 using Xamarin.Forms;

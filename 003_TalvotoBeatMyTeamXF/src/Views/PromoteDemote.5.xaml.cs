@@ -1,19 +1,12 @@
 using FFImageLoading.Forms;
-using Talvoto.BeatMyTeam.ClientModels;
 using Talvoto.BeatMyTeam.XF.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PromoteDemote : ContentView
     {
-        public PromoteDemote()
-        {
-            InitializeComponent();
-        }
-
         private View CreatePromotionItemView()
         {
             // Builds one booster cell that binds to Type and Quantity on whatever object becomes

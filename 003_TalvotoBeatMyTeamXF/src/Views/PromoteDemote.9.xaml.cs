@@ -7,14 +7,8 @@ using CachedImageSourceConverter = FFImageLoading.Forms.ImageSourceConverter;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PromoteDemote : ContentView
     {
-        public PromoteDemote()
-        {
-            InitializeComponent();
-        }
-
         private sealed class ItemTemplateLoader
         {
             internal object LoadDataTemplate()

@@ -5,8 +5,6 @@ using Talvoto.BeatMyTeam.XF.Controls;
 using Talvoto.BeatMyTeam.XF.Converters;
 using Talvoto.BeatMyTeam.XF.DataTemplates;
 using Talvoto.BeatMyTeam.XF.Extensions;
-using Talvoto.BeatMyTeam.XF.Models.Popup;
-using Talvoto.BeatMyTeam.XF.Resources.Fonts;
 using Lottie.Forms;
 using Prism.Mvvm;
 using Prism.Navigation;
@@ -212,7 +210,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // Cancelling first keeps a pending Autodismiss from closing the popup a second time
             // while navigation runs.
             PopupCancellation.Cancel();
-            var parameters = new NavigationParameters { { "product", ((ItemModel)((Button)sender).CommandParameter).Model } };
+            var parameters = new NavigationParameters { { "product", ((ItemModel)((Xamarin.Forms.Button)sender).CommandParameter).Model } };
             if (NavigationCommand != null)
                 await NavigationCommand.Execute(parameters);
 

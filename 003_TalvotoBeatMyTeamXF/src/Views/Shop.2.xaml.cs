@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Shop : Grid
     {
         private ScrollView scrollView;
@@ -23,11 +22,6 @@ namespace Talvoto.BeatMyTeam.XF.Views
         private CollectionView diamondPackCollection;
         private Grid coinPackGrid;
         private CollectionView coinPackCollection;
-
-        public Shop()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the view tree in code. The resource templates are added before anything calls

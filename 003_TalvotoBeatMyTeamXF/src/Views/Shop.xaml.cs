@@ -3,7 +3,6 @@ using Talvoto.BeatMyTeam.API.DTOs;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
-using Talvoto.BeatMyTeam.XF.ViewModels.Pages;
 using Plugin.BazaarInAppBilling;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,5 @@
 using Talvoto.BeatMyTeam.XF.ViewModels;
+using Prism.Mvvm;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -17,6 +18,9 @@ namespace Talvoto.BeatMyTeam.XF.Views
 
 		private void InitializeComponent()
 		{
+			// UserProfileViewModel, as a XAML root's AutowireViewModel would give it.
+			ViewModelLocator.SetAutowireViewModel(this, true);
+
 			var closeButton = new Label { Text = "X", HorizontalOptions = LayoutOptions.End };
 			closeButton.GestureRecognizers.Add(CreateTap(nameof(UserProfileViewModel.CloseTappedCommand)));
 

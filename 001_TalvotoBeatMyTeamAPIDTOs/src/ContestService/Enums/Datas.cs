@@ -16,6 +16,7 @@ namespace Talvoto.BeatMyTeam.API.DTOs.ContestService.Enums
         Scheduled = 1,
         Started = 2,
         Ended = 3,
-        Cancelled = 4
+        Cancelled = 4,
+        GameStarted = Started
     }
 }

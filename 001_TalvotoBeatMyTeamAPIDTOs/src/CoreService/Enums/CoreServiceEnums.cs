@@ -3,7 +3,7 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService.Enums
     /// <summary>
     /// Bell is 0, so an unset call type reads as Bell.
     /// </summary>
-    public enum NotificationCallType { Bell = 0, Modal = 1, Push = 2 }
+    public enum NotificationCallType { Bell = 0, Modal = 1, Push = 2, NotificationBell = Bell, ModalNotification = Modal }
 
     public enum NotificationType
     {
@@ -26,7 +26,14 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService.Enums
         DeckCardRedCard = 17,
         TrainingWon = 18,
         NftClaimed = 19,
-        NftGifted = 20
+        NftGifted = 20,
+        Demote = UserDemoted,
+        Demotion = UserDemoted,
+        JoinedForFree = 21,
+        NewsNotification = 22,
+        R = 23,
+        D = 24,
+        H = 25
     }
 
     /// <summary>
@@ -38,6 +45,9 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService.Enums
         Scheduled = 1,
         Started = 2,
         Ended = 3,
-        EndedWithUnclaimedMedalPrizes = 4
+        EndedWithUnclaimedMedalPrizes = 4,
+        Upcoming = 5,
+        Finished = 6,
+        Won = 7
     }
 }

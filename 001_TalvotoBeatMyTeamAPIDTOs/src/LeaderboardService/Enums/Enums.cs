@@ -15,9 +15,17 @@ namespace Talvoto.BeatMyTeam.API.DTOs.LeaderboardService.Enums
         LifeTimeFriends = 7,
         WeeklyGp = 8,
         MontlyGlobalWithPrize = 9,
-        Campaign = 10
+        Campaign = 10,
+        ContestLeaderboard = Contest,
+        All = 11,
+        Friends = 12,
+        Gps = 13,
+        TopLeaders = 14,
+        TopScorers = 15,
+        ContestLow = 16,
+        SocialLow = 17
     }
-    public enum RankMovement { NoData = 0, Up = 1, Down = 2, NoChange = 3 }
+    public enum RankMovement { NoData = 0, Up = 1, Down = 2, NoChange = 3, UP = Up, DOWN = Down, NONE = 4, UNKNOWN = 5 }
     /// <summary>
     /// Other is 0, so an unset UpdateType reads as Other.
     /// </summary>

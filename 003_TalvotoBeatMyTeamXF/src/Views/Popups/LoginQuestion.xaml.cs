@@ -1,5 +1,4 @@
 using System;
-using Talvoto.BeatMyTeam.XF.Utils;
 using Xamarin.Forms;
 
 namespace Talvoto.BeatMyTeam.XF.Views.Popups

@@ -1,7 +1,6 @@
 using Talvoto.BeatMyTeam.API.DTOs;
 using Talvoto.BeatMyTeam.XF.Controls;
 using Talvoto.BeatMyTeam.XF.Extensions;
-using Talvoto.BeatMyTeam.XF.Management;
 using Talvoto.BeatMyTeam.XF.Models;
 using Talvoto.BeatMyTeam.XF.Services;
 using FFImageLoading.Forms;

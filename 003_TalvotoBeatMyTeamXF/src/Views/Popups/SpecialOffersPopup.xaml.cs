@@ -21,7 +21,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Popups
 
             // Set on construction, before any offer message arrives, so the flag is already true
             // while the list is empty.
-            Settings.IsSpecialOffersPopup = true;
+            Helpers.Settings.IsSpecialOffersPopup = true;
 
             // The list stays empty until this message arrives.
             MessagingCenter.Subscribe<SpecialOffersPopupModel>(this, MessagingEvents.SetSpecialOffersPopup, async (o) =>

@@ -22,10 +22,10 @@ namespace Talvoto.BeatMyTeam.XF.Views.Shared
 
             // Scale is height/width times 0.665 on 411-wide screens, otherwise times 0.625; for
             // 800x400 that gives 2 * 0.625 = 1.25.
-            if (Settings.ScreenWidth == 411)
-                showField.Scale = hideField.Scale = (double)Settings.ScreenHeight / (double)Settings.ScreenWidth - (double)Settings.ScreenHeight / (double)Settings.ScreenWidth * 0.335;
+            if (Helpers.Settings.ScreenWidth == 411)
+                showField.Scale = hideField.Scale = (double)Helpers.Settings.ScreenHeight / (double)Helpers.Settings.ScreenWidth - (double)Helpers.Settings.ScreenHeight / (double)Helpers.Settings.ScreenWidth * 0.335;
             else
-                showField.Scale = hideField.Scale = (double)Settings.ScreenHeight / (double)Settings.ScreenWidth - (double)Settings.ScreenHeight / (double)Settings.ScreenWidth * 0.375;
+                showField.Scale = hideField.Scale = (double)Helpers.Settings.ScreenHeight / (double)Helpers.Settings.ScreenWidth - (double)Helpers.Settings.ScreenHeight / (double)Helpers.Settings.ScreenWidth * 0.375;
         }
 
         async void HideField_OnPlay(object sender, EventArgs e)

@@ -11,5 +11,13 @@ namespace Talvoto.BeatMyTeam.XF.Views.Templates
     [XamlFilePath("Views\\Templates\\Missions\\ActiveMission.xaml")]
     public partial class ActiveMission : ContentView
     {
+        private Grid leftCorner;
+        private Grid rightCorner;
+        private Span title;
+
+        public ActiveMission()
+        {
+            InitializeComponent();
+        }
     }
 }

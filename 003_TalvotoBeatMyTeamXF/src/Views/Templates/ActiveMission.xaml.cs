@@ -249,7 +249,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Templates {
             Grid.SetRow (descriptionGrid, 5);
             Grid.SetColumn (descriptionGrid, 1);
             Grid.SetColumnSpan (descriptionGrid, 3);
-            descriptionGrid.Padding = (Thickness)ProvideValue (new ThicknessExtension { Parameter = new Thickness (3, 1, 4, 1) }, Layout.PaddingProperty, descriptionGrid, root);
+            descriptionGrid.Padding = (Thickness)ProvideValue (new ThicknessExtension { Parameter = new Thickness (3, 1, 4, 1) }, Xamarin.Forms.Layout.PaddingProperty, descriptionGrid, root);
             // The inner column weights 76, 2 and 22 total 100. The description gets 76%, a 2%
             // spacer separates it, and the go button gets 22%.
             descriptionGrid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (76, GridUnitType.Star) });

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace Talvoto.BeatMyTeam.XF.Views.Templates
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\Templates\\Missions\\ActiveTenGoalPackMission.xaml")]
     public partial class ActiveTenGoalPackMission : ContentView
     {
         /// <summary>

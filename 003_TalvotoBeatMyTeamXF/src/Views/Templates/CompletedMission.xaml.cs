@@ -44,8 +44,9 @@ namespace Talvoto.BeatMyTeam.XF.Views.Templates
         {
             base.OnBindingContextChanged();
             // Copied only here: AcceptCommand has no change handler, so a later assignment does
-            // not reach the button.
-            claimButton.Command = AcceptCommand;
+            // not reach the button. Unset, the button keeps the XAML's ClaimMissionCommand binding.
+            if (AcceptCommand != null)
+                claimButton.TappedCommand = AcceptCommand;
             // Needs a FontSizeConverter under this key in the app resources. Width drops by 161
             // for each unit the converter returns for the title's font size, so a result of 1
             // gives 149.

@@ -1,9 +1,6 @@
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Controls;
 using Talvoto.BeatMyTeam.XF.Extensions;
-using Talvoto.BeatMyTeam.XF.Resources;
-using Talvoto.BeatMyTeam.XF.Services.ConcurrentDownload;
-using Talvoto.BeatMyTeam.XF.Services.Helpers;
 using Talvoto.BeatMyTeam.XF.Views.Components.Deck.Persons;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -12,11 +9,6 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.Deck
 {
     public partial class DeckPersonTab : Grid
     {
-        public DeckPersonTab()
-        {
-            this.InitializeComponent();
-        }
-
         /// <summary>
         /// Builds a fresh StackLayout per card; the content view's child is chosen by the converter
         /// from the card's CardType, so one template serves every card kind.

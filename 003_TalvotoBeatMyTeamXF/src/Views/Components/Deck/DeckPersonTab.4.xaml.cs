@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views.Components.Deck
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DeckPersonTab : Grid
     {
-        public DeckPersonTab()
-        {
-            InitializeComponent();
-        }
-
         // Item template for a rarity filter: a centered label bound to a RarityBindingModel.
         private DataTemplate CreateRarityTemplate()
         {

@@ -1,5 +1,4 @@
 using Talvoto.BeatMyTeam.XF.BindingModels;
-using Talvoto.BeatMyTeam.XF.Common.Persons;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Talvoto.BeatMyTeam.XF.Models;
@@ -40,6 +39,8 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.Deck
 
             carousel.SetBinding(ItemsView.ItemsSourceProperty, "InventoryPersons");
             collectionDeckPerson.SetBinding(ItemsView.ItemsSourceProperty, "DeckPersons");
+            collectionDeckPerson.ItemTemplate = CreatePersonDeckTemplate();
+            rarityLevels.ItemTemplate = CreateRarityTemplate();
 
             MessagingCenter.Subscribe<object, int>(this, MessagingEvents.NewPersonSelected, (s, indexY) =>
             {

@@ -34,7 +34,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard
             {
                 // Offsets are scaled by screen width on both axes to keep the arrow on its bar.
                 // Levels with no case keep the arrow at its XAML position.
-                switch(Settings.UserInfo.LeagueLevel)
+                switch(Helpers.Settings.UserInfo.LeagueLevel)
                 {
                     case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.BRONZE:
                         arrow.TranslationX = Converter.ToScreenWidth(-2.0f);
@@ -76,7 +76,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard
                 // This assumes BRONZE is 1 and that the bars in flex follow enum order. For
                 // example, GOLD highlights the third bar. An out-of-range level throws here and
                 // ends in the catch block.
-                var frameLevel = (flex.Children[(int)Settings.UserInfo.LeagueLevel - 1] as Grid).Children[0] as Frame;
+                var frameLevel = (flex.Children[(int)Helpers.Settings.UserInfo.LeagueLevel - 1] as Grid).Children[0] as Frame;
                 frameLevel.Background = new LinearGradientBrush()
                 {
                     GradientStops = new GradientStopCollection()
@@ -87,13 +87,13 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard
                 };
 
                 // These leagues have no divisions.
-                if(Settings.UserInfo.LeagueLevel == LeagueLevel.BRONZE || Settings.UserInfo.LeagueLevel == LeagueLevel.MASTER || Settings.UserInfo.LeagueLevel == LeagueLevel.GRANDMASTER)
+                if(Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.BRONZE || Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.MASTER || Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.GRANDMASTER)
                 {
                     divisionGrid.IsVisible = false;
                 }
                 else
                 {
-                    var level = Models.UserInfoModel.Get(Settings.UserInfo);
+                    var level = Models.UserInfoModel.Get(Helpers.Settings.UserInfo);
                     // Division icons are laid out highest first. Division 5 is child 0 and
                     // division 2 is child 3.
                     var frameLeague = (flexLeagueIcon.Children[5 - Convert.ToInt32(level.Level)] as Grid).Children[0] as Frame;
@@ -112,7 +112,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard
                     divisionGrid.IsVisible = true;
                     foreach(Grid grid in (flexLeagueIcon.Children))
                     {
-                        ((grid.Children[1] as FFImageLoading.Forms.CachedImage).Source) = string.Format("league_{0}0{1}", Settings.UserInfo.LeagueLevel.ToString().ToLower(), index--);
+                        ((grid.Children[1] as FFImageLoading.Forms.CachedImage).Source) = string.Format("league_{0}0{1}", Helpers.Settings.UserInfo.LeagueLevel.ToString().ToLower(), index--);
                     }
                 }
 

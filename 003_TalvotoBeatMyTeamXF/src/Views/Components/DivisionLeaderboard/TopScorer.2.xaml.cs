@@ -11,7 +11,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard
         private void InitializeComponent()
         {
             var leaderboardTemplate = new DataTemplate();
-            var templateLoader = new LeaderboardTemplateLoader
+            var templateLoader = new ItemTemplate
             {
                 parentValues = new object[] { leaderboardTemplate, this },
                 root = this

@@ -8,11 +8,6 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.Inventory
 {
     public partial class InventoryPackTab : Grid
     {
-        public InventoryPackTab()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the header, separator and four-column pack grid, binding to Detail and Packs.
         /// </summary>

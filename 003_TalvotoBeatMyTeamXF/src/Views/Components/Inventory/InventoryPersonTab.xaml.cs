@@ -2,7 +2,6 @@ using Talvoto.BeatMyTeam.API.DTOs;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
-using Talvoto.BeatMyTeam.XF.Translations;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -9,7 +9,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest {
         /// Shows each slide for about seven seconds, then moves it off and the next one in. It
         /// returns early, without showing the replay button, once IsReplay is set.
         /// </summary>
-        private async Task DisplaySlide(){
+        private async Task SetTimer(){
             var g = Content as Grid;
             if (g != null)
                 g.Children[0].TranslateTo(0, 0, 250, Easing.SinIn);

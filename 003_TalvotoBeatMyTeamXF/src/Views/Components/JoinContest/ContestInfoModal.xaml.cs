@@ -27,7 +27,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
                 // The delay runs before the choice between replay button and automatic tour.
                 await Task.Delay(2000);
 
-                if (Settings.UserInfo.FtueCompleted)
+                if (Helpers.Settings.UserInfo.FtueCompleted)
                 {
                     pancakeReplay.TranslationX = 0;
                     await pancakeReplay.FadeTo(1, 250);

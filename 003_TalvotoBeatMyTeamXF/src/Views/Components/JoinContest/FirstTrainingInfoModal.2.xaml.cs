@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FirstTrainingInfoModal : ContentView
     {
         /// <summary>

@@ -30,7 +30,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
                 pancakeReplay.TranslationX = 0;
                 await pancakeReplay.FadeTo(1);
                 pancakeReplay.IsEnabled = true;
-                Settings.UserInfo.FtueCompleted = true;
+                Helpers.Settings.UserInfo.FtueCompleted = true;
             });
 
             pancakeReplay.CornerRadius = new CornerRadius(0, ((double)2).ToScreenWidth(), 0, ((double)2).ToScreenWidth());

@@ -1,6 +1,5 @@
 using Talvoto.BeatMyTeam.XF.Models;
 using Xamarin.Forms;
-using Talvoto.BeatMyTeam.XF.Views.Components.Footers;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Talvoto.BeatMyTeam.XF.Controls;
 using Prism.Navigation;

@@ -19,10 +19,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.MainComponents
         private static readonly Color ShadowColor = Color.FromRgba(0, 0, 0, 153);
         private static readonly Color HighlightColor = Color.FromRgb(68, 199, 239);
 
-        public ContestRunning()
-        {
-            InitializeComponent();
-        }
+        private CustomImage image;
 
         private void InitializeComponent()
         {

@@ -39,6 +39,21 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.MainComponents
             });
         }
 
+        /// <summary>
+        /// Item loader of the prize stack's template: each item gets the layout CreatePrizeTemplate
+        /// builds.
+        /// </summary>
+        private sealed class PrizeTemplate
+        {
+            internal object[] parentValues;
+            internal ContestRunning root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreatePrizeTemplate().CreateContent();
+            }
+        }
+
         private static double ScaledWidth(string parameter)
         {
             IMarkupExtension extension = new WidthExtension { Parameter = parameter };

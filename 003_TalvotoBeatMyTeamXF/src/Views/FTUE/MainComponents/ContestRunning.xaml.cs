@@ -1,5 +1,3 @@
-using Talvoto.BeatMyTeam.Resources.Resx;
-using Talvoto.BeatMyTeam.Services.Models;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Prism.Navigation;
 using Xamarin.Forms;

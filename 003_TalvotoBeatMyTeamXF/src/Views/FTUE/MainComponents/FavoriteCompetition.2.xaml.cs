@@ -11,11 +11,6 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.MainComponents
 {
     public partial class FavoriteCompetition : Grid
     {
-        public FavoriteCompetition ()
-        {
-            InitializeComponent ();
-        }
-
         private void InitializeComponent ()
         {
             RowSpacing = 0;
@@ -184,7 +179,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.MainComponents
 
             var competitions = new CollectionView ();
             competitions.SetBinding (ItemsView.ItemsSourceProperty, "Model.FavCompetitions");
-            competitions.ItemTemplate = new DataTemplate (CreateCompetitionItem);
+            competitions.ItemTemplate = new DataTemplate (LoadDataTemplate);
             listBackground.Content = competitions;
             competitionList.Children.Add (listBackground);
             Children.Add (competitionList);

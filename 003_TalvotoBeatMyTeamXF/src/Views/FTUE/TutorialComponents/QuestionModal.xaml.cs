@@ -18,7 +18,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.TutorialComponents
 
             // The replay hint is shown only while the first-run tutorial is unfinished; otherwise
             // labelInformation keeps no text and only the question shows.
-            if (!Settings.UserInfo.FtueCompleted)
+            if (!Helpers.Settings.UserInfo.FtueCompleted)
             {
                 labelInformation.Text = Translations.Get("You can replay this tutorial by visiting your settings section.");
             }

@@ -8,10 +8,8 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.TutorialComponents
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Tutorial10 : Grid
     {
-        public Tutorial10()
+        private void StartFlowDirectionTimer()
         {
-            InitializeComponent();
-
             // Runs on the UI thread every 80 ms, so each element toggles about 12 times a second.
             Device.StartTimer(TimeSpan.FromMilliseconds(80), () =>
             {

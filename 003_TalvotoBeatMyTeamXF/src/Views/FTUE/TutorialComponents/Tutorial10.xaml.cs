@@ -17,6 +17,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.TutorialComponents
             RowDefinitions.Add(new RowDefinition() { Height = Converter.ToScreenWidth(5) });
             RowDefinitions.Add(new RowDefinition() { Height = Converter.ToScreenWidth(1) });
             RowDefinitions.Add(new RowDefinition() { Height = Converter.ToScreenWidth(5) });
+            StartFlowDirectionTimer();
         }
     }
 }

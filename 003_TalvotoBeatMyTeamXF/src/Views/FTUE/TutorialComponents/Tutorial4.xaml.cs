@@ -1,6 +1,5 @@
 using System;
 using Talvoto.BeatMyTeam.XF.Helpers;
-using Talvoto.BeatMyTeam.XF.ViewModels.FTUE;
 using Talvoto.BeatMyTeam.XF.Views.FTUE;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

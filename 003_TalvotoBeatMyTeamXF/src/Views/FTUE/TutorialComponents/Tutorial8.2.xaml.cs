@@ -8,6 +8,23 @@ namespace Talvoto.BeatMyTeam.XF.Views.FTUE.TutorialComponents {
 
     public partial class Tutorial8 : global::Xamarin.Forms.Grid {
 
+        private Grid animate1;
+        private global::FFImageLoading.Forms.CachedImage animate2;
+        private StackLayout animate3;
+        private global::FFImageLoading.Forms.CachedImage animate4;
+
+        /// <summary>
+        /// Runtime path of InitializeComponent: loads Tutorial8.xaml supplied by the resource loader
+        /// or XAML file provider, then picks up the named elements.
+        /// </summary>
+        private void __InitComponentRuntime() {
+            this.LoadFromXaml(typeof(Tutorial8));
+            animate1 = this.FindByName<Grid>("animate1");
+            animate2 = this.FindByName<global::FFImageLoading.Forms.CachedImage>("animate2");
+            animate3 = this.FindByName<StackLayout>("animate3");
+            animate4 = this.FindByName<global::FFImageLoading.Forms.CachedImage>("animate4");
+        }
+
         /// <summary>
         /// When a resource loader or XAML file provider can supply Tutorial8.xaml, that file builds
         /// the page and the code below never runs, so layout changes must be made in both places.

@@ -1,5 +1,4 @@
 using System;
-using EB = Talvoto.BeatMyTeam.Resources.ExceptionBroker;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Talvoto.BeatMyTeam.XF.Helpers;

@@ -15,6 +15,11 @@ namespace Talvoto.BeatMyTeam.API.Enumerations
         SecondYellowCard = 6,
         RedCard = 7,
         SubstitutionIn = 8,
-        SubstitutionOut = 9
+        SubstitutionOut = 9,
+        PlayerRedCard = RedCard,
+        PlayerYellowCard = YellowCard,
+        PlayerIn = 10,
+        PlayerOut = 11,
+        PlayerYellowToRedCard = 12
     }
 }

@@ -1,4 +1,3 @@
-using Talvoto.BeatMyTeam.API.DTOs.Deck;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

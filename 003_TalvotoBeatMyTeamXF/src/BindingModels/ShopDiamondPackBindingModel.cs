@@ -1,0 +1,199 @@
+using Talvoto.BeatMyTeam.API.DTOs.ShopService;
+using Talvoto.BeatMyTeam.XF.Events;
+using Prism.Commands;
+using Xamarin.Forms;
+
+namespace Talvoto.BeatMyTeam.XF.BindingModels
+{
+    /// <summary>
+    /// One diamond pack in the shop, the diamond twin of ShopCoinPackBindingModel. It can be built
+    /// empty or copied from a ShopDiamondPackDto. The ad and lock fields are set separately.
+    /// </summary>
+    public class ShopDiamondPackBindingModel : BindingModelBase
+    {
+        #region Members
+
+        private int _quantity;
+        private double _Discount;
+        private Thickness _Margin;
+        private double _heightRequest;
+        private ShopDiamondPackType _type;
+        private double _purchasePriceAmount;
+        private double _OriginalPurchasePrice;
+        private ShopDiamondPackPurchaseCurrency _purchasePriceCurrency;
+
+        public long Id { get; set; }
+
+        /// <summary>
+        /// The store product id the purchase is made under (lower-cased by the buyer).
+        /// </summary>
+        public string Name { get; set; }
+
+        public int Quantity
+        {
+            set => SetProperty(ref _quantity, value);
+            get => _quantity;
+        }
+
+        public double Discount
+        {
+            set => SetProperty(ref _Discount, value);
+            get => _Discount;
+        }
+
+        public Thickness Margin
+        {
+            set => SetProperty(ref _Margin, value);
+            get => _Margin;
+        }
+
+        public double HeightRequest
+        {
+            set => SetProperty(ref _heightRequest, value);
+            get => _heightRequest;
+        }
+
+        public ShopDiamondPackType Type
+        {
+            set => SetProperty(ref _type, value);
+            get => _type;
+        }
+
+        public double PurchasePriceAmount
+        {
+            set => SetProperty(ref _purchasePriceAmount, value);
+            get => _purchasePriceAmount;
+        }
+
+        /// <summary>
+        /// The price handed to the store; the same value as PurchasePriceAmount.
+        /// </summary>
+        public double PurchasePrice => PurchasePriceAmount;
+
+        public string DiscountText => $"{Discount}%";
+
+        public double OriginalPurchasePrice
+        {
+            set => SetProperty(ref _OriginalPurchasePrice, value);
+            get => _OriginalPurchasePrice;
+        }
+
+        public ShopDiamondPackPurchaseCurrency PurchasePriceCurrency
+        {
+            set => SetProperty(ref _purchasePriceCurrency, value);
+            get => _purchasePriceCurrency;
+        }
+
+        /// <summary>
+        /// The public backing fields in this class bypass change notification if written directly.
+        /// Assign through the properties.
+        /// </summary>
+        public bool _isAds;
+        public bool IsAds
+        {
+            set => SetProperty(ref _isAds, value);
+            get => _isAds;
+        }
+        /// <summary>
+        /// Setting IsLocked to true starts the countdown timer before the flag is stored. Every
+        /// assignment of true, even when the flag is already true, starts another timer.
+        /// </summary>
+        public bool _isLocked;
+        public bool IsLocked
+        {
+            set
+            {
+                if (value)
+                    TimeRemainingLeft();
+
+                SetProperty(ref _isLocked, value);
+            }
+            get => _isLocked;
+        }
+
+        public long _AdsId;
+        public long AdsId
+        {
+            set => SetProperty(ref _AdsId, value);
+            get => _AdsId;
+        }
+
+        public string _timeRemaining;
+        public string TimeRemaining
+        {
+            set => SetProperty(ref _timeRemaining, value);
+            get => _timeRemaining;
+        }
+
+        /// <summary>
+        /// A new DelegateCommand is created on every read. Tapping sends NavigateDiamondInfo through
+        /// MessagingCenter with this pack as the sender, so subscribers know which pack was tapped.
+        /// </summary>
+        public DelegateCommand TappedCommand
+        {
+            get
+            {
+                return new DelegateCommand(() =>
+                {
+                    NavigateDiamondInfo();
+                });
+            }
+        }
+        #endregion
+        public ShopDiamondPackBindingModel()
+        {
+
+        }
+        /// <summary>
+        /// Copies the DTO's fields one by one; a null DTO throws. IsAds, AdsId and IsLocked keep
+        /// their defaults.
+        /// </summary>
+        public ShopDiamondPackBindingModel(ShopDiamondPackDto diamondPackFromService)
+        {
+            Id = diamondPackFromService.Id;
+            Name = diamondPackFromService.Name;
+            Type = diamondPackFromService.Type;
+            Quantity = diamondPackFromService.Quantity;
+            Discount = diamondPackFromService.Discount;
+            PurchasePriceAmount = diamondPackFromService.PurchasePrice;
+            PurchasePriceCurrency = diamondPackFromService.PurchaseCurrency;
+            OriginalPurchasePrice = diamondPackFromService.OriginalPurchasePrice;
+        }
+
+        private void TimeRemainingLeft()
+        {
+            // Ticks once a second on the UI thread, so bound properties can be set from the
+            // callback. The timer repeats while the callback returns true.
+            Device.StartTimer(new System.TimeSpan(0, 0, 1), () =>
+            {
+                // End of day is tomorrow's midnight minus one tick, which is 23:59:59.9999999 as a
+                // time of day.
+                var tomorrow = System.DateTime.Now.Date;
+                tomorrow = tomorrow.AddDays(1);
+                tomorrow = tomorrow.AddTicks(-1);
+
+                var endOfDay = tomorrow.TimeOfDay;
+
+                var Now = System.DateTime.Now.TimeOfDay;
+
+                if (endOfDay < Now)
+                {
+                    // The assignment evaluates to false, which both clears IsLocked and stops the
+                    // timer.
+                    return IsLocked = false;
+                }
+
+                // The fields are not zero-padded. For example, at 22:15:30 the difference is
+                // 1:44:29.9999999, which shows as "1:44:29", and at 23:59:05 it shows "0:0:54".
+                var x = endOfDay - Now;
+                TimeRemaining = $"{x.Hours}:{x.Minutes}:{x.Seconds}";
+                return true;
+            });
+        }
+
+        private void NavigateDiamondInfo()
+        {
+            MessagingCenter.Send(this, MessagingEvents.NavigateDiamondInfo);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Globalization;
+using Talvoto.BeatMyTeam.API.DTOs.Enums;
+using Talvoto.BeatMyTeam.XF.BindingModels;
+using Xamarin.Forms;
+
+namespace Talvoto.BeatMyTeam.XF.Converters
+{
+    /// <summary>
+    /// The booster's picture, from the same per-type details the inventory uses.
+    /// </summary>
+    public class BoosterTypeImageConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is BoosterType type ? InventoryBoosterBindingModel.GetRarity(type).Image : null;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value;
+        }
+    }
+}

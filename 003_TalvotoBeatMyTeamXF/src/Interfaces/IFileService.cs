@@ -1,0 +1,7 @@
+namespace Talvoto.BeatMyTeam.XF.Interfaces
+{
+    public interface IFileService
+    {
+        bool IsFileExists(string fileName);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Talvoto.BeatMyTeam.XF.Interfaces
+{
+    public interface INotificationHandlingService
+    {
+        Task HandleNotificationChanges();
+    }
+}

@@ -1,0 +1,11 @@
+// The named element that CustomBundles' code-built InitializeComponent (CustomBundles.2.xaml.cs) assigns; a XAML
+// build would have generated it.
+using Xamarin.Forms;
+
+namespace Talvoto.BeatMyTeam.XF.Views.Components.SpecialOffers.WeeklyBundles
+{
+    public partial class CustomBundles : ContentView
+    {
+        private CollectionView collectionView;
+    }
+}
