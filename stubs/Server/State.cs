@@ -1,6 +1,7 @@
 // Stand-in for the game's server: its game state, held in memory and seeded from seed.json beside
 // the server. Users, inventories, missions, notifications, prizes and purchases live here; the
 // contests live in State.Contests.cs. Every route takes the Sync lock around its work.
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Talvoto.BeatMyTeam.API.DTOs.Ads;
@@ -322,7 +323,8 @@ namespace Talvoto.BeatMyTeam.Server
         public UserInfoDto UserInfo(User u)
         {
             var requirement = Seed.CommonSettings.PromotionRequirements?.FirstOrDefault(p => p.DivisionLevelId == (long)u.DivisionLevel);
-            var next = u.DivisionLevel < DivisionLevel.Pro ? (u.DivisionLevel + 1).ToString() : null;
+            // The next division as the app shows it: its name, a space and its number ("Striker 5").
+            var next = u.DivisionLevel < DivisionLevel.Pro ? Regex.Replace((u.DivisionLevel + 1).ToString(), @"(\d+)$", " $1") : null;
             var joins = JoinCount(u);
             return new UserInfoDto
             {

@@ -13,8 +13,9 @@ namespace Talvoto.BeatMyTeam.XF.Models
         public DivisionModel Get(DTOs.Enums.LeagueLevel leagueLevel, 
                                  DTOs.Enums.DivisionLevel divisionLevel)
         {
-            // Elite and Winning have no divisions, so there is no level and no numeral.
-            if (leagueLevel == DTOs.Enums.LeagueLevel.Elite ||
+            // Rookie, Elite and Winning have no divisions, so there is no level and no numeral.
+            if (leagueLevel == DTOs.Enums.LeagueLevel.Rookie ||
+                leagueLevel == DTOs.Enums.LeagueLevel.Elite ||
                 leagueLevel == DTOs.Enums.LeagueLevel.Winning)
             {
                 return new DivisionModel

@@ -17,6 +17,8 @@ namespace Talvoto.BeatMyTeam.XF.Views
         public DeckTraining()
         {
             InitializeComponent();
+            // The view model scrolls the carousel itself when its position changes, as on Deck.
+            (BindingContext as ViewModels.DeckViewModel).Model.CarouselView = carousel;
             // "CarouseViewPosition" must match the model property name exactly, or the binding
             // silently never updates.
             carousel.SetBinding(CarouselView.PositionProperty, "Model.CarouseViewPosition");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -30,9 +31,9 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 if (!viewModel.Model.IsJoinNextContest)
                 {
                     viewModel.Model.Indicator = ViewModels.MainViewModel.AnimationModels[0].Indicator;
-                    // CurrentIndicatorIndex must be a valid index into the first animation model's
-                    // Indicator, because it was just replaced.
-                    viewModel.Model.CurrentItem = viewModel.Model.Indicator[viewModel.Model.CurrentIndicatorIndex];
+                    // The slider is empty until MainViewModel.Init fills it (the view is built
+                    // before), and then no item is current yet.
+                    viewModel.Model.CurrentItem = viewModel.Model.Indicator.ElementAtOrDefault(viewModel.Model.CurrentIndicatorIndex);
                 }
                 if(!viewModel.Model.IsAchievements && viewModel.Model.AchievementAnimationProgress > 0)
                 {

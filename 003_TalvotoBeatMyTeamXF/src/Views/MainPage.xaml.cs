@@ -51,7 +51,9 @@ namespace Talvoto.BeatMyTeam.XF.Views
         {
             base.OnAppearing();
 
-            // Sets app service in popup pages
+            // Sets app service in popup pages; the service subscribes when it is built, so it is
+            // resolved first.
+            Prism.PrismApplicationBase.Current.Container.Resolve(typeof(BMTNavigationService));
             MessagingCenter.Send<object>(this, MessagingEvents.SetNavigationService);
         }
 

@@ -82,6 +82,11 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
                         });
                     }
                 }
+                else
+                {
+                    // Nothing is queued: wait a moment instead of spinning a core.
+                    await Task.Delay(50);
+                }
             }
         }
 
