@@ -10,7 +10,10 @@ namespace Talvoto.BeatMyTeam.XF.Enums
     /// </summary>
     public enum FTUESteps { New, FavoriteCompetition, OpenStarterPack, JoinGuide, JoinFirstTraining, BuyFirstContestPack, AutoSelect, Completed }
 
-    public enum PageStateType { Loading, Loaded, Closed }
+    /// <summary>
+    /// The web game's state (MainPage's back key); Closed first, so no game is open by default.
+    /// </summary>
+    public enum PageStateType { Closed, Loading, Loaded }
 
     public enum SpecialOffersPopupType { All, StarterBundle, WeeklyBundle, PlayerUpgradeBundle }
 

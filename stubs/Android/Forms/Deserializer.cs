@@ -28,7 +28,7 @@ namespace Xamarin.Forms.Platform.Android
                 using (var stream = File.OpenRead(FilePath))
                     return Task.FromResult((IDictionary<string, object>)Serializer().ReadObject(stream));
             }
-            catch (Exception ex) when (ex is IOException || ex is SerializationException)
+            catch (Exception ex) when (ex is IOException || ex is SerializationException || ex is System.Xml.XmlException)
             {
                 Log.Warning("Xamarin.Forms PropertyStore", $"Exception while reading Application properties: {ex}");
                 return Task.FromResult<IDictionary<string, object>>(null);
