@@ -172,12 +172,16 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
         /// On a phone the app's process ends with it. Here the process goes on (a test may start
         /// the app again), so what Xamarin.Forms keeps process-wide for the app goes instead: its
         /// MessagingCenter subscriptions, which would otherwise go on taking the messages sent
-        /// later (MessagingCenter's own reset, kept internal for tests).
+        /// later (MessagingCenter's own reset, kept internal for tests), and the handlers on the
+        /// ad plugin's process-wide instance, which would otherwise answer the next app's ads.
         /// </summary>
         private static void EndProcessState()
         {
             typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.Static | BindingFlags.NonPublic)
                 .Invoke(null, null);
+            var admob = MarcTron.Plugin.CrossMTAdmob.Current;
+            foreach (var handlers in admob.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                handlers.SetValue(admob, null);
         }
 
         /// <summary>

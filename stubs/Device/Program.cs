@@ -1,6 +1,6 @@
 // Stand-in for a phone with the app installed: launches it and takes typed commands, one a line:
 //   screen | tap TEXT | type FIELD TEXT | back | wait SECONDS | quit
-// BMT_DATA_DIR points the app's data folder elsewhere.
+// BMT_DATA_DIR points the app's data folder elsewhere; BMT_PHONE_MEMORY_MB sets the phone's memory in megabytes.
 using System;
 using System.Globalization;
 using Talvoto.BeatMyTeam.PhoneStandIn;

@@ -196,6 +196,8 @@ namespace Talvoto.BeatMyTeam.Server
         public BundleGroupDto Group;
         public BundleGroupBundleDto GroupBundle;
         public PurchaseStatus? Status;
+        /// <summary>The bundle's content for this user (a player upgrade names one of the user's cards).</summary>
+        public string Content;
     }
 
     public class AdRequest
@@ -628,8 +630,8 @@ namespace Talvoto.BeatMyTeam.Server
 
         /// <summary>
         /// The user's missions of each asked length, topped up from the seed's templates to the
-        /// asked number. A claimed daily keeps its place until the day ends; other claimed or
-        /// skipped missions make room for new ones.
+        /// asked number, and those of the other lengths. A claimed daily keeps its place until the
+        /// day ends; other claimed or skipped missions make room for new ones.
         /// </summary>
         public List<MissionDto> ActiveMissions(User u, Dictionary<MissionLengths, int> desired)
         {
@@ -650,6 +652,10 @@ namespace Talvoto.BeatMyTeam.Server
                 }
                 list.AddRange(held.Select(m => m.Dto));
             }
+            // The held missions of the lengths not asked come along as they are: after a claim the
+            // app asks for that one length and takes the answer as its whole list.
+            list.AddRange(u.Missions.Where(m => !desired.ContainsKey(m.Dto.Mission.MissionLength) && m.Dto.State != MissionStates.Abondoned
+                                                && (m.Dto.State != MissionStates.Claimed || m.Dto.Mission.MissionLength == MissionLengths.Daily)).Select(m => m.Dto));
             return list;
         }
 

@@ -163,6 +163,8 @@ namespace Talvoto.BeatMyTeam.XF.Services
                 {
                     _telemetryService.TrackException(purchaseEx);
                 }
+
+                return new PurchaseProductResult { Succeeded = false, PurchaseError = (Plugin.InAppBilling.PurchaseError)Enum.Parse(typeof(Plugin.InAppBilling.PurchaseError), purchaseEx.PurchaseError.ToString()) };
             }
             catch (Exception ex)
             {

@@ -191,6 +191,8 @@ namespace Talvoto.BeatMyTeam.XF.Services
                 {
                     _telemetryService.TrackException(purchaseEx);
                 }
+
+                return new PurchaseProductResult { Succeeded = false, PurchaseError = purchaseEx.PurchaseError };
             }
             catch (Exception ex)
             {

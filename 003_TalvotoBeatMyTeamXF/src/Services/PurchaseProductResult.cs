@@ -3,7 +3,7 @@ using Plugin.InAppBilling;
 namespace Talvoto.BeatMyTeam.XF.Services
 {
     /// <summary>
-    /// PurchaseError is never set by either purchase service, so it stays null.
+    /// PurchaseError is the store's error when the store refused the purchase, else null.
     /// </summary>
     public class PurchaseProductResult
     {

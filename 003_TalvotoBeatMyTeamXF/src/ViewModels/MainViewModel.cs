@@ -68,7 +68,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
         public MainBindingModel Model { get; }
         /// <summary>
-        /// The models the Main view takes its slider from; each view model adds its own when built.
+        /// The models the Main view takes its slider from; each view model puts its own first when
+        /// built (the Main view reads the first), so a new start of the app reads its own.
         /// </summary>
         public static List<MainBindingModel> AnimationModels { get; } = new List<MainBindingModel>();
         /// <summary>
@@ -1502,7 +1503,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             ICampaignsService campaignsService)
         {
             Model = new MainBindingModel();
-            AnimationModels.Add(Model);
+            AnimationModels.Insert(0, Model);
             Model.PropertyChanged += (s, e) =>
             {
                 if (e.PropertyName == nameof(IsMissions) || e.PropertyName == nameof(IsAchievements))

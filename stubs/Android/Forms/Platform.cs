@@ -1,7 +1,8 @@
 // Part of the Xamarin.Forms Android platform stand-in: the renderer of the app's MainPage. Every element
 // of the page gets a (stand-in) native view: it is marked platform-enabled, so that Xamarin.Forms lays
 // it out and measures it (NativeMeasure); lists get their items (ItemsViewAdapter). The page is laid
-// out at the screen's size and appears; a page replaced disappears. Nothing is drawn.
+// out at the screen's size and appears; a page replaced disappears; web views load their URL
+// (WebViewRenderer). Nothing is drawn.
 using System;
 using System.Linq;
 
@@ -68,6 +69,8 @@ namespace Xamarin.Forms.Platform.Android
                 visual.IsPlatformEnabled = true;
             if (element is ItemsView itemsView)
                 ItemsViewAdapter.Attach(itemsView);
+            if (element is WebView webView)
+                WebViewRenderer.Attach(webView);
         }
 
         private static void OnDescendantAdded(object sender, ElementEventArgs e)
@@ -79,6 +82,8 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (e.Element is ItemsView itemsView)
                 ItemsViewAdapter.Detach(itemsView);
+            if (e.Element is WebView webView)
+                WebViewRenderer.Detach(webView);
         }
     }
 }

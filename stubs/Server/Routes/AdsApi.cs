@@ -61,17 +61,33 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                     return Api.Json(new AdResponse { Status = AdRequestStatus.Failed, Message = "already completed", AdId = r.Ad.AdId, AdType = r.Ad.AdType });
                 r.Status = AdRequestStatus.Completed;
                 u.AdsUsed[r.Ad.AdId] = u.AdsUsed.GetValueOrDefault(r.Ad.AdId) + 1;
-                return Api.Json(new AdResponse { Status = AdRequestStatus.Completed, Message = "OK", AdId = r.Ad.AdId, AdType = r.Ad.AdType, Payload = Reward(s, u, r) });
+                return Api.Json(new AdResponse { Status = AdRequestStatus.Completed, Message = "OK", AdId = r.Ad.AdId, AdType = RewardOf(r.Ad.AdType), Payload = Reward(s, u, r) });
             }
         }
+
+        /// <summary>
+        /// The reward an ad of the catalogue grants, named as the app reads a completed ad's payload:
+        /// the catalogue names some ads after the screen that offers them (a training unlock, a pack's
+        /// instant open, a mission skip, the winnings video).
+        /// </summary>
+        private static AdType RewardOf(AdType type) => type switch
+        {
+            AdType.ContestRewardBoost or AdType.Video => AdType.Multiplier,
+            AdType.Opening_Pack => AdType.PackCardsIncrease,
+            AdType.VContestOpenContest => AdType.TrainingCooldownSkip,
+            AdType.PackOpeningTimerSkip or AdType.BoosterOpeningTimerSkip => AdType.PackOpeningCooldown,
+            AdType.FreePackOpeningTimerSkip or AdType.PackOpeningInstant => AdType.FreePackOpeningCooldown,
+            AdType.MinigameMission => AdType.FreeActiveMissionRefresh,
+            _ => type
+        };
 
         /// <summary>Hands over the ad's reward; the reference id names what it applies to.</summary>
         private static string Reward(State s, User u, AdRequest r)
         {
             object payload = null;
-            switch (r.Ad.AdType)
+            switch (RewardOf(r.Ad.AdType))
             {
-                case AdType.ContestRewardBoost:
+                case AdType.Multiplier:
                     var entry = s.Request(r.ReferenceId);
                     payload = new ContestRewardMultiplierResponse
                     {
@@ -95,18 +111,19 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                         use.Value.CooldownUntil = null;
                     payload = new TrainingCooldownSkipResponse { ContestTypeId = r.ReferenceId };
                     break;
-                case AdType.PackOpeningTimerSkip:
-                case AdType.FreePackOpeningTimerSkip:
+                case AdType.PackOpeningCooldown:
+                case AdType.FreePackOpeningCooldown:
                     var pack = u.PackInventory.FirstOrDefault(p => p.Id == r.ReferenceId);
                     if (pack != null)
                         pack.UnlockDate = null;
-                    payload = new PackOpeningTimerSkipResponse { PackId = r.ReferenceId, IsFreePack = r.Ad.AdType == AdType.FreePackOpeningTimerSkip };
+                    payload = new PackOpeningTimerSkipResponse { PackId = r.ReferenceId, IsFreePack = RewardOf(r.Ad.AdType) == AdType.FreePackOpeningCooldown };
                     break;
                 case AdType.FreeDiamonds:
                 case AdType.FreeCoins:
                     var diamonds = r.Ad.AdType == AdType.FreeDiamonds;
                     s.Grant(u, diamonds ? PrizeType.Hc : PrizeType.Sc, r.Ad.Amount ?? 0);
-                    payload = new FreeCurrencyResponse { CurrencyPackId = r.Ad.AdId, CurrencyTypeId = (long)(diamonds ? Currency.Diamond : Currency.Coin), Amount = r.Ad.Amount ?? 0 };
+                    // The shop's ad tile stands for a shop pack: its id is the reference.
+                    payload = new FreeCurrencyResponse { CurrencyPackId = r.ReferenceId, CurrencyTypeId = (long)(diamonds ? Currency.Diamond : Currency.Coin), Amount = r.Ad.Amount ?? 0 };
                     break;
                 case AdType.FreeActiveMissionRefresh:
                     var mission = u.Missions.FirstOrDefault(m => m.Dto.Id == r.ReferenceId && m.Dto.State == MissionStates.Active);

@@ -31,7 +31,11 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                 var claim = await Api.Read<ClaimRequest>(request);
                 return CoreApi.WithUser(s, claim?.UserId, u =>
                 {
-                    var collectible = s.Seed.Collectibles.FirstOrDefault(c => c.CollectibleInstanceId == claim.CollectibleInstanceId);
+                    // The app names no collectible (the claim follows a mission reward): the one
+                    // reserved for the user is meant.
+                    var collectible = s.Seed.Collectibles.FirstOrDefault(c => claim.CollectibleInstanceId == 0
+                        ? s.CollectibleReservations.TryGetValue(c.CollectibleInstanceId, out var by) && by == u.Id && c.Status == CollectibleStatus.Reserved
+                        : c.CollectibleInstanceId == claim.CollectibleInstanceId);
                     if (collectible == null || collectible.Status != CollectibleStatus.Reserved
                         || !s.CollectibleReservations.TryGetValue(collectible.CollectibleInstanceId, out var owner) || owner != u.Id
                         || string.IsNullOrWhiteSpace(claim.UserWalletAddress))
@@ -39,6 +43,8 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                     collectible.Status = CollectibleStatus.Claimed;
                     var received = JsonConvert.DeserializeObject<ReceivedCollectibleDto>(JsonConvert.SerializeObject(collectible));
                     received.TransactionHash = "0x" + Convert.ToHexString(RandomNumberGenerator.GetBytes(32)).ToLowerInvariant();
+                    // Minted to the wallet at once: the user's copy has its receipt.
+                    received.Status = CollectibleStatus.MintedInAssetFolder;
                     received.ReceivedDate = DateTime.UtcNow;
                     u.ReceivedCollectibles.Add(received);
                     return Api.Json(collectible);

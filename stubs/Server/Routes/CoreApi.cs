@@ -325,7 +325,7 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                 var dto = await Api.Read<InitiateBundlePurchaseDto>(request);
                 return WithUser(s, dto?.UserId, u =>
                 {
-                    var bundle = s.UserBundles.TryGetValue(dto.UserBundleId, out var b) && b.UserId == u.Id && b.Status != PurchaseStatus.Completed ? b : null;
+                    var bundle = s.UserBundles.TryGetValue(dto.UserBundleId, out var b) && b.UserId == u.Id && b.Status != PurchaseStatus.Redeemed ? b : null;
                     if (bundle == null)
                         return Api.Json(new InitiateBundlePurchaseResult { Succeeded = false });
                     var purchase = new Purchase { Id = s.NextId(), UserId = u.Id, UserBundleId = bundle.Id, Status = PurchaseStatus.Initiated };
@@ -346,10 +346,11 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                     // A bundle that costs money completes only with a receipt from the store.
                     var paid = bundle.GroupBundle.Bundle.IsFree || s.TakeReceipt(dto.PurchaseExternalId);
                     purchase.Status = paid ? PurchaseStatus.Completed : PurchaseStatus.Failed;
-                    bundle.Status = purchase.Status;
-                    var prizes = paid
-                        ? JsonConvert.DeserializeObject<List<PrizeContent>>(bundle.GroupBundle.Bundle.Content).SelectMany(c => s.Grant(u, c.PrizeType, c.Quantity)).ToList()
-                        : new List<PrizeWinningResultDto>();
+                    // A paid bundle's content is handed over at once: the app shows it as purchased.
+                    bundle.Status = paid ? PurchaseStatus.Redeemed : PurchaseStatus.Failed;
+                    var prizes = !paid ? new List<PrizeWinningResultDto>()
+                        : bundle.GroupBundle.Bundle.Type == BundleType.PlayerUpgrade ? RaiseLevel(s, u, JsonConvert.DeserializeObject<PlayerUpgradeContent>(bundle.Content))
+                        : JsonConvert.DeserializeObject<List<PrizeContent>>(bundle.Content).SelectMany(c => s.Grant(u, c.PrizeType, c.Quantity)).ToList();
                     return Api.Json(new CompleteBundlePurchaseResult { Succeeded = paid, Prizes = prizes });
                 });
             });
@@ -394,6 +395,33 @@ namespace Talvoto.BeatMyTeam.Server.Routes
             return true;
         }
 
+        /// <summary>A player upgrade offers the next level of the user's first card that has one; null when none has.</summary>
+        private static string UpgradeContent(State s, User u)
+        {
+            var item = u.Inventory.FirstOrDefault(p => s.NextLevel(p) != null);
+            if (item == null)
+                return null;
+            var next = s.NextLevel(item);
+            return JsonConvert.SerializeObject(new PlayerUpgradeContent
+            {
+                Id = item.Id, OptaId = item.Person.ExternalId, Name = item.Person.Name, InventoryPerson = JsonConvert.SerializeObject(item),
+                UpgradeLevel = (PlayerLevel)((int)item.Level + 1), UpgradeRequiredCoins = next.Coins, UpgradeRequiredCopies = next.Copies,
+                UpgradeLevelMinGoalPoints = next.MinGp, UpgradeLevelMaxGoalPoints = next.MaxGp
+            });
+        }
+
+        /// <summary>A bought player upgrade raises the card to the offered level, with no coins or copies spent.</summary>
+        private static List<PrizeWinningResultDto> RaiseLevel(State s, User u, PlayerUpgradeContent content)
+        {
+            var item = u.Inventory.FirstOrDefault(p => p.Id == content.Id);
+            if (item != null && item.Level < (InventoryPersonLevel)(int)content.UpgradeLevel)
+            {
+                item.Level = (InventoryPersonLevel)(int)content.UpgradeLevel;
+                s.RefreshUpgrade(item);
+            }
+            return new List<PrizeWinningResultDto>();
+        }
+
         /// <summary>The bundle groups on offer now, each with the user's own bundle entries.</summary>
         private static List<UserBundleGroupDto> BundleGroups(State s, User u)
         {
@@ -405,10 +433,15 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                 var groupId = held.FirstOrDefault()?.UserBundleGroupId ?? s.NextId();
                 foreach (var groupBundle in group.BundleGroupBundles.Where(gb => held.All(b => b.GroupBundle != gb)))
                 {
-                    var bundle = new UserBundle { Id = s.NextId(), UserId = u.Id, UserBundleGroupId = groupId, Group = group, GroupBundle = groupBundle };
+                    var content = groupBundle.Bundle.Type == BundleType.PlayerUpgrade ? UpgradeContent(s, u) : groupBundle.Bundle.Content;
+                    if (content == null)
+                        continue;
+                    var bundle = new UserBundle { Id = s.NextId(), UserId = u.Id, UserBundleGroupId = groupId, Group = group, GroupBundle = groupBundle, Content = content };
                     s.UserBundles[bundle.Id] = bundle;
                     held.Add(bundle);
                 }
+                if (held.Count == 0)
+                    continue;
                 if (!u.BundleGroupsSeen.ContainsKey(group.Id))
                     u.BundleGroupsSeen[group.Id] = now;
                 groups.Add(new UserBundleGroupDto
@@ -417,7 +450,7 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                     UserBundles = held.Select(b => new UserBundleDto
                     {
                         Id = b.Id, UserBundleGroupId = groupId, BundleGroupBundleId = b.GroupBundle.Id, BundleGroupBundle = b.GroupBundle,
-                        BundleContent = b.GroupBundle.Bundle.Content, PurchaseStatus = b.Status
+                        BundleContent = b.Content, PurchaseStatus = b.Status
                     }).ToList()
                 });
             }
