@@ -205,8 +205,8 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
         }
 
         /// <summary>
-        /// What a finger on the element does: a tap on a span of its text that takes taps; else the
-        /// first of the element and its ancestors that takes the touch: a button clicks, a tap
+        /// What a finger on the element does: a tap on a span of its text that takes taps; else a
+        /// view laid over it that takes taps; else the first of the element and its ancestors that takes the touch: a button clicks, a tap
         /// gesture (Xamarin.Forms' or MR.Gestures') fires, a switch or check box toggles, a list item
         /// is selected. A disabled button, switch or check box takes the touch and does nothing;
         /// any other disabled element lets it through to its ancestors.
@@ -221,6 +221,15 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
                     span.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(label);
                     return true;
                 }
+            }
+
+            // A later sibling that overlaps the element's centre lies on top of it and takes the
+            // finger first (a transparent tap area laid over a row).
+            var cover = Covering(element);
+            if (cover != null)
+            {
+                cover.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(cover);
+                return true;
             }
 
             for (var current = element; current != null && !(current is Page); current = current.Parent)
@@ -265,6 +274,36 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The topmost view that takes taps among the later siblings (in a Grid, AbsoluteLayout or
+        /// RelativeLayout) of the element or of an ancestor, laid over the element's centre; null
+        /// when none is.
+        /// </summary>
+        private static View Covering(Element element)
+        {
+            if (!(element is VisualElement visual))
+                return null;
+
+            double x = visual.Width / 2, y = visual.Height / 2;
+            for (var current = visual; current.Parent is VisualElement parent && !(parent is Page); current = parent)
+            {
+                x += current.X + current.TranslationX;
+                y += current.Y + current.TranslationY;
+                if (!(parent is Grid || parent is AbsoluteLayout || parent is RelativeLayout))
+                    continue;
+
+                var siblings = ((IElementController)parent).LogicalChildren.ToList();
+                for (var i = siblings.Count - 1; i > siblings.IndexOf(current); i--)
+                {
+                    if (siblings[i] is View view && view.IsVisible && view.Opacity > 0 && view.IsEnabled && !view.InputTransparent
+                        && view.Bounds.Contains(x, y) && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                        return view;
+                }
+            }
+
+            return null;
         }
 
         private static void Select(SelectableItemsView list, object item)

@@ -301,7 +301,7 @@ namespace Talvoto.BeatMyTeam.Server
                 copy.UserId = u.Id;
                 u.Notifications.Add(copy);
             }
-            u.Preferences = Enum.GetValues<NotificationType>()
+            u.Preferences = Enum.GetValues<NotificationType>().Distinct()
                 .Select(t => new NotificationPreferenceDto { NotificationTypeId = t, State = true, PrefTypeId = (long)t, UserId = u.Id })
                 .ToList();
         }

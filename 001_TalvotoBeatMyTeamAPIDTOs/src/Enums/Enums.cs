@@ -175,7 +175,6 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Enums
         PlatinumCup = 41,
         DiamondCup = 42,
         ChampionsCup = 43,
-        RookieI = 44,
         ONE = 45,
         HALL_OF_FAME = 46
     }
@@ -189,8 +188,7 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Enums
     /// Leagues per competition style
     /// </summary>
     public enum LeagueLevel { Rookie = 1, Striker = 2, Bronze = 3, Silver = 4, Gold = 5, Pro = 6, HallOfFame = 7,
-        Platinum = 8, Diamond = 9, Master = 10, GrandMaster = 11, Elite = 12, Winning = 13,
-        BRONZE = Bronze, SILVER = Silver, GOLD = Gold, PLATINUM = Platinum, DIAMOND = Diamond, MASTER = Master, GRANDMASTER = GrandMaster, }
+        Platinum = 8, Diamond = 9, Master = 10, GrandMaster = 11, Elite = 12, Winning = 13, }
 
     /// <summary>
     /// A way of signing in: the login screen enables one button per provider listed in the app's

@@ -86,7 +86,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         }
 
         /// <summary>
-        /// The cache of followed users is updated only when the server accepts the change.
+        /// The cache of followed users is updated only when the server accepts the change; the
+        /// friends boards (division leaderboard, contest) then reload.
         /// </summary>
         private async Task ToggleFollow()
         {
@@ -101,6 +102,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                         await _friendsCachingService.RemoveFollowingCache(Model.Id);
                         Model.IsFollow = false;
                         Model.Followers--;
+                        MessagingCenter.Send<object, long>(this, MessagingEvents.UnfollowedUser, Model.Id);
                     }
                 }
                 else if (await _friendsService.Follow(Settings.UserInfo.Id, Model.Id))
@@ -108,6 +110,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     await _friendsCachingService.AddToFollowingCache(Model.Id);
                     Model.IsFollow = true;
                     Model.Followers++;
+                    MessagingCenter.Send<object, long>(this, MessagingEvents.FollowedUser, Model.Id);
                 }
             }
             catch (Exception e)

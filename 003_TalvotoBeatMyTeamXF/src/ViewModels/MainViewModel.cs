@@ -165,7 +165,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
             // Leaderboards stay locked while the user is in the lowest division shown here; the
             // navigation methods read this flag.
-            Model.LeadeboardDisabled = Settings.UserInfo.DivisionLevel == DivisionLevel.RookieI;
+            Model.LeadeboardDisabled = Settings.UserInfo.DivisionLevel == DivisionLevel.Rookie;
 
             SetFuseCardIsActive();
             SetCardBattleIsActive();

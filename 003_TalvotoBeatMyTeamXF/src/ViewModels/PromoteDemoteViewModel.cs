@@ -82,9 +82,9 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             var notificationType = ((NotificationType)notificationTypeId);
             switch (notificationType)
             {
-                case NotificationType.D:
+                case NotificationType.UserDemoted:
                     return Translations.Get("YOU'VE BEEN DEMOTED");
-                case NotificationType.H:
+                case NotificationType.NewsNotification:
                     return Translations.Get("ANNOUNCEMENT");
                 default:
                 {
@@ -158,12 +158,12 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         {
             try
             {
-                // Only R, D and H items are claimed. The synthetic tiers item keeps its default
-                // type id and is skipped unless that id matches one of these.
+                // Only promotion, demotion and announcement items are claimed. The synthetic tiers
+                // item keeps its default type id and is skipped unless that id matches one of these.
                 var items = Model.Items?.Where(x =>
-                        x.NotificationTypeId == (long)NotificationType.R ||
-                        x.NotificationTypeId == (long)NotificationType.D ||
-                        x.NotificationTypeId == (long)NotificationType.H);
+                        x.NotificationTypeId == (long)NotificationType.UserPromoted ||
+                        x.NotificationTypeId == (long)NotificationType.UserDemoted ||
+                        x.NotificationTypeId == (long)NotificationType.NewsNotification);
 
                 if (items != null)
                 {
@@ -217,7 +217,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 }
                 else
                 {
-                    if (obj.Items.Where(p=>p.NotificationTypeId == (long)NotificationType.R).Any())
+                    if (obj.Items.Where(p=>p.NotificationTypeId == (long)NotificationType.UserPromoted).Any())
                     {
                         if (!obj.Items.Where(p => p.IsTiers).Any())
                         {
@@ -239,11 +239,11 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 {
                     // Promotion takes precedence, so confetti shows for a mixed promotion and
                     // demotion set. With neither type present the flag is left unchanged.
-                    if (Model.Items.Where(p => p.NotificationTypeId == (long)NotificationType.R).Any())
+                    if (Model.Items.Where(p => p.NotificationTypeId == (long)NotificationType.UserPromoted).Any())
                     {
                         Model.IsConfettiVisible = true; 
                     }
-                    else if (Model.Items.Where(p => p.NotificationTypeId == (long)NotificationType.D).Any())
+                    else if (Model.Items.Where(p => p.NotificationTypeId == (long)NotificationType.UserDemoted).Any())
                     {
                         Model.IsConfettiVisible = false;
                     }
@@ -282,7 +282,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                             Id = item.NotificationId,
                             IsModal = true,
                             Title = GetTitle(item.NotificationTypeId, item.ReachedDivisionLevelId),
-                            Message = (NotificationType)item.NotificationTypeId != NotificationType.H
+                            Message = (NotificationType)item.NotificationTypeId != NotificationType.NewsNotification
                                 ? string.Format(Translations.Get(((NotificationType)item.NotificationTypeId).ToString()),
                                     Messageparams)
                                 : Messageparams[0],
@@ -342,7 +342,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 }
 
                 // At most one tiers slide is added, and it goes last.
-                if (result.Where(p => p.NotificationTypeId == (long)NotificationType.D).Any() &&
+                if (result.Where(p => p.NotificationTypeId == (long)NotificationType.UserDemoted).Any() &&
                     !result.Where(p => p.IsTiers).Any())
                 {
                     result.Add(new NotificationItemBindingModel

@@ -3,9 +3,11 @@ using Talvoto.BeatMyTeam.XF.Views.Components;
 using Prism.Mvvm;
 using System;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DivisionLeaderboard : ContentView
     {
         private DivisionLeaderboardViewModel BContext => BindingContext as DivisionLeaderboardViewModel;

@@ -273,7 +273,8 @@ namespace Talvoto.BeatMyTeam.Server.Routes
             g.MapGet("Notifications/User/{userId:long}/Take/{pageSize:int}/Skip/{skip:int}", (long userId, int pageSize, int skip) => WithUser(s, userId, u =>
                 Api.Json(u.Notifications.OrderByDescending(n => n.CreatedDate).Skip(skip).Take(pageSize).ToList())));
             g.MapGet("Notifications/Promotion/User/{userId:long}", (long userId) => WithUser(s, userId, u =>
-                Api.Json(u.Notifications.Where(n => !n.IsRead && (n.NotificationTypeId == (long)NotificationType.UserPromoted || n.NotificationTypeId == (long)NotificationType.UserDemoted)).ToList())));
+                Api.Json(u.Notifications.Where(n => !n.IsRead && (n.NotificationTypeId == (long)NotificationType.UserPromoted || n.NotificationTypeId == (long)NotificationType.UserDemoted
+                    || n.NotificationTypeId == (long)NotificationType.NewsNotification)).ToList())));
             g.MapGet("Notifications/Preferences/User/{userId:long}", (long userId) => WithUser(s, userId, u => Api.Json(u.Preferences)));
             g.MapPut("Notifications/Preferences/User/{userId:long}", async (HttpRequest request, long userId) =>
             {

@@ -30,10 +30,7 @@ namespace Talvoto.BeatMyTeam.API.DTOs.CoreService.Enums
         Demote = UserDemoted,
         Demotion = UserDemoted,
         JoinedForFree = 21,
-        NewsNotification = 22,
-        R = 23,
-        D = 24,
-        H = 25
+        NewsNotification = 22
     }
 
     /// <summary>

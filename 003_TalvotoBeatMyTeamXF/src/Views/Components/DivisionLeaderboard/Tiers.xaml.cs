@@ -36,45 +36,45 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard
                 // Levels with no case keep the arrow at its XAML position.
                 switch(Helpers.Settings.UserInfo.LeagueLevel)
                 {
-                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.BRONZE:
+                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.Rookie:
                         arrow.TranslationX = Converter.ToScreenWidth(-2.0f);
                         arrow.TranslationY = Converter.ToScreenWidth(40.0f);
                         break;
 
-                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.SILVER:
+                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.Striker:
                         arrow.TranslationX = Converter.ToScreenWidth(11.0f);
                         arrow.TranslationY = Converter.ToScreenWidth(35.0f);
                         break;
 
-                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.GOLD:
+                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.Bronze:
                         arrow.TranslationX = Converter.ToScreenWidth(24.5f);
                         arrow.TranslationY = Converter.ToScreenWidth(30.0f);
                         break;
 
-                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.PLATINUM:
+                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.Silver:
                         arrow.TranslationX = Converter.ToScreenWidth(38.0f);
                         arrow.TranslationY = Converter.ToScreenWidth(25.0f);
                         break;
 
-                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.DIAMOND:
+                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.Gold:
                         arrow.TranslationX = Converter.ToScreenWidth(51.0f);
                         arrow.TranslationY = Converter.ToScreenWidth(20.0f);
                         break;
 
-                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.MASTER:
+                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.Pro:
                         arrow.TranslationX = Converter.ToScreenWidth(64.5f);
                         arrow.TranslationY = Converter.ToScreenWidth(10.0f);
                         break;
 
-                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.GRANDMASTER:
+                    case Talvoto.BeatMyTeam.API.DTOs.Enums.LeagueLevel.HallOfFame:
                         arrow.TranslationX = Converter.ToScreenWidth(78.0f);
                         arrow.TranslationY = Converter.ToScreenWidth(0.0f);
                         youAreHere.TranslationX = Converter.ToScreenWidth(-4.0f);
                         break;
                 }
 
-                // This assumes BRONZE is 1 and that the bars in flex follow enum order. For
-                // example, GOLD highlights the third bar. An out-of-range level throws here and
+                // This assumes Rookie is 1 and that the bars in flex follow enum order. For
+                // example, Bronze highlights the third bar. An out-of-range level throws here and
                 // ends in the catch block.
                 var frameLevel = (flex.Children[(int)Helpers.Settings.UserInfo.LeagueLevel - 1] as Grid).Children[0] as Frame;
                 frameLevel.Background = new LinearGradientBrush()
@@ -87,7 +87,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard
                 };
 
                 // These leagues have no divisions.
-                if(Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.BRONZE || Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.MASTER || Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.GRANDMASTER)
+                if(Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.Rookie || Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.Pro || Helpers.Settings.UserInfo.LeagueLevel == LeagueLevel.HallOfFame)
                 {
                     divisionGrid.IsVisible = false;
                 }
