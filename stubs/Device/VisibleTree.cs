@@ -169,12 +169,17 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
         }
 
         /// <summary>
-        /// The file an image view shows (Image, CachedImage and the like: a "Source" ImageSource).
+        /// The file an image view shows (Image, CachedImage and the like: a "Source" ImageSource;
+        /// an animation view: its "Animation" file).
         /// </summary>
         private static string ImageName(Element element)
         {
             if (element is Button)
                 return null;
+
+            // An animation view (Lottie) shows its animation file.
+            if (element.GetType().GetProperty("Animation")?.GetValue(element) is string animation)
+                return animation;
 
             switch (element.GetType().GetProperty("Source")?.GetValue(element))
             {

@@ -54,7 +54,6 @@ namespace Talvoto.BeatMyTeam.Server
         public int DailyMissionSkips { get; set; }
         public List<ShopCoinPackDto> CoinPacks { get; set; }
         public List<ShopDiamondPackDto> DiamondPacks { get; set; }
-        public int CoinsPerDiamond { get; set; }
         public int ChangeFavoriteCompetitionAmount { get; set; }
         public List<BundleGroupDto> BundleGroups { get; set; }
         public List<NotificationDto> Notifications { get; set; }
@@ -629,18 +628,19 @@ namespace Talvoto.BeatMyTeam.Server
         };
 
         /// <summary>
-        /// The user's missions of each asked length, topped up from the seed's templates to the
-        /// asked number, and those of the other lengths. A claimed daily keeps its place until the
-        /// day ends; other claimed or skipped missions make room for new ones.
+        /// The user's missions, each asked length topped up from the seed's templates to the asked
+        /// number (the desired state); the answer holds every length the user has, as the app
+        /// reloads one length and keeps the others from it. A claimed daily keeps its place until
+        /// the day ends; other claimed or skipped missions make room for new ones.
         /// </summary>
         public List<MissionDto> ActiveMissions(User u, Dictionary<MissionLengths, int> desired)
         {
             u.Missions.RemoveAll(m => m.Dto.Mission.MissionLength == MissionLengths.Daily && m.Day != Today);
-            var list = new List<MissionDto>();
+            bool Held(UserMission m) => m.Dto.State != MissionStates.Abondoned
+                                        && (m.Dto.State != MissionStates.Claimed || m.Dto.Mission.MissionLength == MissionLengths.Daily);
             foreach (var (length, count) in desired)
             {
-                var held = u.Missions.Where(m => m.Dto.Mission.MissionLength == length && m.Dto.State != MissionStates.Abondoned
-                                                 && (m.Dto.State != MissionStates.Claimed || length == MissionLengths.Daily)).ToList();
+                var held = u.Missions.Where(m => m.Dto.Mission.MissionLength == length && Held(m)).ToList();
                 var usedTemplates = u.Missions.Where(m => m.Dto.State != MissionStates.Abondoned || m.Day == Today).Select(m => m.TemplateId).ToHashSet();
                 foreach (var template in Seed.Missions.Where(t => t.Mission.MissionLength == length && !usedTemplates.Contains(t.Id)))
                 {
@@ -650,13 +650,8 @@ namespace Talvoto.BeatMyTeam.Server
                     u.Missions.Add(mission);
                     held.Add(mission);
                 }
-                list.AddRange(held.Select(m => m.Dto));
             }
-            // The held missions of the lengths not asked come along as they are: after a claim the
-            // app asks for that one length and takes the answer as its whole list.
-            list.AddRange(u.Missions.Where(m => !desired.ContainsKey(m.Dto.Mission.MissionLength) && m.Dto.State != MissionStates.Abondoned
-                                                && (m.Dto.State != MissionStates.Claimed || m.Dto.Mission.MissionLength == MissionLengths.Daily)).Select(m => m.Dto));
-            return list;
+            return u.Missions.Where(Held).Select(m => m.Dto).ToList();
         }
 
         /// <summary>Moves the user's active missions of this type on; tells the mission hub.</summary>

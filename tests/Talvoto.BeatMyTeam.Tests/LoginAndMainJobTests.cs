@@ -128,6 +128,9 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void MainHub_ShowsTheAccountFromTheServer_AndItsButtonsOpenTheirScreens()
         {
+            // Other tests open the demo's packs; the hub shows one to open.
+            lock (State.Sync)
+                State.AddPack(State.Users.Values.Single(u => u.Email == DemoEmail), State.Seed.PrizePacks[API.DTOs.CoreService.PrizeType.TopPack]);
             var phone = StartFresh();
             try
             {

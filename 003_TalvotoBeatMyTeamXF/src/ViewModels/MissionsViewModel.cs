@@ -451,7 +451,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 case RewardTypes.HardCurrency:
                     return new MissionRewardBindingModel
                     {
-                        ImageUrl = "mission_coin",
+                        ImageUrl = "mission_diamond",
                         Quantity = md.Reward.Quantity,
                         RewardType = md.Reward.RewardType,
                         PrizeTypeName = md.Reward.RewardDescription,
@@ -461,7 +461,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 case RewardTypes.SoftCurrency:
                     return new MissionRewardBindingModel
                     {
-                        ImageUrl = "mission_diamond",
+                        ImageUrl = "mission_coin",
                         Quantity = md.Reward.Quantity,
                         RewardType = md.Reward.RewardType,
                         PrizeTypeName = md.Reward.RewardDescription,

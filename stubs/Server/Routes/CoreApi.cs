@@ -379,8 +379,11 @@ namespace Talvoto.BeatMyTeam.Server.Routes
 
         private static IResult OpenPack(State s, User u, InventoryPackDto item, OpenPackDto dto)
         {
-            // A locked pack opens early for its unlock price.
-            if (item == null || (item.IsLocked && !s.Spend(u, 0, (int)(item.UnlockPrice ?? 0))))
+            // A locked pack opens early for its unlock price: for a timed pack, diamonds by the time
+            // left as the app shows it (0.95 * minutes^0.75, InventoryViewModel.SetPackUnlockTimer).
+            var price = item?.UnlockDate == null || item.Pack.Type == PackType.Nakkipaketti ? (int)(item?.UnlockPrice ?? 0)
+                : (int)Math.Round(0.95 * Math.Pow(Math.Max(0, (item.UnlockDate.Value - DateTime.UtcNow).TotalMinutes), 0.75));
+            if (item == null || (item.IsLocked && !s.Spend(u, 0, price)))
                 return Api.Json(new OpenPackResult { Status = OpenPackResult.OpenPackStatus.NotEnoughFunds, Cards = new List<CardDto>() });
             u.PackInventory.Remove(item);
             var cards = s.OpenPack(u, item.Pack, Pool(s, u, dto.CombinationId, dto.CompetitionId));

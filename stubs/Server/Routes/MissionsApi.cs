@@ -19,7 +19,8 @@ namespace Talvoto.BeatMyTeam.Server.Routes
             });
             g.MapPut("mission/user/{userId:long}/missions/{userMissionId:long}/state/{state:int}", (long userId, long userMissionId, int state) =>
                 CoreApi.WithUser(s, userId, u => Api.Done(s.SetMissionState(u, userMissionId, (MissionStates)state), "the mission cannot take that state")));
-            g.MapGet("mission/skipallowance/user/{userId:long}", (long userId) => CoreApi.WithUser(s, userId, u => Api.Json(s.SkipsLeft(u))));
+            // The app reads the allowance as the skips used today (MissionsViewModel: allowance left = its own count minus this).
+            g.MapGet("mission/skipallowance/user/{userId:long}", (long userId) => CoreApi.WithUser(s, userId, u => Api.Json(s.Seed.DailyMissionSkips - s.SkipsLeft(u))));
         }
     }
 }

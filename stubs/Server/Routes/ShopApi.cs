@@ -22,7 +22,8 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                 var dto = await Api.Read<BuyCoinsDto>(request);
                 return CoreApi.WithUser(s, dto?.UserId, u =>
                 {
-                    var diamonds = (Math.Max(0, dto.CoinAmount) + s.Seed.CoinsPerDiamond - 1) / s.Seed.CoinsPerDiamond;
+                    // Priced as the app shows it (Converter.ConvertCoinsToDiamonds: 0.6 * coins^0.7603).
+                    var diamonds = (int)(0.6 * Math.Pow(Math.Max(0, dto.CoinAmount), 0.7603));
                     var bought = s.Spend(u, 0, diamonds);
                     if (bought)
                         s.Earn(u, dto.CoinAmount, 0);

@@ -2,9 +2,11 @@ using Lottie.Forms;
 using System;
 using System.ComponentModel;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace Talvoto.BeatMyTeam.XF.Views.Popups
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DailyMissions : ContentView, IDisposable
     {
         public DailyMissions()

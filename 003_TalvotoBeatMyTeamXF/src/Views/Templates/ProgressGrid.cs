@@ -18,8 +18,10 @@ namespace Talvoto.BeatMyTeam.XF.Views.Templates
 
         public ProgressGrid()
         {
-            Children.Add(new CachedImage { Source = "progressbar", Aspect = Aspect.Fill });
+            // The fill exists before the first child is added: adding a child lays the grid out,
+            // which sizes the fill.
             bar = new CachedImage { Source = "achievements_progress_bar", Aspect = Aspect.Fill, HorizontalOptions = LayoutOptions.Start, WidthRequest = 0 };
+            Children.Add(new CachedImage { Source = "progressbar", Aspect = Aspect.Fill });
             Children.Add(bar);
         }
 
