@@ -5,7 +5,8 @@
 // the item at its position). Layouts that show nothing themselves are left out of the print, their
 // children kept. A finger hits the topmost element: among children that overlap (Grid, AbsoluteLayout,
 // RelativeLayout) the later one is found first; an element whose whole text is the one asked for is
-// found before one whose text only holds it.
+// found before one whose text only holds it. An element that shows nothing (an overlay that takes taps)
+// is found by its whole x:Name. "TEXT#N" picks the Nth of several elements that show TEXT.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +34,15 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
 
         public static bool Tap(Page page, string text)
         {
+            // "TEXT#N": the Nth element (from 1, in the order the screen prints them) whose whole
+            // text is TEXT, where several show the same text.
+            var hash = text.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(text.Substring(hash + 1), out var nth) && nth > 0)
+            {
+                var same = Walk(page, false).Select(v => v.Element).Where(e => Matches(e, text.Substring(0, hash), true)).ToList();
+                return nth <= same.Count && Touch(same[nth - 1], text.Substring(0, hash));
+            }
+
             // A text that is the whole label wins over one that only holds it ("LOGIN", not
             // "Google_Login").
             var visible = Walk(page, true).Select(v => v.Element).ToList();
@@ -91,6 +101,8 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
             var line = Describe(element);
             if (line != null)
                 found.Add(new Visible { Element = element, Line = line, Depth = depth++ });
+            else if (topmostFirst && element.StyleId != null && (element as View)?.GestureRecognizers.Count > 0)
+                found.Add(new Visible { Element = element, Depth = depth });
 
             if (element is Label || element is Button || element is InputView)
                 return;
@@ -206,7 +218,7 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
                     return true;
             }
 
-            return matches(ImageName(element)) || matches(element.AutomationId);
+            return matches(ImageName(element)) || matches(element.AutomationId) || (whole && matches(element.StyleId));
         }
 
         /// <summary>

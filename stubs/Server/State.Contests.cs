@@ -113,11 +113,19 @@ namespace Talvoto.BeatMyTeam.Server
         {
             Weeks = Seed.GameWeeks;
             foreach (var week in Weeks)
+            {
+                // The app counts a week's days from Monday (today's index from DayOfWeek): the
+                // seeded weeks move to their nearest Monday.
+                var offset = ((int)week.StartDate.DayOfWeek + 6) % 7;
+                offset = offset > 3 ? offset - 7 : offset;
+                week.StartDate = week.StartDate.AddDays(-offset);
+                week.EndDate = week.EndDate.AddDays(-offset);
                 for (var i = 0; i < (week.EndDate - week.StartDate).Days; i++)
                 {
                     var start = week.StartDate.AddDays(i);
                     Days.Add(new GameDayDto { Id = week.Id * 100 + i + 1, Number = i + 1, Name = start.DayOfWeek.ToString(), StartDate = start, EndDate = start.AddDays(1), GameWeek = week });
                 }
+            }
 
             foreach (var c in Seed.Combinations)
             {
@@ -397,7 +405,7 @@ namespace Talvoto.BeatMyTeam.Server
                     InventoryCardId = card.InventoryPersonId, CardDeckId = card.Id, PlayerId = person.Id, PlayerName = person.Name,
                     PlayerPosition = person.Position.ToString(), PlayerPositionId = (long)person.Position, PlayerImageUrl = null,
                     PlayerTeamId = team.Id, PlayerTeamName = team.Name, PlayerLeagueId = competition.Id, PlayerLeagueName = competition.Name,
-                    PlayerLevel = (item?.Level ?? InventoryPersonLevel.Level1).ToString(), PlayerGp = card.Gp, PlayerAvgScore = person.AverageGoals ?? 0,
+                    PlayerLevel = ((int)(item?.Level ?? InventoryPersonLevel.Level1)).ToString(), PlayerGp = card.Gp, PlayerAvgScore = person.AverageGoals ?? 0,
                     CardCount = item?.Copies ?? 0, NextLevelRequirement = item?.UpgradeRequiredCopies ?? 0,
                     Rarity = (person.Rarity ?? PersonRarity.Common).ToString(), Coach = card.Coach, Captain = card.Captain,
                     OnFire = person.IsOnFire ?? false

@@ -87,7 +87,9 @@ namespace Talvoto.BeatMyTeam.API.DTOs.Enums
     /// </summary>
     public enum CombinationStatus { Scheduled = 1, Starting = 2, Started = 3, Ended = 4, Cancelled = 5, NotSet = 0,
         NoCombination = 6, NotExist = 7, Creating = 8, Published = 9, Opened = 10, Pending = 11, Filling = 12, Filled = 13,
-        SettingUp = 14, Submitted = 15, Upcoming = 16, Active = 17, Ongoing = 18, Closed = 19, Finished = 20 }
+        SettingUp = 14, Submitted = 15, Upcoming = 16, Active = 17, Finished = 20,
+        // The app's names for a running and a finished combination.
+        Ongoing = Started, Closed = Ended }
     /// <summary>
     /// Numbers are not contiguous: 1, 2 and 4 have no member, so a range check over 3 to 9 admits
     /// undefined values.

@@ -7,8 +7,8 @@ using Xamarin.Forms;
 namespace Talvoto.BeatMyTeam.XF.Converters
 {
     /// <summary>
-    /// Picks the deck slot view: locked for BalanceFinancing and HorizontalPriority, player card
-    /// for Priority.
+    /// Picks the deck slot view: locked for BalanceFinancing and HorizontalPriority (the binding
+    /// model's empty PlayerCard and locked Player slots), player card for Priority (Person).
     /// </summary>
     public class PersonDeckContentConverter : IValueConverter
     {
@@ -23,9 +23,12 @@ namespace Talvoto.BeatMyTeam.XF.Converters
             {
                 case CardType.BalanceFinancing:
                 case CardType.HorizontalPriority:
+                case CardType.PlayerCard:
+                case CardType.Player:
                     return new CardLocked();
 
                 case CardType.Priority:
+                case CardType.Person:
                     return new DeckPerson();
 
                 default:

@@ -47,9 +47,9 @@ namespace Talvoto.BeatMyTeam.XF.Enums
     public enum AdProviderType { Tapsell = 1 }
 
     /// <summary>
-    /// Compared with ContestTypeId.
+    /// Compared with ContestTypeId: the two training types, Flash and Rush (ContestType).
     /// </summary>
-    public enum ContestTypes { Standard = 1, Premium = 2 }
+    public enum ContestTypes { Standard = 2, Premium = 7 }
 
     public enum CollectiblesNetwork { Mumbai }
 

@@ -173,9 +173,11 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             // something else advances the step.
             case FTUESteps.AutoSelect:
                ThirdFlow = false;
+               // The tooltip page closes before the training starts: the training's page is
+               // navigated to when it starts, and a navigation is dropped while another runs.
+               await _navigationService.BackNavigate();
                MessagingCenter.Send(this, MessagingEvents.FTUEStartTraining);
                await _fTUEService.UpateFtueContestTooltipStatus(_userProfileService.CurrentProfile.UserId);
-               await _navigationService.BackNavigate();
                break;
             default:
                break;

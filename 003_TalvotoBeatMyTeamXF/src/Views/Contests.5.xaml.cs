@@ -84,15 +84,16 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 var dynamicTap = new TapGestureRecognizer();
                 dynamicTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(ContestBindingModel.DynamicTappedCommand));
                 dynamicButton.GestureRecognizers.Add(dynamicTap);
-                // While IsClaimed is true the whole button stack is disabled; when it turns false
-                // the trigger restores the previous IsEnabled value.
+                // IsClaimed is true while the prizes are still to claim (the menu count and the
+                // join card's pulse read it so): the trigger is not added, since it disabled the
+                // CLAIM WINNINGS button of each contest that has prizes to claim.
                 var claimed = new DataTrigger(typeof(StackLayout))
                 {
                     Binding = new Binding(nameof(ContestBindingModel.IsClaimed)),
                     Value = true
                 };
                 claimed.Setters.Add(new Setter { Property = VisualElement.IsEnabledProperty, Value = false });
-                dynamicButton.Triggers.Add(claimed);
+                // dynamicButton.Triggers.Add(claimed);
 
                 // Child order sets the vertical order of the card; date/time and position/medal
                 // are paired in horizontal rows.

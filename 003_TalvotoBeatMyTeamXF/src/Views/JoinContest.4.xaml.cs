@@ -26,21 +26,25 @@ namespace Talvoto.BeatMyTeam.XF.Views
         /// <returns>DataTemplate</returns>
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
-            // Only Empty, Photo and Locked get a template here; any other card type falls through
+            // Empty, Photo and Locked (the binding model's Player, CompetitionPlayer and LeaguePlayer)
+            // get a template here; any other card type falls through
             // to the null return below.
             var cardType = (item as ContestPersonBindingModel).CardType;
             switch (cardType)
             {
                 // Empty and Locked both show the locked card, so an empty slot looks the same as a
                 // locked one.
+                case CardType.Player:
                 case CardType.Empty: return new DataTemplate(() =>
                 {
                     return new CardLocked();
                 });
+                case CardType.CompetitionPlayer:
                 case CardType.Photo: return new DataTemplate(() =>
                 {
                     return new JoinPerson();
                 });
+                case CardType.LeaguePlayer:
                 case CardType.Locked: return new DataTemplate(() =>
                 {
                     return new CardLocked();
@@ -71,6 +75,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             {
                 case CardType.Empty:
                 case CardType.Locked:
+                case CardType.LeagueBooster:
                     return new DataTemplate(() =>
                     {
                         return new CardLocked();
@@ -79,6 +84,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 // chooses between them.
                 case CardType.Photo:
                 case CardType.Booster:
+                case CardType.CompetitionBooster:
                     // A manual booster (Automatic false) gets JoinBooster; an automatic one falls
                     // through to JoinAutoBooster.
                     if (!contestBoosterBindingModel.Automatic)
@@ -93,7 +99,8 @@ namespace Talvoto.BeatMyTeam.XF.Views
                         return new JoinAutoBooster();
                     });
             }
-            // Reached only for card types other than Empty, Locked, Photo and Booster.
+            // Reached only for card types other than Empty, Locked, Photo and Booster (and the binding
+            // model's LeagueBooster and CompetitionBooster).
             return null;
         }
     }

@@ -42,6 +42,12 @@ namespace Talvoto.BeatMyTeam.XF.Views
 			labelAwayTeamScore = new Span();
 			matchesList = new Grid();
 			homeList = new RepeatableStack();
+			// The card's own name scope, as compiled XAML gives it: MatchesExpandConverter and
+			// MatchesHideConverter find matchesGrid and matchesList by name.
+			Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+			Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+			nameScope.RegisterName("matchesGrid", matchesGrid);
+			nameScope.RegisterName("matchesList", matchesList);
 
 			SetValue(ViewModelLocator.AutowireViewModelProperty, (bool?)true);
 			SetBinding(AutomationIdProperty, new Binding("IsCollapse", converter: (IValueConverter)FindResource("MatchesExpandConverter"), converterParameter: content));
