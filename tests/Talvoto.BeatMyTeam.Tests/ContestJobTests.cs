@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.PhoneStandIn;
@@ -16,14 +14,9 @@ namespace Talvoto.BeatMyTeam.Tests
     /// stand-in.
     /// </summary>
     [Collection(GameServerFixture.Collection)]
-    public class ContestJobTests
+    public class ContestJobTests : PhoneJobTests
     {
-        private readonly GameServerFixture _fixture;
-        private readonly StringWriter _log = new StringWriter();
-
-        public ContestJobTests(GameServerFixture fixture) => _fixture = fixture;
-
-        private State State => _fixture.Server.State;
+        public ContestJobTests(GameServerFixture fixture) : base(fixture) { }
 
         // ---- J2: the guided first training, after the join guide ---------------------------------
 
@@ -302,48 +295,9 @@ namespace Talvoto.BeatMyTeam.Tests
 
         // ---- helpers ------------------------------------------------------------------------------
 
-        private Phone Start(bool fresh = false)
-        {
-            if (fresh)
-                PhoneFixture.UseFreshDataFolder();
-            var phone = new Phone(_log);
-            phone.Start();
-            return phone;
-        }
-
         private Phone Restart(Phone phone)
         {
             phone.Quit();
-            var restarted = Start();
-            Assert.True(restarted.WaitFor("SHOP", 60), _log + restarted.Screen());
-            CloseOffers(restarted);
-            return restarted;
-        }
-
-        /// <summary>
-        /// A new guest whose first run the server counts as done (its favourite competition set),
-        /// with cards of the competition's players if one is named: logged in once, then started
-        /// again with the stored guest profile.
-        /// </summary>
-        private Phone StartGuest(out User guest, long? playersOf = null)
-        {
-            var phone = Start(fresh: true);
-            try
-            {
-                Assert.True(phone.Tap("PLAY AS A GUEST"));
-                Assert.True(phone.WaitFor("PROCEED TO THE GAME", 60), _log + phone.Screen());
-                guest = NewestUser();
-            }
-            finally { phone.Quit(); }
-
-            lock (State.Sync)
-            {
-                guest.FtueCompleted = true;
-                guest.FavoriteCompetitionId = State.Competitions.Keys.First();
-            }
-            if (playersOf.HasValue)
-                GivePlayers(guest, playersOf.Value);
-
             var restarted = Start();
             Assert.True(restarted.WaitFor("SHOP", 60), _log + restarted.Screen());
             CloseOffers(restarted);
@@ -371,25 +325,6 @@ namespace Talvoto.BeatMyTeam.Tests
             Assert.True(phone.WaitFor("CLAIM WINNINGS", 30), _log + phone.Screen());
             phone.Wait(2);
             return phone;
-        }
-
-        /// <summary>Waits for the start-up's special offers and closes them with the back key.</summary>
-        private void CloseOffers(Phone phone)
-        {
-            if (Until(() => _log.ToString().Contains("page_visit {SpecialOffersPopup"), 15))
-            {
-                phone.Wait(2);
-                phone.Back();
-                phone.Wait(2);
-            }
-        }
-
-        /// <summary>Cards of the competition's players in the user's inventory.</summary>
-        private void GivePlayers(User user, long competitionId)
-        {
-            lock (State.Sync)
-                foreach (var person in State.PersonsOf(competitionId).Take(6).ToList())
-                    State.AddPerson(user, person);
         }
 
         /// <summary>The first real contest still to join, a while ahead.</summary>
@@ -424,24 +359,6 @@ namespace Talvoto.BeatMyTeam.Tests
             var lines = screen.Split('\n').Select(l => l.Trim()).ToList();
             var before = lines.Take(lines.FindIndex(l => l.StartsWith("\"Matches ("))).Count(l => l == "\"JOIN\"");
             return $"JOIN#{before + 1}";
-        }
-
-        private User NewestUser()
-        {
-            lock (State.Sync)
-                return State.Users.Values.OrderBy(u => u.Id).Last();
-        }
-
-        private static bool Until(Func<bool> condition, double seconds)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow >= deadline)
-                    return false;
-                Thread.Sleep(100);
-            }
-            return true;
         }
     }
 }

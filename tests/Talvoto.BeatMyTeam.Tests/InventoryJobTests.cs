@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Talvoto.BeatMyTeam.API.DTOs.Ads;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
@@ -16,16 +15,9 @@ namespace Talvoto.BeatMyTeam.Tests
     /// sets up on the server what it needs and reads the result back from the server's state.
     /// </summary>
     [Collection(GameServerFixture.Collection)]
-    public class InventoryJobTests
+    public class InventoryJobTests : PhoneJobTests
     {
-        private const long DemoUserId = 1;
-        private readonly GameServerFixture _fixture;
-        private readonly StringWriter _log = new StringWriter();
-
-        public InventoryJobTests(GameServerFixture fixture) => _fixture = fixture;
-
-        private State State => _fixture.Server.State;
-        private User Demo => State.Users[DemoUserId];
+        public InventoryJobTests(GameServerFixture fixture) : base(fixture) { }
 
         [Fact]
         public void Inventory_UpgradingAPlayerThenUpgradingAll_SpendsTheCoinsAndRaisesTheLevelsOnTheServer()
@@ -45,7 +37,7 @@ namespace Talvoto.BeatMyTeam.Tests
             var (levelOne, levelTwo) = (one.Level, two.Level);
             var priceOne = State.NextLevel(one).Coins;
             var coins = Demo.Coins;
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenInventory(phone);
@@ -98,7 +90,7 @@ namespace Talvoto.BeatMyTeam.Tests
                 Demo.Diamonds = Math.Max(Demo.Diamonds, 100);
             }
             var (level, diamonds) = (card.Level, Demo.Diamonds);
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenInventory(phone);
@@ -136,7 +128,7 @@ namespace Talvoto.BeatMyTeam.Tests
                 card = Demo.Inventory.First(p => State.NextLevel(p) != null);
                 card.IsLegacy = true;
             }
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenInventory(phone);
@@ -163,7 +155,7 @@ namespace Talvoto.BeatMyTeam.Tests
                 Demo.AdsUsed.Remove(AdId(AdType.PackOpeningTimerSkip));
             }
             var (cards, locked) = (Demo.Inventory.Sum(p => p.Copies + 1), Demo.PackInventory.Count(p => p.IsLocked));
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenInventory(phone);
@@ -194,7 +186,7 @@ namespace Talvoto.BeatMyTeam.Tests
                 Demo.Diamonds = Math.Max(Demo.Diamonds, 200);
             }
             var (diamonds, locked) = (Demo.Diamonds, Demo.PackInventory.Count(p => p.IsLocked));
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenInventory(phone);
@@ -234,7 +226,7 @@ namespace Talvoto.BeatMyTeam.Tests
                 (diamonds, Demo.Diamonds) = (Demo.Diamonds, 1);
             }
             var locked = Demo.PackInventory.Count(p => p.IsLocked);
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenInventory(phone);
@@ -262,7 +254,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void DailyMission_Completed_ShowsOnTheMainBadgeAndItsClaimHandsThePrizeOverOnce()
         {
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 UserMission mission = null;
@@ -300,7 +292,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void Achievement_Skipped_UsesOneOfTheDaysSkipsIsReplacedAndTheDailyMissionsStay()
         {
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 Assert.True(phone.Tap("medal.json"));
@@ -337,7 +329,7 @@ namespace Talvoto.BeatMyTeam.Tests
         {
             lock (State.Sync)
                 Demo.AdsUsed.Remove(AdId(AdType.MinigameMission));
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 Assert.True(phone.Tap("medal.json"));
@@ -374,7 +366,7 @@ namespace Talvoto.BeatMyTeam.Tests
             }
             var cards = Demo.Inventory.Sum(p => p.Copies + 1);
             var packs = Demo.PackInventory.Count;
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 for (var i = 0; i < 4 && !phone.Screen().Contains("Goals in Contests"); i++)
@@ -408,7 +400,7 @@ namespace Talvoto.BeatMyTeam.Tests
                 Demo.Diamonds = Math.Max(Demo.Diamonds, 100);
             var copies = Demo.BoosterInventory.FirstOrDefault(b => b.Booster.Id == booster.Id)?.Copies ?? 0;
             var diamonds = Demo.Diamonds;
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenBoosterInfo(phone, "Booster_Insurance_Title");
@@ -434,7 +426,7 @@ namespace Talvoto.BeatMyTeam.Tests
             lock (State.Sync)
                 (diamonds, Demo.Diamonds) = (Demo.Diamonds, (int)booster.PurchasePrice - 1);
             var copies = Demo.BoosterInventory.FirstOrDefault(b => b.Booster.Id == booster.Id)?.Copies ?? 0;
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenBoosterInfo(phone, "Booster_Insurance_Title");
@@ -462,7 +454,7 @@ namespace Talvoto.BeatMyTeam.Tests
             lock (State.Sync)
                 State.AddBooster(Demo, small.Id, 0).Copies = (int)medium.PurchasePrice;
             var copies = Demo.BoosterInventory.FirstOrDefault(b => b.Booster.Id == medium.Id)?.Copies ?? 0;
-            var phone = LogIn();
+            var phone = StartAsDemo("NEXT_VIRTUAL");
             try
             {
                 OpenBoosterInfo(phone, "Booster_FansSupportMedium_Title");
@@ -476,25 +468,6 @@ namespace Talvoto.BeatMyTeam.Tests
             {
                 phone.Quit();
             }
-        }
-
-        private Phone LogIn()
-        {
-            PhoneFixture.UseFreshDataFolder();
-            var phone = new Phone(_log);
-            phone.Start();
-            Assert.True(phone.WaitFor("LOGIN", 30), _log + phone.Screen());
-            Assert.True(phone.Type("Email", "demo@example.com"));
-            Assert.True(phone.Type("Password", "demo1234"));
-            Assert.True(phone.Tap("LOGIN"));
-            Assert.True(phone.WaitFor("NEXT_VIRTUAL", 60), _log + phone.Screen());
-            // The special offers pop-up opens once a session over the main screen; the back key
-            // closes it.
-            Assert.True(Until(() => _log.ToString().Contains("page_visit {SpecialOffersPopup"), 20), _log + phone.Screen());
-            phone.Wait(2);
-            phone.Back();
-            phone.Wait(1);
-            return phone;
         }
 
         private void OpenBoosterInfo(Phone phone, string booster)
@@ -523,18 +496,6 @@ namespace Talvoto.BeatMyTeam.Tests
             Assert.True(phone.Tap("INVENTORY"));
             Assert.True(phone.WaitFor("PERSON COLLECTION", 20), _log + phone.Screen());
             phone.Wait(1);
-        }
-
-        private static bool Until(Func<bool> condition, double seconds)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow >= deadline)
-                    return false;
-                System.Threading.Thread.Sleep(100);
-            }
-            return true;
         }
     }
 }

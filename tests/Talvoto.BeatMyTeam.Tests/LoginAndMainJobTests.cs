@@ -20,24 +20,16 @@ namespace Talvoto.BeatMyTeam.Tests
     /// stand-in.
     /// </summary>
     [Collection(GameServerFixture.Collection)]
-    public class LoginAndMainJobTests
+    public class LoginAndMainJobTests : PhoneJobTests
     {
-        private const string DemoEmail = "demo@example.com";
-        private const string DemoPassword = "demo1234";
-
-        private readonly GameServerFixture _fixture;
-        private readonly StringWriter _log = new StringWriter();
-
-        public LoginAndMainJobTests(GameServerFixture fixture) => _fixture = fixture;
-
-        private State State => _fixture.Server.State;
+        public LoginAndMainJobTests(GameServerFixture fixture) : base(fixture) { }
 
         // ---- J1 ----------------------------------------------------------------------------------
 
         [Fact]
         public void EmailLogin_StoresTheAccountAndOpensItsHub()
         {
-            var phone = StartFresh();
+            var phone = Start(fresh: true);
             try
             {
                 LogInAsDemo(phone);
@@ -57,7 +49,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void EmailLogin_WithAWrongPassword_StaysOnTheLoginPageWithAnError()
         {
-            var phone = StartFresh();
+            var phone = Start(fresh: true);
             try
             {
                 Assert.True(phone.Type("Email", DemoEmail));
@@ -76,7 +68,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void FirstRun_FavouriteCompetitionAndStarterPack_LeadToTheJoinGuide()
         {
-            var phone = StartFresh();
+            var phone = Start(fresh: true);
             try
             {
                 Assert.True(phone.Tap("PLAY AS A GUEST"));
@@ -130,14 +122,14 @@ namespace Talvoto.BeatMyTeam.Tests
         {
             // Other tests open the demo's packs; the hub shows one to open.
             lock (State.Sync)
-                State.AddPack(State.Users.Values.Single(u => u.Email == DemoEmail), State.Seed.PrizePacks[API.DTOs.CoreService.PrizeType.TopPack]);
-            var phone = StartFresh();
+                State.AddPack(Demo, State.Seed.PrizePacks[API.DTOs.CoreService.PrizeType.TopPack]);
+            var phone = Start(fresh: true);
             try
             {
                 LogInAsDemo(phone);
                 CloseOffers(phone);
 
-                var demo = State.Users.Values.Single(u => u.Email == DemoEmail);
+                var demo = Demo;
                 var screen = phone.Screen();
                 Assert.Contains("\"Striker V\"", screen);
                 Assert.Contains($"\"{demo.Diamonds}\"", screen);
@@ -164,11 +156,11 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void Settings_MusicStaysOffAfterARestart_AndALanguageIsSavedWithARestartPrompt()
         {
-            var demo = State.Users.Values.Single(u => u.Email == DemoEmail);
+            var demo = Demo;
             var (culture, languageId) = (demo.Culture, demo.LanguageId);
             var defaultCulture = CultureInfo.DefaultThreadCurrentCulture;
 
-            var phone = StartFresh();
+            var phone = Start(fresh: true);
             try
             {
                 LogInAsDemo(phone);
@@ -223,7 +215,7 @@ namespace Talvoto.BeatMyTeam.Tests
         public void GuestBuyingDiamonds_IsAskedToLinkAnAccount_AndLoginLinksThePhonesAccount()
         {
             PhoneSignIn.Account = new RegisterModel { FirstName = "Sam", LastName = "Lee", Email = "sam@example.com", ExternalUserId = "g-sam" };
-            var phone = StartGuestPastTheFirstRun(out var guest);
+            var phone = StartGuest(out var guest);
             try
             {
                 OpenTheLinkPrompt(phone);
@@ -245,7 +237,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void GuestGoingOnFromTheLinkPrompt_LeavesThePurchaseUnpaid()
         {
-            var phone = StartGuestPastTheFirstRun(out var guest);
+            var phone = StartGuest(out var guest);
             try
             {
                 var diamonds = guest.Diamonds;
@@ -292,72 +284,11 @@ namespace Talvoto.BeatMyTeam.Tests
 
         // ---- helpers -----------------------------------------------------------------------------
 
-        private Phone StartFresh()
-        {
-            PhoneFixture.UseFreshDataFolder();
-            return Start();
-        }
-
-        private Phone Start()
-        {
-            var phone = new Phone(_log);
-            phone.Start();
-            return phone;
-        }
-
-        private void LogInAsDemo(Phone phone)
-        {
-            Assert.True(phone.Type("Email", DemoEmail));
-            Assert.True(phone.Type("Password", DemoPassword));
-            Assert.True(phone.Tap("LOGIN"));
-            Assert.True(phone.WaitFor("Alex Morgan", 60), _log + phone.Screen());
-        }
-
-        /// <summary>
-        /// Waits for the start-up's special offers and closes them with the back key.
-        /// </summary>
-        private void CloseOffers(Phone phone)
-        {
-            if (Until(() => _log.ToString().Contains("page_visit {SpecialOffersPopup"), 15))
-            {
-                phone.Wait(2);
-                phone.Back();
-                phone.Wait(2);
-            }
-        }
-
         private void OpenSettings(Phone phone)
         {
             Assert.True(phone.Tap("icon_settings"));
             Assert.True(phone.WaitFor("\"MUSIC\"", 20), _log + phone.Screen());
             phone.Wait(1);
-        }
-
-        /// <summary>
-        /// A new guest whose first run the server counts as done: logged in once, then started
-        /// again with the stored guest profile.
-        /// </summary>
-        private Phone StartGuestPastTheFirstRun(out User guest)
-        {
-            var phone = StartFresh();
-            try
-            {
-                Assert.True(phone.Tap("PLAY AS A GUEST"));
-                Assert.True(phone.WaitFor("PROCEED TO THE GAME", 60), _log + phone.Screen());
-                guest = NewestUser();
-            }
-            finally { phone.Quit(); }
-
-            lock (State.Sync)
-            {
-                guest.FtueCompleted = true;
-                guest.FavoriteCompetitionId = State.Competitions.Keys.First();
-            }
-
-            var restarted = Start();
-            Assert.True(restarted.WaitFor("SHOP", 60), _log + restarted.Screen());
-            CloseOffers(restarted);
-            return restarted;
         }
 
         /// <summary>Buys the cheapest diamond pack in the shop, up to the guest's link prompt.</summary>
@@ -385,24 +316,6 @@ namespace Talvoto.BeatMyTeam.Tests
 
         /// <summary>The slider's position line, e.g. "[carousel 2/4]".</summary>
         private static string Board(string screen) => screen.Split('\n').FirstOrDefault(l => l.Contains("[carousel"));
-
-        private User NewestUser()
-        {
-            lock (State.Sync)
-                return State.Users.Values.OrderBy(u => u.Id).Last();
-        }
-
-        private static bool Until(Func<bool> condition, double seconds)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow >= deadline)
-                    return false;
-                Thread.Sleep(100);
-            }
-            return true;
-        }
 
         /// <summary>
         /// The phone stand-in's program (stubs/Device) in a process of its own, with a fresh data

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService.Enums;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.API.DTOs.Friends;
@@ -25,16 +23,9 @@ namespace Talvoto.BeatMyTeam.Tests
     /// profile (J18), another player's profile (J19), the bell (J21) and a notification's link (J25).
     /// </summary>
     [Collection(GameServerFixture.Collection)]
-    public class ProfileJobTests
+    public class ProfileJobTests : PhoneJobTests
     {
-        private readonly GameServerFixture _fixture;
-        private readonly StringWriter _log = new StringWriter();
-
-        public ProfileJobTests(GameServerFixture fixture) => _fixture = fixture;
-
-        private State State => _fixture.Server.State;
-
-        private User Demo => State.Users.Values.First(u => u.Email == "demo@example.com");
+        public ProfileJobTests(GameServerFixture fixture) : base(fixture) { }
 
         [Fact]
         public void DivisionLeaderboard_ShowsTheServersBoardsAndItsHallOfFame()
@@ -42,7 +33,7 @@ namespace Talvoto.BeatMyTeam.Tests
             var friends = State.Follows.Where(f => f.UserId == Demo.Id).Select(f => State.Users[f.FollowedUserId].Name).ToList();
             var stranger = State.Users.Values.First(u => u.Id != Demo.Id && !friends.Contains(u.Name)).Name;
             var hallOfFame = State.Users.Values.Where(u => u.LeagueLevel == LeagueLevel.HallOfFame).OrderByDescending(u => u.GPs).First().Name;
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 Assert.True(phone.Tap("icon_friends"));
@@ -69,7 +60,7 @@ namespace Talvoto.BeatMyTeam.Tests
             Phone phone = null;
             try
             {
-                phone = LogInAsDemo();
+                phone = StartAsDemo("icon_settings");
                 Assert.True(phone.Tap("icon_friends"));
 
                 Assert.True(phone.WaitFor("to unlock leaderboards", 20), _log + phone.Screen());
@@ -92,7 +83,7 @@ namespace Talvoto.BeatMyTeam.Tests
             Phone phone = null;
             try
             {
-                phone = LogInAsDemo();
+                phone = StartAsDemo("icon_settings");
                 Assert.True(phone.Tap("icon_leaderboard"));
                 Assert.True(phone.WaitFor("PROGRESSION", 30), _log + phone.Screen());
                 phone.Wait(1);
@@ -115,7 +106,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void Promotion_PushedByTheServer_OpensTheModal_AndGotItClaimsItsPrize()
         {
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 var coins = Demo.Coins;
@@ -144,7 +135,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void Demotion_PushedByTheServer_IsTitledAsSuch_AndGotItMarksItRead()
         {
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 lock (State.Sync)
@@ -255,7 +246,7 @@ namespace Talvoto.BeatMyTeam.Tests
         public void AnotherPlayersProfile_UnfollowsOnTheServer_AndTheFriendsBoardDropsThem()
         {
             var friend = State.Follows.Where(f => f.UserId == Demo.Id).Select(f => State.Users[f.FollowedUserId]).First();
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 Assert.True(phone.Tap("icon_friends"));
@@ -286,7 +277,7 @@ namespace Talvoto.BeatMyTeam.Tests
         {
             lock (State.Sync)
                 State.Notify(Demo, NotificationType.SentByAdmin, "Hello");
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 var main = (MainViewModel)Prism.PrismApplicationBase.Current.Container.Resolve(typeof(MainViewModel));
@@ -306,7 +297,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void NotificationPreferences_TheAllSwitchTurnsEveryTypeOffOnTheServer()
         {
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 Assert.True(phone.Tap("icon_notification"));
@@ -331,7 +322,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void NotificationPreferences_OneTypeOff_IsSavedAlone_AndTheAllSwitchFollows()
         {
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 Assert.True(phone.Tap("icon_notification"));
@@ -359,54 +350,19 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void NotificationLink_GivenAtStart_OpensTheDivisionLeaderboardAfterLogIn()
         {
-            PhoneFixture.UseFreshDataFolder();
-            var phone = new Phone(_log);
-            phone.Start();
+            var phone = Start(fresh: true);
             try
             {
                 // What a push notification's handler hands the app before it initialises.
                 OnMain(() => ((ApplicationInitializationService)Prism.PrismApplicationBase.Current.Container
                     .Resolve(typeof(ApplicationInitializationService))).SetInitializationParameters("Division", null));
-                Assert.True(phone.Type("Email", "demo@example.com"));
-                Assert.True(phone.Type("Password", "demo1234"));
-                Assert.True(phone.Tap("LOGIN"));
+                LogInAsDemo(phone, null);
 
                 Assert.True(phone.WaitFor("HALL OF FAME", 60), _log + phone.Screen());
             }
             finally
             {
                 phone.Quit();
-            }
-        }
-
-        /// <summary>
-        /// The seeded player logs in on a new phone; the special offers that open once a session
-        /// after the first run are closed with the back key.
-        /// </summary>
-        private Phone LogInAsDemo()
-        {
-            PhoneFixture.UseFreshDataFolder();
-            var phone = new Phone(_log);
-            phone.Start();
-            try
-            {
-                Assert.True(phone.Type("Email", "demo@example.com"));
-                Assert.True(phone.Type("Password", "demo1234"));
-                Assert.True(phone.Tap("LOGIN"));
-                Assert.True(phone.WaitFor("icon_settings", 60), _log + phone.Screen());
-                if (phone.WaitFor("special_offers_header", 15))
-                {
-                    phone.Wait(1);
-                    phone.Back();
-                    Assert.True(Until(() => !phone.Screen().Contains("special_offers_header"), 10), _log + phone.Screen());
-                }
-                phone.Wait(1);
-                return phone;
-            }
-            catch
-            {
-                phone.Quit();
-                throw;
             }
         }
 
@@ -421,7 +377,7 @@ namespace Talvoto.BeatMyTeam.Tests
         {
             lock (State.Sync)
                 Demo.ImageUrl = State.Seed.Avatars.Select(a => a.Uri).First(uri => State.Seed.Collectibles.All(c => FileOf(c.ImageUrl) != FileOf(uri)));
-            var phone = LogInAsDemo();
+            var phone = StartAsDemo("icon_settings");
             try
             {
                 Assert.True(phone.Tap(FileOf(Demo.ImageUrl)));
@@ -444,18 +400,6 @@ namespace Talvoto.BeatMyTeam.Tests
             var screen = phone.Screen();
             var at = screen.LastIndexOf(text, StringComparison.Ordinal);
             return at < 0 ? string.Empty : screen.Substring(at);
-        }
-
-        private static bool Until(Func<bool> condition, double seconds)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow > deadline)
-                    return false;
-                Thread.Sleep(100);
-            }
-            return true;
         }
 
         private static T OnMain<T>(Func<T> work) => Device.InvokeOnMainThreadAsync(work).Result;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Talvoto.BeatMyTeam.API.DTOs.Bundles;
 using Talvoto.BeatMyTeam.API.DTOs.CollectiblesService;
@@ -17,21 +16,14 @@ namespace Talvoto.BeatMyTeam.Tests
     /// the game-server stand-in. The store answers unpaid throughout: no test sets a purchase.
     /// </summary>
     [Collection(GameServerFixture.Collection)]
-    public class ShopJobTests
+    public class ShopJobTests : PhoneJobTests
     {
-        private const long DemoUserId = 1;
-        private readonly GameServerFixture _fixture;
-        private readonly StringWriter _log = new StringWriter();
-
-        public ShopJobTests(GameServerFixture fixture) => _fixture = fixture;
-
-        private State Server => _fixture.Server.State;
-        private User Demo => Server.Users[DemoUserId];
+        public ShopJobTests(GameServerFixture fixture) : base(fixture) { }
 
         [Fact]
         public void FreeDiamondsAd_WatchedToItsEnd_GrantsTheAdsDiamondsAndShowsTheReward()
         {
-            var phone = LogIn();
+            var phone = StartAsDemo("WEEKLY BUNDLE");
             try
             {
                 var diamonds = Demo.Diamonds;
@@ -52,7 +44,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void PlayerPack_BoughtWithDiamonds_OpensAndItsExtraCardAdAddsACard()
         {
-            var phone = LogIn();
+            var phone = StartAsDemo("WEEKLY BUNDLE");
             try
             {
                 var diamonds = Demo.Diamonds;
@@ -82,7 +74,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void CoinPack_BoughtWithDiamonds_MovesBothBalancesOnTheServerAndInTheHeader()
         {
-            var phone = LogIn();
+            var phone = StartAsDemo("WEEKLY BUNDLE");
             try
             {
                 var (coins, diamonds) = (Demo.Coins, Demo.Diamonds);
@@ -106,7 +98,7 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void RealMoneyPurchases_TheStoreRefusesThem_ShowOopsAndGrantNothing()
         {
-            var phone = LogIn(closeOffers: false);
+            var phone = StartAsDemo("WEEKLY BUNDLE", closeOffers: false);
             try
             {
                 var diamonds = Demo.Diamonds;
@@ -125,10 +117,10 @@ namespace Talvoto.BeatMyTeam.Tests
 
                 Assert.True(phone.WaitFor("Error_Message", 20), _log + phone.Screen());
                 Assert.Equal(diamonds, Demo.Diamonds);
-                lock (Server.Sync)
+                lock (State.Sync)
                 {
-                    Assert.DoesNotContain(Server.UserBundles.Values, b => b.UserId == DemoUserId && b.Status == PurchaseStatus.Redeemed && !b.GroupBundle.Bundle.IsFree);
-                    Assert.DoesNotContain(Server.Purchases.Values, p => p.UserId == DemoUserId && p.Status == PurchaseStatus.Completed);
+                    Assert.DoesNotContain(State.UserBundles.Values, b => b.UserId == Demo.Id && b.Status == PurchaseStatus.Redeemed && !b.GroupBundle.Bundle.IsFree);
+                    Assert.DoesNotContain(State.Purchases.Values, p => p.UserId == Demo.Id && p.Status == PurchaseStatus.Completed);
                 }
             }
             finally
@@ -140,8 +132,8 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void LimitedEditionMission_ClaimedToAWallet_MintsTheCollectibleAndLinksItsReceipt()
         {
-            var collectible = Server.Seed.Collectibles.First(c => c.Status == CollectibleStatus.Available);
-            var phone = LogIn();
+            var collectible = State.Seed.Collectibles.First(c => c.Status == CollectibleStatus.Available);
+            var phone = StartAsDemo("WEEKLY BUNDLE");
             try
             {
                 // The owned pack's cards complete the "collect 3 collectible cards" mission.
@@ -174,10 +166,10 @@ namespace Talvoto.BeatMyTeam.Tests
             finally
             {
                 phone.Quit();
-                lock (Server.Sync)
+                lock (State.Sync)
                 {
                     collectible.Status = CollectibleStatus.Available;
-                    Server.CollectibleReservations.Remove(collectible.CollectibleInstanceId);
+                    State.CollectibleReservations.Remove(collectible.CollectibleInstanceId);
                     Demo.ReceivedCollectibles.RemoveAll(r => r.CollectibleInstanceId == collectible.CollectibleInstanceId);
                 }
             }
@@ -188,7 +180,7 @@ namespace Talvoto.BeatMyTeam.Tests
         {
             var division = Demo.DivisionLevel;
             Demo.DivisionLevel = DivisionLevel.Striker3;
-            var phone = LogIn();
+            var phone = StartAsDemo("WEEKLY BUNDLE");
             try
             {
                 Assert.True(phone.Tap("main_cardbattle_locked"));
@@ -218,16 +210,13 @@ namespace Talvoto.BeatMyTeam.Tests
         public void Promotion_SinceTheLastStart_BringsUpTheRatingPopupOnMain_WhoseRateOpensTheStore()
         {
             var division = Demo.DivisionLevel;
-            LogIn().Quit();
+            StartAsDemo("WEEKLY BUNDLE").Quit();
             Demo.DivisionLevel = division + 1;
-            var phone = new Phone(_log);
-            phone.Start();
+            var phone = Start();
             try
             {
                 Assert.True(phone.WaitFor("WEEKLY BUNDLE", 60), _log + phone.Screen());
-                phone.Wait(2);
-                phone.Back();
-                phone.Wait(1);
+                CloseOffers(phone);
                 phone.Tap("SHOP");
                 phone.Wait(1);
                 phone.Tap("MAIN");
@@ -249,13 +238,14 @@ namespace Talvoto.BeatMyTeam.Tests
         [Fact]
         public void NewerRelease_IsOfferedAtStart_AndSkipGoesOnToTheGame()
         {
-            var release = Server.Seed.Release;
+            var release = State.Seed.Release;
             var version = release.Version;
             release.Version = "99.0";
             Phone phone = null;
             try
             {
-                phone = StartAndLogIn();
+                phone = Start(fresh: true);
+                LogInAsDemo(phone, null);
 
                 Assert.True(phone.WaitFor("New update is available.", 60), _log + phone.Screen());
                 Assert.Contains("Would you like to update the game", phone.Screen());
@@ -279,7 +269,8 @@ namespace Talvoto.BeatMyTeam.Tests
             Phone phone = null;
             try
             {
-                phone = StartAndLogIn();
+                phone = Start(fresh: true);
+                LogInAsDemo(phone, null);
 
                 Assert.True(phone.WaitFor("Your phone memory is less than 4GB", 60), _log + phone.Screen());
                 phone.Wait(1);
@@ -295,33 +286,6 @@ namespace Talvoto.BeatMyTeam.Tests
             }
         }
 
-        /// <summary>A new phone (fresh data) on the login page, the seeded user's e-mail and password sent.</summary>
-        private Phone StartAndLogIn()
-        {
-            PhoneFixture.UseFreshDataFolder();
-            var phone = new Phone(_log);
-            phone.Start();
-            phone.Type("Email", "demo@example.com");
-            phone.Type("Password", "demo1234");
-            Assert.True(phone.Tap("LOGIN"));
-            return phone;
-        }
-
-        /// <summary>Logs in and waits for the offers pop-up that opens once a session; closes it unless told not to.</summary>
-        private Phone LogIn(bool closeOffers = true)
-        {
-            var phone = StartAndLogIn();
-            Assert.True(phone.WaitFor("WEEKLY BUNDLE", 60), _log + phone.Screen());
-            phone.Wait(2);
-            if (closeOffers)
-            {
-                phone.Back();
-                Assert.True(phone.WaitFor("NEXT_VIRTUAL", 10), _log + phone.Screen());
-                phone.Wait(1);
-            }
-            return phone;
-        }
-
         private void OpenShop(Phone phone)
         {
             Assert.True(phone.Tap("SHOP"));
@@ -332,17 +296,5 @@ namespace Talvoto.BeatMyTeam.Tests
         private bool WaitForLog(string line) => Until(() => _log.ToString().Contains(line));
 
         private static bool WaitUntilGone(Phone phone, string text) => Until(() => !phone.Screen().Contains(text));
-
-        private static bool Until(Func<bool> condition)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(10);
-            while (!condition())
-            {
-                if (DateTime.UtcNow > deadline)
-                    return false;
-                System.Threading.Thread.Sleep(100);
-            }
-            return true;
-        }
     }
 }
