@@ -138,6 +138,29 @@ namespace Talvoto.BeatMyTeam.Tests
             finally { phone.Quit(); }
         }
 
+        [Fact]
+        public void TrainingCoolingDown_UnlockedByWatchingAnAd_OpensItsDeck()
+        {
+            var training = State.Seed.Trainings.First(t => t.CooldownSeconds > 0 && t.UnlockDivisionLevel <= Demo.DivisionLevel);
+            lock (State.Sync)
+            {
+                Demo.Trainings[training.ContestTypeId] = new TrainingUse { Day = State.Today, Count = 1, CooldownUntil = DateTime.UtcNow.AddHours(1) };
+                Demo.AdsUsed.Clear();
+            }
+            var phone = StartAsDemo("NEXT_VIRTUAL");
+            try
+            {
+                Assert.True(phone.Tap("JOIN"));
+                Assert.True(phone.WaitFor("button_ads_training", 30), _log + phone.Screen());
+                phone.Wait(2);
+                Assert.True(phone.Tap("button_ads_training"));
+
+                Assert.True(phone.WaitFor("AUTO SELECT", 30), _log + phone.Screen());
+                Assert.Null(Demo.Trainings[training.ContestTypeId].CooldownUntil);
+            }
+            finally { phone.Quit(); }
+        }
+
         // ---- J6: build a deck and join ------------------------------------------------------------
 
         [Fact]
