@@ -301,7 +301,8 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
                 _output.WriteLine(line);
         }
 
-        private bool Until(Func<bool> condition, double seconds)
+        /// <summary>Waits until the condition holds, at most the given seconds; false if it never did.</summary>
+        public static bool Until(Func<bool> condition, double seconds = 10)
         {
             var deadline = DateTime.UtcNow.AddSeconds(seconds);
             while (!condition())

@@ -18,7 +18,7 @@ namespace Talvoto.BeatMyTeam.Tests
     {
         public ContestJobTests(GameServerFixture fixture) : base(fixture) { }
 
-        // ---- J2: the guided first training, after the join guide ---------------------------------
+        // ---- J2: the first run: favourite, starter pack, join guide and the guided training -------
 
         [Fact]
         public void FirstRun_GuidedTraining_BuysTheContestPackAutoSelectsAndPlaysTheTraining()
@@ -32,23 +32,40 @@ namespace Talvoto.BeatMyTeam.Tests
                 phone.Wait(2);
                 Assert.True(phone.Tap("PROCEED TO THE GAME"));
                 Assert.True(phone.WaitFor("Please Select Competition", 30), _log + phone.Screen());
+
+                // NEXT comes only once a competition is chosen; the back key is ignored.
+                Assert.False(phone.Tap("NEXT"));
+                phone.Back();
+                Assert.True(phone.IsRunning);
+                Assert.Contains("Please Select Competition", phone.Screen());
+
                 Assert.True(phone.Tap("Please Select Competition"));
                 var competition = State.Competitions.Values.OrderBy(c => c.DisplayOrder).First();
                 Assert.True(phone.WaitFor(competition.Name, 10), _log + phone.Screen());
                 Assert.True(phone.Tap(competition.Name));
                 Assert.True(phone.Tap("NEXT"));
                 Assert.True(phone.WaitFor("OPEN NOW", 20), _log + phone.Screen());
+                Assert.Equal(competition.Id, guest.FavoriteCompetitionId);
+
                 phone.Wait(1);
                 Assert.True(phone.Tap("OPEN NOW"));
                 Assert.True(phone.WaitFor("SKIP TO SUMMARY", 30), _log + phone.Screen());
                 phone.Wait(1);
                 Assert.True(phone.Tap("SKIP TO SUMMARY"));
                 Assert.True(phone.WaitFor("DONE", 20), _log + phone.Screen());
+                lock (State.Sync)
+                {
+                    Assert.DoesNotContain(guest.PackInventory, p => p.Pack.Type == PackType.Starter);
+                    Assert.NotEmpty(guest.Inventory);
+                }
+
                 Assert.True(phone.Tap("DONE"));
                 Assert.True(phone.WaitFor("TAP ON JOIN", 30), _log + phone.Screen());
                 phone.Wait(2);
+                // The guide's own JOIN lies above the menu's.
                 Assert.True(phone.Tap("JOIN"));
                 Assert.True(phone.WaitFor("Join Training", 20), _log + phone.Screen());
+                Assert.Contains("THIS WEEK", phone.Screen());
                 phone.Wait(2);
                 Assert.True(phone.Tap("JOIN"));
 

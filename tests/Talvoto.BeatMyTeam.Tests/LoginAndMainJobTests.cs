@@ -15,9 +15,8 @@ using Xunit;
 namespace Talvoto.BeatMyTeam.Tests
 {
     /// <summary>
-    /// The jobs of the log-in page, the first run up to the join guide, the main hub, the settings,
-    /// the guest's link prompt and the exit, played on the phone stand-in against the game-server
-    /// stand-in.
+    /// The jobs of the log-in page, the main hub, the settings, the guest's link prompt and the
+    /// exit, played on the phone stand-in against the game-server stand-in.
     /// </summary>
     [Collection(GameServerFixture.Collection)]
     public class LoginAndMainJobTests : PhoneJobTests
@@ -59,58 +58,6 @@ namespace Talvoto.BeatMyTeam.Tests
                 Assert.True(phone.WaitFor("Oops", 20), _log + phone.Screen());
                 Assert.StartsWith("[page] Login", phone.Screen());
                 Assert.Contains("Error_Message", phone.Screen());
-            }
-            finally { phone.Quit(); }
-        }
-
-        // ---- J2 ----------------------------------------------------------------------------------
-
-        [Fact]
-        public void FirstRun_FavouriteCompetitionAndStarterPack_LeadToTheJoinGuide()
-        {
-            var phone = Start(fresh: true);
-            try
-            {
-                Assert.True(phone.Tap("PLAY AS A GUEST"));
-                Assert.True(phone.WaitFor("PROCEED TO THE GAME", 60), _log + phone.Screen());
-                var guest = NewestUser();
-                phone.Wait(2);
-                Assert.True(phone.Tap("PROCEED TO THE GAME"));
-                Assert.True(phone.WaitFor("Please Select Competition", 30), _log + phone.Screen());
-
-                // NEXT comes only once a competition is chosen; the back key is ignored.
-                Assert.False(phone.Tap("NEXT"));
-                phone.Back();
-                Assert.True(phone.IsRunning);
-                Assert.Contains("Please Select Competition", phone.Screen());
-
-                var competition = State.Competitions.Values.OrderBy(c => c.DisplayOrder).Last();
-                Assert.True(phone.Tap("Please Select Competition"));
-                Assert.True(phone.WaitFor(competition.Name, 10), _log + phone.Screen());
-                Assert.True(phone.Tap(competition.Name));
-                Assert.True(phone.Tap("NEXT"));
-                Assert.True(phone.WaitFor("OPEN NOW", 20), _log + phone.Screen());
-                Assert.Equal(competition.Id, guest.FavoriteCompetitionId);
-
-                phone.Wait(1);
-                Assert.True(phone.Tap("OPEN NOW"));
-                Assert.True(phone.WaitFor("SKIP TO SUMMARY", 30), _log + phone.Screen());
-                phone.Wait(1);
-                Assert.True(phone.Tap("SKIP TO SUMMARY"));
-                Assert.True(phone.WaitFor("DONE", 20), _log + phone.Screen());
-                lock (State.Sync)
-                {
-                    Assert.DoesNotContain(guest.PackInventory, p => p.Pack.Type == PackType.Starter);
-                    Assert.NotEmpty(guest.Inventory);
-                }
-
-                Assert.True(phone.Tap("DONE"));
-                Assert.True(phone.WaitFor("TAP ON JOIN", 30), _log + phone.Screen());
-                phone.Wait(2);
-                // The guide's own JOIN lies above the menu's.
-                Assert.True(phone.Tap("JOIN"));
-                Assert.True(phone.WaitFor("Join Training", 20), _log + phone.Screen());
-                Assert.Contains("THIS WEEK", phone.Screen());
             }
             finally { phone.Quit(); }
         }

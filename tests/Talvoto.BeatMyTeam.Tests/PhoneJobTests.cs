@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Talvoto.BeatMyTeam.PhoneStandIn;
 using Talvoto.BeatMyTeam.Server;
 using Xunit;
@@ -119,16 +118,6 @@ namespace Talvoto.BeatMyTeam.Tests
                 return State.Users.Values.OrderBy(u => u.Id).Last();
         }
 
-        protected static bool Until(Func<bool> condition, double seconds = 10)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow >= deadline)
-                    return false;
-                Thread.Sleep(100);
-            }
-            return true;
-        }
+        protected static bool Until(Func<bool> condition, double seconds = 10) => Phone.Until(condition, seconds);
     }
 }
