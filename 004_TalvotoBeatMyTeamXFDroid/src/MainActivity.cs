@@ -1,17 +1,24 @@
 using Android.App;
 using Android.OS;
+using Prism;
+using Prism.Ioc;
+using Talvoto.BeatMyTeam.XF.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
 namespace Talvoto.BeatMyTeam.XF.Droid
 {
     /// <summary>
-    /// The launcher activity: starts Xamarin.Forms, tells the app the phone's screen and memory, and
-    /// loads the app with the Android registrations.
+    /// The launcher activity: starts Xamarin.Forms, tells the app the phone's screen and memory,
+    /// loads the app with the Android registrations and registers the phone for push notifications.
+    /// A tapped notification starts it with the notification's content as extras.
     /// </summary>
     [Activity(Label = "Beat My Team", Icon = "@drawable/app_squared_icon", MainLauncher = true, Name = "talvoto.beatmyteam.xf.droid.MainActivity")]
     public class MainActivity : FormsAppCompatActivity
     {
+        // MessagingCenter holds its subscribers weakly: the activity keeps this one.
+        private readonly PushNotificationFirebase _pushNotifications = new PushNotificationFirebase();
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -29,6 +36,16 @@ namespace Talvoto.BeatMyTeam.XF.Droid
             Helpers.Settings.PhoneMemory = memoryInfo.TotalMem / (1024 * 1024);
 
             LoadApplication(new App(new AndroidInitializer()));
+
+            // The app opens the notification's content once it has initialised.
+            var contentType = Intent.GetStringExtra("ContentType");
+            if (contentType != null)
+            {
+                ((ApplicationInitializationService)PrismApplicationBase.Current.Container.Resolve(typeof(ApplicationInitializationService)))
+                    .SetInitializationParameters(contentType, Intent.GetStringExtra("ContentValue"));
+            }
+
+            _pushNotifications.Subscribe();
         }
 
         /// <summary>

@@ -44,9 +44,11 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
         public bool IsRunning => _activity != null;
 
         /// <summary>
-        /// Launches the app and waits (up to 30 s) until it shows its first page.
+        /// Launches the app and waits (up to 30 s) until it shows its first page. A notification's
+        /// content type (and value) launches it as a tap on that notification does: the launch
+        /// intent carries the notification's data as extras.
         /// </summary>
-        public void Start()
+        public void Start(string notificationContentType = null, string notificationContentValue = null)
         {
             if (_activity != null)
                 throw new InvalidOperationException("The app is running already.");
@@ -66,6 +68,9 @@ namespace Talvoto.BeatMyTeam.PhoneStandIn
             Run(() =>
             {
                 _activity = (Activity)Activator.CreateInstance(FindLauncherActivity());
+                _activity.Intent = new Android.Content.Intent(Android.Content.Intent.ActionMain);
+                if (notificationContentType != null)
+                    _activity.Intent.PutExtra("ContentType", notificationContentType).PutExtra("ContentValue", notificationContentValue);
                 _instrumentation.CallActivityOnCreate(_activity, null);
                 _instrumentation.CallActivityOnStart(_activity);
                 _instrumentation.CallActivityOnResume(_activity);

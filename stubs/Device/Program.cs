@@ -1,12 +1,15 @@
 // Stand-in for a phone with the app installed: launches it and takes typed commands, one a line:
 //   screen | tap TEXT | type FIELD TEXT | back | wait SECONDS | quit
 // BMT_DATA_DIR points the app's data folder elsewhere; BMT_PHONE_MEMORY_MB sets the phone's memory in megabytes.
+// `--notification TYPE [VALUE]` launches the app as a tap on a push notification with that content does.
 using System;
 using System.Globalization;
 using Talvoto.BeatMyTeam.PhoneStandIn;
 
+var notification = Array.IndexOf(args, "--notification");
 var phone = new Phone(Console.Out);
-phone.Start();
+phone.Start(notification >= 0 && notification + 1 < args.Length ? args[notification + 1] : null,
+    notification >= 0 && notification + 2 < args.Length ? args[notification + 2] : null);
 Console.WriteLine("The app is running. Commands: screen, tap TEXT, type FIELD TEXT, back, wait SECONDS, quit");
 
 while (phone.IsRunning)

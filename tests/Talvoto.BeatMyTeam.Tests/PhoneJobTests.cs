@@ -25,13 +25,13 @@ namespace Talvoto.BeatMyTeam.Tests
 
         protected User Demo => State.Users.Values.Single(u => u.Email == DemoEmail);
 
-        /// <summary>Starts the app, on a fresh data folder if asked.</summary>
-        protected Phone Start(bool fresh = false)
+        /// <summary>Starts the app, on a fresh data folder if asked, from a tapped notification of the content type if one is given.</summary>
+        protected Phone Start(bool fresh = false, string notification = null)
         {
             if (fresh)
                 PhoneFixture.UseFreshDataFolder();
             var phone = new Phone(_log);
-            phone.Start();
+            phone.Start(notification);
             return phone;
         }
 

@@ -348,17 +348,35 @@ namespace Talvoto.BeatMyTeam.Tests
         }
 
         [Fact]
-        public void NotificationLink_GivenAtStart_OpensTheDivisionLeaderboardAfterLogIn()
+        public void NotificationLink_TappedWithTheAppClosed_OpensTheDivisionLeaderboardAfterLogIn()
+        {
+            var phone = Start(fresh: true, notification: "Division");
+            try
+            {
+                LogInAsDemo(phone, null);
+
+                Assert.True(phone.WaitFor("HALL OF FAME", 60), _log + phone.Screen());
+            }
+            finally
+            {
+                phone.Quit();
+            }
+        }
+
+        [Fact]
+        public void LogIn_RegistersThePhonesPushTokenForThePlayer()
         {
             var phone = Start(fresh: true);
             try
             {
-                // What a push notification's handler hands the app before it initialises.
-                OnMain(() => ((ApplicationInitializationService)Prism.PrismApplicationBase.Current.Container
-                    .Resolve(typeof(ApplicationInitializationService))).SetInitializationParameters("Division", null));
+                var token = Firebase.Messaging.FirebaseMessaging.Instance.GetToken().Result.ToString();
                 LogInAsDemo(phone, null);
 
-                Assert.True(phone.WaitFor("HALL OF FAME", 60), _log + phone.Screen());
+                Assert.True(Until(() =>
+                {
+                    lock (State.Sync)
+                        return State.PushRegistrations.Any(r => (string)r["Handle"] == token && (string)r["UserId"] == Demo.Id.ToString() && (int)r["Platform"] == 2);
+                }, 60), _log + phone.Screen());
             }
             finally
             {

@@ -16,6 +16,11 @@ namespace Android.App
         }
 
         /// <summary>
+        /// The intent the activity was started with; the phone sets it before OnCreate.
+        /// </summary>
+        public Intent Intent { get; set; }
+
+        /// <summary>
         /// Set once Finish was called: the phone then closes the activity.
         /// </summary>
         public bool IsFinishing { get; private set; }

@@ -16,7 +16,12 @@ namespace Talvoto.BeatMyTeam.Server.Routes
                 if (registration == null)
                     return Api.Fail("empty registration");
                 lock (s.Sync)
+                {
+                    // An installation is registered once: a new registration of it replaces the old.
+                    s.PushRegistrations.RemoveAll(r => (string)r["InstallationId"] == (string)registration["InstallationId"]);
                     s.PushRegistrations.Add(registration);
+                }
+                Console.WriteLine("[push] registered " + registration.ToString(Newtonsoft.Json.Formatting.None));
                 return Results.Ok();
             });
 
