@@ -7,9 +7,9 @@ using System.Globalization;
 using Talvoto.BeatMyTeam.PhoneStandIn;
 
 var notification = Array.IndexOf(args, "--notification");
+string NotificationArgument(int offset) => notification >= 0 && notification + offset < args.Length ? args[notification + offset] : null;
 var phone = new Phone(Console.Out);
-phone.Start(notification >= 0 && notification + 1 < args.Length ? args[notification + 1] : null,
-    notification >= 0 && notification + 2 < args.Length ? args[notification + 2] : null);
+phone.Start(NotificationArgument(1), NotificationArgument(2));
 Console.WriteLine("The app is running. Commands: screen, tap TEXT, type FIELD TEXT, back, wait SECONDS, quit");
 
 while (phone.IsRunning)

@@ -7,7 +7,6 @@ using Talvoto.BeatMyTeam.API.DTOs.Friends;
 using Talvoto.BeatMyTeam.PhoneStandIn;
 using Talvoto.BeatMyTeam.XF.BindingModels;
 using Talvoto.BeatMyTeam.Server;
-using Talvoto.BeatMyTeam.XF.Services;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Talvoto.BeatMyTeam.XF.Views;
 using Talvoto.BeatMyTeam.XF.Views.Components.DivisionLeaderboard;
