@@ -41,7 +41,7 @@ namespace Talvoto.BeatMyTeam.XF.Droid
             var contentType = Intent.GetStringExtra("ContentType");
             if (contentType != null)
             {
-                ((ApplicationInitializationService)PrismApplicationBase.Current.Container.Resolve(typeof(ApplicationInitializationService)))
+                PrismApplicationBase.Current.Container.Resolve<ApplicationInitializationService>()
                     .SetInitializationParameters(contentType, Intent.GetStringExtra("ContentValue"));
             }
 

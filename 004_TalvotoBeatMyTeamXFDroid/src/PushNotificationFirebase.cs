@@ -33,7 +33,7 @@ namespace Talvoto.BeatMyTeam.XF.Droid
             var container = PrismApplicationBase.Current.Container;
             try
             {
-                var profile = ((UserProfileService)container.Resolve(typeof(UserProfileService))).CurrentProfile;
+                var profile = container.Resolve<UserProfileService>().CurrentProfile;
                 var registration = new PushNotificationRegistration
                 {
                     UserId = profile.UserId.ToString(),
@@ -43,12 +43,12 @@ namespace Talvoto.BeatMyTeam.XF.Droid
                     Handle = (await FirebaseMessaging.Instance.GetToken()).ToString()
                 };
 
-                var response = await ((PushNotificationService)container.Resolve(typeof(PushNotificationService))).Register(registration);
+                var response = await container.Resolve<PushNotificationService>().Register(registration);
                 response.EnsureSuccessStatusCode();
             }
             catch (Exception e)
             {
-                ((ITelemetryService)container.Resolve(typeof(ITelemetryService))).TrackException(e);
+                container.Resolve<ITelemetryService>().TrackException(e);
             }
         }
     }
