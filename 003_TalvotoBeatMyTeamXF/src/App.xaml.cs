@@ -118,8 +118,8 @@ namespace Talvoto.BeatMyTeam.XF
 
         private async Task CurrentPage()
         {
-            // Any failure here is swallowed, so startup goes on to telemetry with whatever page,
-            // culture and settings were set before the throw.
+            // A failure here is reported and falls back to the login page when no page was set,
+            // then startup goes on to telemetry with the culture and settings set before the throw.
             try
             {
                 // Saves default settings only when none are stored yet, before the first screen
@@ -152,8 +152,14 @@ namespace Talvoto.BeatMyTeam.XF
                     Application.Current.Properties["FirstAppOpenKey"] = true;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Crashes.TrackError(ex);
+
+                if (Current.MainPage == null)
+                {
+                    Current.MainPage = new Views.Login();
+                }
             }
 
             // Runs even when the startup steps above throw, so the app start is recorded on every
