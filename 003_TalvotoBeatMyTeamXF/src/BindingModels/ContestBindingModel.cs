@@ -800,11 +800,11 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
 
         private void SetContestTimer()
         {
-            if (ContestTypeId == (int)SimplifiedContestType.Virtual)
+            if (ContestTypeId == (long)ContestTypes.Premium)
             {
                 DateEnd = DateStart + TimeSpan.FromMinutes(8);
             }
-            else if (ContestTypeId == (int)SimplifiedContestType.Training)
+            else if (ContestTypeId == (long)ContestTypes.Standard)
             {
                 DateEnd = DateStart + TimeSpan.FromSeconds(80);
             }
@@ -821,11 +821,11 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
 
                 int delay = 60;
 
-                if (ContestTypeId == (int)SimplifiedContestType.Training)
+                if (SimpleContestType == SimplifiedContestType.Training)
                 {
                     delay = 10;
                 }
-                else if (ContestTypeId == (int)SimplifiedContestType.Virtual)
+                else if (SimpleContestType == SimplifiedContestType.Virtual)
                 {
                     delay = 10;
                 }
