@@ -94,8 +94,9 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         /// </summary>
         public void Remove(int index)
         {
-            // Only the default branch clears Added and Captain. Slots 0 and 6 to 8 keep those
-            // flags, and slot 0 and some slot 6 levels also keep the old CardType.
+            // Added and Captain are cleared for every slot.
+            Added = false;
+            Captain = false;
             switch (index)
             {
                 case 0:
@@ -105,11 +106,12 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                 case 6:
                     switch (Settings.UserInfo.LeagueLevel)
                     {
-                        // In this branch, unlike slots 7 and 8, CardType is left unchanged.
+                        // In this branch the slot is open, as in slots 7 and 8.
                         case LeagueLevel.Bronze:
                         case LeagueLevel.Silver:
                         case LeagueLevel.Gold:
                         case LeagueLevel.Master:
+                            CardType = CardType.PlayerCard;
                             Image = "placeholder1Player";
                             break;
                         case LeagueLevel.GrandMaster:
@@ -233,11 +235,12 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                     case 6:
                         switch (Settings.UserInfo.LeagueLevel)
                         {
-                            // Open slot 6 sets only Image, so CardType keeps its default value.
+                            // Open slot 6, as in slots 7 and 8.
                             case LeagueLevel.Bronze:
                             case LeagueLevel.Silver:
                             case LeagueLevel.Gold:
                             case LeagueLevel.Master:
+                                CardType = CardType.PlayerCard;
                                 Image = "placeholder1Player";
                                 break;
                             case LeagueLevel.GrandMaster:
@@ -291,8 +294,8 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
             }
         }
         /// <summary>
-        /// Fills the slot from contest data. Copies is still the previous value when
-        /// UpgradeBarIsVisible is computed, because Copies is assigned a few lines later.
+        /// Fills the slot from contest data. UpgradeBarIsVisible is computed from the new
+        /// card count.
         /// </summary>
         public void Update(ContestCards contestCards)
         {
@@ -302,7 +305,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
             Captain = contestCards.Captain;
             Name = contestCards.PlayerName; 
             PersonId = contestCards.PlayerId;
-            UpgradeBarIsVisible = Copies != 0;
+            UpgradeBarIsVisible = contestCards.CardCount != 0;
             Id = contestCards.InventoryCardId;
             GoalPoints = contestCards.PlayerGp;
             Image = contestCards.PlayerImageUrl;
