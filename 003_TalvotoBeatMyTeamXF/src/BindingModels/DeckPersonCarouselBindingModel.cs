@@ -491,11 +491,14 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                 List<DeckInventoryPersonBindingModel> personList = new List<DeckInventoryPersonBindingModel>();
                 if (model.Rarity == PersonRarity.All)
                 {
-                    personList = AllList.ToList();
-                    // ChangeOrder sorts the current InventoryPersons. Here that list is still the
-                    // previous filtered one, and the assignment below then replaces it with the
-                    // unsorted full list.
-                    await ChangeOrder();
+                    InventoryPersons = new ObservableCollection<DeckInventoryPersonBindingModel>(AllList);
+                    // ChangeOrder sorts the current InventoryPersons, here the full list, and the
+                    // sorted result is kept for the assignment below. Latest keeps AllList's order.
+                    if (SortBy != DeckSortBy.Latest)
+                    {
+                        await ChangeOrder();
+                    }
+                    personList = InventoryPersons.ToList();
                 }
                 else
                 {
