@@ -416,9 +416,9 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
 
             FilteredPersons = new ObservableCollection<InventoryPersonTestBinding>(persons);
             PersonsTest = new ObservableCollection<InventoryPersonTestBinding>(FilteredPersons);
-            // Both sides count the same result, so this always reads "n / n", e.g. "4 / 4" for
-            // four matches.
-            Detail = $"{persons.Count()} / {FilteredPersons.Count()}";
+            // Shows matches over the unfiltered total, e.g. "4 / 20" for four matches out of
+            // twenty.
+            Detail = $"{persons.Count()} / {UnFilteredPersons.Count}";
         }
     }
 }
