@@ -459,9 +459,9 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                             booster.Active = false;
                             break;
                         }
-                        // Active only when every non-coach card's Rarity equals "Legendary",
+                        // Active only when no non-coach card's Rarity equals "Legendary",
                         // ignoring case.
-                        booster.Active = ContestBindingModel.ContestRequestMap.ContestCards.Where(cc => !cc.Coach).All(cc => string.Equals(cc.Rarity, PersonRarity.Legendary.ToString(), StringComparison.OrdinalIgnoreCase));
+                        booster.Active = ContestBindingModel.ContestRequestMap.ContestCards.Where(cc => !cc.Coach).All(cc => !string.Equals(cc.Rarity, PersonRarity.Legendary.ToString(), StringComparison.OrdinalIgnoreCase));
                         break;
                     case BoosterType.Alliance:
                         // Same empty-lineup guard as above. Without it, 0 players and 0 distinct
