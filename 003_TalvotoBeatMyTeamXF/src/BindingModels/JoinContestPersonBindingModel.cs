@@ -22,7 +22,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         {
 
             if(model.InventoryPerson?.Person?.Teams?.FirstOrDefault(t=>t.Type==API.DTOs.Enums.TeamType.Club) is null)
-                model.InventoryPerson.Person?.Teams?.FirstOrDefault(t => t.Type == API.DTOs.Enums.TeamType.National);
+                model.InventoryPerson?.Person?.Teams?.FirstOrDefault(t => t.Type == API.DTOs.Enums.TeamType.National);
             if(model.InventoryPerson?.Person?.Competitions?.FirstOrDefault(t => t.Type == API.DTOs.Enums.CompetitionType.NationalChampionship) is null)
                 model.InventoryPerson?.Person?.Competitions?.FirstOrDefault(t => t.Type == API.DTOs.Enums.CompetitionType.InternationalChampionship);
 
