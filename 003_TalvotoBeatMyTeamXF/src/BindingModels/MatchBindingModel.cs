@@ -133,7 +133,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
             Status = MatchStatus.Scheduled;
             // A missing start date falls back to the current local time.
             Time = (match.UtcStartDate == null ? DateTime.Now : match.UtcStartDate.Value.ToLocalTime()).ToString("HH:mm", Settings.DateTimeCulture).ToUpper();
-            Date = (match.UtcStartDate == null ? DateTime.Now : match.UtcStartDate.Value.Date.ToLocalTime()).ToString("MMM dd", Settings.DateTimeCulture).ToUpper();
+            Date = (match.UtcStartDate == null ? DateTime.Now : match.UtcStartDate.Value.ToLocalTime().Date).ToString("MMM dd", Settings.DateTimeCulture).ToUpper();
             Minute = "0'";
         }
 
@@ -155,7 +155,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
             {
                 case MatchStatus.Scheduled:
                     Time = match.StartDate.Value.ToLocalTime().ToString("HH:mm", Settings.DateTimeCulture).ToUpper();
-                    Date = match.StartDate.Value.Date.ToLocalTime().ToString("MMM dd", Settings.DateTimeCulture).ToUpper();
+                    Date = match.StartDate.Value.ToLocalTime().Date.ToString("MMM dd", Settings.DateTimeCulture).ToUpper();
                     break;
                 case MatchStatus.Running:
                     Minute = $"{match.Minute}'";
