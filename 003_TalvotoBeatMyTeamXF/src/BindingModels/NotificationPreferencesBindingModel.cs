@@ -25,8 +25,8 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         }
         public NotificationPreferencesBindingModel(IEnumerable<NotificationPreference> notificationPreferences) : this()
         {
-            // SetPreferences does not recompute AllNotification. It changes only on the next item
-            // or collection change.
+            // SetPreferences also computes AllNotification, which then follows each item or
+            // collection change.
             SetPreferences(notificationPreferences);
         }
         public void SetPreferences(IEnumerable<NotificationPreference> notificationPreferences)
@@ -37,6 +37,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
             {
                 item.PropertyChanged += V_PropertyChanged;
             }
+            AllNotification.State = !Preferences.Any(s => !s.State);
         }
         private void V_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
