@@ -29,9 +29,9 @@ namespace Talvoto.BeatMyTeam.XF.Controls
                                                                                                    false,
                                                                                                    propertyChanged: IsScaleAnimationPropertyChanged);
         public static readonly BindableProperty CustomParameterProperty = BindableProperty.Create(nameof(CustomParameter),
-                                                                                                   typeof(bool),
+                                                                                                   typeof(object),
                                                                                                    typeof(CustomMrGrid),
-                                                                                                   false,
+                                                                                                   null,
                                                                                                    propertyChanged: CustomParameterPropertyChanged);
         public static readonly BindableProperty IsFadeAnimationProperty = BindableProperty.Create(nameof(IsFadeAnimation),
                                                                                                   typeof(bool),
@@ -83,7 +83,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
 
         public object CustomParameter
         {
-            get => (bool)GetValue(CustomParameterProperty);
+            get => GetValue(CustomParameterProperty);
             set => SetValue(CustomParameterProperty, value);
         }
 
@@ -232,9 +232,10 @@ namespace Talvoto.BeatMyTeam.XF.Controls
             else
             {
                 // IsVisible is cleared only after the fade-out finishes, so the grid does not
-                // vanish abruptly.
-                await view.FadeTo(0, 250, Easing.CubicOut);
-                view.IsVisible = false;
+                // vanish abruptly. A fade-out cut short by a later show leaves the grid visible.
+                var cancelled = await view.FadeTo(0, 250, Easing.CubicOut);
+                if (!cancelled)
+                    view.IsVisible = false;
             }
         }
         /// <summary>
@@ -303,6 +304,11 @@ namespace Talvoto.BeatMyTeam.XF.Controls
             // untouched.
             if (newValue != null && newValue.GetType() == typeof(string))
             {
+                if (customMrGrid.CustomCachedImage != null)
+                {
+                    customMrGrid.Children.Remove(customMrGrid.CustomCachedImage);
+                }
+
                 // Aspect.Fill stretches the picture to the grid's size without keeping its ratio.
                 customMrGrid.CustomCachedImage = new CachedImage
                 {
