@@ -121,7 +121,7 @@ namespace Talvoto.BeatMyTeam.XF.Controls
 					priceButton.labelPrice.TextColor = Color.FromHex(newValue.ToString());
 				}else
 				{ 
-					priceButton.labelPrice.TextColor = (Color)newValue;
+					priceButton.labelPrice.TextColor = (Color)new ColorTypeConverter().ConvertFromInvariantString(newValue.ToString());
 				}
 				
 			}
