@@ -33,10 +33,11 @@ namespace Talvoto.BeatMyTeam.XF.Converters
                     Device.BeginInvokeOnMainThread(async () =>
                     {
                         // IsVisible is cleared only after the fade-out ends, so the view stays
-                        // visible while fading. A later show can be followed by this hide if the
-                        // fades overlap.
-                        await view.FadeTo(0, 350, Easing.CubicOut);
-                        view.IsVisible = false;
+                        // visible while fading. A fade-out cut short by a later show leaves the
+                        // view visible.
+                        var cancelled = await view.FadeTo(0, 350, Easing.CubicOut);
+                        if (!cancelled)
+                            view.IsVisible = false;
                     });
                 }
             }
