@@ -30,8 +30,9 @@ namespace Talvoto.BeatMyTeam.XF.Converters
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await view.FadeTo(0, 250, Easing.CubicOut);
-                        view.IsVisible = false;
+                        var cancelled = await view.FadeTo(0, 250, Easing.CubicOut);
+                        if (!cancelled)
+                            view.IsVisible = false;
                     });
                 }
             }
