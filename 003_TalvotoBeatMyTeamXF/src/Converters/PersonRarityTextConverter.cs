@@ -17,9 +17,12 @@ namespace Talvoto.BeatMyTeam.XF.Converters
 
             if (value.GetType() == typeof(string))
             {
-                // String parsing is left to PersonRarityConverter; its result must be a
-                // PersonRarity for the cast below.
-                value = PersonRarityConverter.ConvertTo(value.ToString());
+                // PersonRarity names are read directly; other strings are left to
+                // PersonRarityConverter, whose result must be a PersonRarity for the cast below.
+                if (Enum.TryParse(value.ToString(), true, out PersonRarity parsedRarity))
+                    value = parsedRarity;
+                else
+                    value = PersonRarityConverter.ConvertTo(value.ToString());
             }
 
             var personRarityType = (PersonRarity)value;
