@@ -9,10 +9,10 @@ namespace Talvoto.BeatMyTeam.XF.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Accepts only WebNavigatedEventArgs. Anything else, null included, throws
+            // Accepts only WebNavigationEventArgs (navigating or navigated). Anything else, null included, throws
             // ArgumentException before Url is read.
-            var e = value as WebNavigatedEventArgs;
-            if (!(value is WebNavigatedEventArgs))
+            var e = value as WebNavigationEventArgs;
+            if (!(value is WebNavigationEventArgs))
             {
                 throw new ArgumentException("Expected WebNavigatingEventArgs as value", "value");
             }
