@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -16,9 +17,9 @@ namespace Talvoto.BeatMyTeam.XF.Extensions
             if (Parameter == null)
                 return null;
 
-            // The value is formatted and then parsed again using the current culture, so a
-            // comma-decimal culture can change or reject it.
-            return float.Parse(Converter.ToScreenWidth(Convert.ToDouble(Parameter)).ToString()); 
+            // The value is formatted and then parsed again using the invariant culture, so the
+            // device culture does not change it.
+            return float.Parse(Converter.ToScreenWidth(Convert.ToDouble(Parameter, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture); 
         }
     }
 }
