@@ -8,7 +8,7 @@ namespace Talvoto.BeatMyTeam.XF.Extensions
   {
     /// <summary>
     /// Rearranges the items with Move, so bound views see moves rather than a reset. With duplicate
-    /// items, IndexOf finds the first match.
+    /// items, the first match at or after the current position is moved.
     /// </summary>
     public static void Sort<T>(this ObservableCollection<T> collection, Comparison<T> comparison)
     {
@@ -17,7 +17,9 @@ namespace Talvoto.BeatMyTeam.XF.Extensions
 
       for (int i = 0; i < sortableList.Count; i++)
       {
-        collection.Move(collection.IndexOf(sortableList[i]), i);
+        int j = i;
+        while (!EqualityComparer<T>.Default.Equals(collection[j], sortableList[i])) j++;
+        collection.Move(j, i);
       }
     }
   }
