@@ -24,6 +24,28 @@ namespace Talvoto.BeatMyTeam.XF.Models
            base(collection)
         {
             IsObserving = true;
+            foreach (T t in Items)
+            {
+                var item = t as INotifyPropertyChanged;
+                if (item != null)
+                {
+                    item.PropertyChanged += Itm_PropertyChanged;
+                }
+            }
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (T t in Items)
+            {
+                var item = t as INotifyPropertyChanged;
+                if (item != null)
+                {
+                    item.PropertyChanged -= Itm_PropertyChanged;
+                }
+            }
+
+            base.ClearItems();
         }
 
         /// <summary>
