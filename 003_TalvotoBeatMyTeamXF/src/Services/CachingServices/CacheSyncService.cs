@@ -22,7 +22,7 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
 
         public void RegisterSyncService(BaseSyncableCacheService service, Func<Task<bool>> syncAction, int interval = 5000)
         {
-            var key = nameof(service);
+            var key = service.GetType().FullName;
 
             if (syncActions.ContainsKey(key))
                 throw new Exception($"Sync service {key} already registered for syncing!");
@@ -120,7 +120,8 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
             if (syncTask.Repeat || !taskSuccess)
                 syncQueue.Enqueue(SyncContext.Clone(syncTask));
             
-            RecordSuccessAction(syncTask.Key);
+            if (taskSuccess)
+                RecordSuccessAction(syncTask.Key);
         }
         
         private void RecordSuccessAction(string actionKey)
