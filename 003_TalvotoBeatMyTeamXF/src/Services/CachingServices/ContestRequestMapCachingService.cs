@@ -60,9 +60,10 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
         public async Task ClearAll()
         {
             // Stores an empty string rather than removing the key; LoadCache treats an empty value
-            // as no cache and returns a new empty model. The in-memory _cache is left unchanged.
+            // as no cache and returns a new empty model. The in-memory _cache is reset to match.
             Application.Current.Properties[CACHE_KEY] = string.Empty;
             await Application.Current.SavePropertiesAsync();
+            _cache = await LoadCache();
         }
 
         /// <summary>
