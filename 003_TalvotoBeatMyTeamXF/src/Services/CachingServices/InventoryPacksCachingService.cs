@@ -119,10 +119,13 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
                 var updatedPack = await inventoryService.GetPackByIdAsync(id, (long)Settings.UserInfo.LeagueLevel);
 
                 // The updated pack goes to the end of the list, so order is not kept. A null reply
-                // from the server is still added and sent to subscribers.
-                CachedList.Remove(currentPack);
-                CachedList.Add(updatedPack);
-                NotifyUpdateSubscribers(updatedPack);
+                // from the server leaves the cache and subscribers untouched.
+                if (updatedPack != null)
+                {
+                    CachedList.Remove(currentPack);
+                    CachedList.Add(updatedPack);
+                    NotifyUpdateSubscribers(updatedPack);
+                }
             }
         }
 
