@@ -104,6 +104,11 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
                     // Only ids that are already cached are replaced; returned records with no
                     // cached match are not added here.
                     var person = people.FirstOrDefault(p => p.Id == cachedPerson.Id);
+                    if (person == null)
+                    {
+                        continue;
+                    }
+
                     CachedList.Remove(cachedPerson);
                     CachedList.Add(person);
                     NotifyUpdateSubscribers(person);
@@ -240,12 +245,16 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
 
         public async Task Update(long id)
         {
-            // Only persons already cached are refreshed. If the fetch returns null, that null is
-            // stored and passed to subscribers.
+            // Only persons already cached are refreshed. If the fetch returns null, the cached
+            // record is kept and subscribers are not notified.
             var existing = Get().Where(s => s.Id == id).FirstOrDefault();
             if (existing != null)
             {
                 var updated = await inventoryService.GetPersonByIdAsync(id);
+                if (updated == null)
+                {
+                    return;
+                }
 
                 CachedList.Remove(existing);
                 CachedList.Add(updated);
