@@ -148,7 +148,7 @@ namespace Talvoto.BeatMyTeam.Server
                 var id = NextId();
                 Matches[e.MatchId].Events.Add(new MatchEventDto
                 {
-                    MatchEventId = id, Id = id, Type = e.Type, Minute = e.Minute,
+                    MatchEventId = id, Id = e.MatchId, Type = e.Type, Minute = e.Minute,
                     Team = Teams[PersonTeam[e.PersonId]], Person = Persons[e.PersonId]
                 });
             }
@@ -499,7 +499,7 @@ namespace Talvoto.BeatMyTeam.Server
                 foreach (var e in m.Events.Where(e => persons.Contains(e.Person.Id)))
                     events.Add(new ContestEventsDto
                     {
-                        Id = e.Id,
+                        Id = e.MatchEventId,
                         Type = e.Type == MatchEventType.YellowCard ? ContestEventType.YellowCard : e.Type == MatchEventType.RedCard ? ContestEventType.RedCard : ContestEventType.Goal,
                         DateTime = (m.Dto.StartDate ?? c.StartDate).AddMinutes(e.Minute ?? 0),
                         HomeTeam = m.Dto.HomeTeam.Name, AwayTeam = m.Dto.AwayTeam.Name, HomeTeamScore = m.Dto.HomeTeamScore, AwayTeamScore = m.Dto.AwayTeamScore,
@@ -679,7 +679,7 @@ namespace Talvoto.BeatMyTeam.Server
             m.Dto.AwayTeamScore = goal.AwayTeamScore.ToString();
             m.Dto.Minute = goal.MatchMinute;
             var id = NextId();
-            m.Events.Add(new MatchEventDto { MatchEventId = id, Id = id, Type = MatchEventType.Goal, Minute = goal.MatchMinute, Team = Teams[goal.TeamId], Person = Persons[goal.PersonId] });
+            m.Events.Add(new MatchEventDto { MatchEventId = id, Id = m.Dto.Id, Type = MatchEventType.Goal, Minute = goal.MatchMinute, Team = Teams[goal.TeamId], Person = Persons[goal.PersonId] });
             Hubs.MatchEventAdded(c.Id, new MatchEvent
             {
                 Id = id, MatchId = m.Dto.Id, TeamId = goal.TeamId, PersonId = goal.PersonId, Name = goal.PersonName, Minute = goal.MatchMinute,
@@ -710,7 +710,7 @@ namespace Talvoto.BeatMyTeam.Server
         {
             var m = Matches[card.MatchId];
             var id = NextId();
-            m.Events.Add(new MatchEventDto { MatchEventId = id, Id = id, Type = MatchEventType.YellowCard, Minute = card.MatchMinute, Team = Teams[card.TeamId], Person = Persons[card.PersonId] });
+            m.Events.Add(new MatchEventDto { MatchEventId = id, Id = m.Dto.Id, Type = MatchEventType.YellowCard, Minute = card.MatchMinute, Team = Teams[card.TeamId], Person = Persons[card.PersonId] });
             Hubs.MatchEventAdded(c.Id, new MatchEvent
             {
                 Id = id, MatchId = m.Dto.Id, TeamId = card.TeamId, PersonId = card.PersonId, Name = card.PersonName, Minute = card.MatchMinute,

@@ -19,6 +19,7 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
         private readonly IMatchesService _matchesService;
         private Dictionary<long, IEnumerable<MatchDto>> _matchesList;
         private List<MatchEventDto> _matchesEventsList;
+        private HashSet<long> _loadedEventMatchIds = new HashSet<long>();
 
         public MatchesCachingService(IMatchesService matchesService)
         {
@@ -28,6 +29,7 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
         }
         public async Task ClearAll()
         {
+            _loadedEventMatchIds = new HashSet<long>();
             _matchesList = new Dictionary<long, IEnumerable<MatchDto>>();
             _matchesEventsList = new List<MatchEventDto>();
         }
@@ -88,18 +90,20 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
         public async Task<IEnumerable<MatchEventDto>> GetEvents(long matchId)
         {
             var cachedMatchEvents = _matchesEventsList.Where(m => m.Id == matchId).ToList();
-            // A match with no cached events is fetched again on every call, since empty results
-            // are never stored.
-            if (cachedMatchEvents == null || !cachedMatchEvents.Any())
+            // A match whose events have not been loaded is fetched again on every call, since
+            // empty results are never stored.
+            if (!_loadedEventMatchIds.Contains(matchId))
             {
                 var matchEvents = await _matchesService.GetEvents(matchId);
 
                 if (matchEvents != null && matchEvents.Any())
                 {
-                    _matchesEventsList.AddRange(matchEvents);
+                    _loadedEventMatchIds.Add(matchId);
+                    _matchesEventsList.AddRange(matchEvents.Where(e => !cachedMatchEvents.Any(c => c.MatchEventId == e.MatchEventId)).ToList());
+                    return _matchesEventsList.Where(m => m.Id == matchId).ToList();
                 }
 
-                return matchEvents;
+                return cachedMatchEvents.Any() ? cachedMatchEvents : matchEvents;
             }
             else
             {
