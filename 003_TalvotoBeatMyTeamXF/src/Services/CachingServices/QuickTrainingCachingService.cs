@@ -46,9 +46,10 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
             {
                 // get from api
                 var apiVirtual = await contestService.GetVirtualContestEvents(combinationId);
-                // Whatever the service returns is added, including null, so a null result is
-                // cached and fetched again on the next miss.
-                CachedList.Add(apiVirtual);
+                // Only a non-null result is added, so a null result is not cached and is
+                // fetched again on the next miss.
+                if (apiVirtual != null)
+                    CachedList.Add(apiVirtual);
 
                 return apiVirtual;
             }
@@ -67,7 +68,8 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
             var virtualContest = await GetAsync(combinationId);
 
             // update the client info
-            virtualContest.ClientInfo = clientInfo;
+            if (virtualContest != null)
+                virtualContest.ClientInfo = clientInfo;
 
             return virtualContest;
         }
