@@ -57,8 +57,7 @@ namespace Talvoto.BeatMyTeam.XF.Services
                             {
                                 // MedalTypeId is 0 for rank 1, 1 for rank 2 and 2 for rank 3, but
                                 // only when Value is above zero. Every other entry, including a
-                                // top-three entry with a Value of 0, also gets 0, so for example
-                                // rank 2 with Value 0 shares the rank 1 medal id.
+                                // top-three entry with a Value of 0, gets no medal id (null).
                                 var contestLeaderboard = leaderboardData.LeaderboardEntry
                                     .Select(dto => new ContestLeaderboardEntry()
                                     {
@@ -71,7 +70,7 @@ namespace Talvoto.BeatMyTeam.XF.Services
                                         Rank = dto.Rank,
                                         MedalTypeId = ((dto.Rank == 1 && dto.Value > 0) ? (int?)0 :
                                         (dto.Rank == 2 && dto.Value > 0) ? (int?)1 :
-                                        (dto.Rank == 3 && dto.Value > 0) ? (int?)2 : (int?)0)
+                                        (dto.Rank == 3 && dto.Value > 0) ? (int?)2 : (int?)null)
                                     })
                                     .ToList();
 
