@@ -102,7 +102,7 @@ namespace Talvoto.BeatMyTeam.XF.SignalR
         /// </summary>
         private async Task HubGroupsAddAsync(long? groupName)
         {
-            if (groupName.HasValue && !_groupsJoined[_hubType].Where(gj => gj.Contains(groupName.ToString())).Any())
+            if (groupName.HasValue && !_groupsJoined[_hubType].Where(gj => gj == groupName.ToString()).Any())
             {
                 _groupsJoined[_hubType].Add(groupName.ToString());
                 await hubConnection.InvokeAsync("joinGroup", groupName.ToString());
