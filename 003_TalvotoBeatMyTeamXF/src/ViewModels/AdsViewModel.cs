@@ -119,14 +119,14 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         /// </summary>
         public async void ShowRewardedVideoAd(long adId, long adReferenceId)
         {
-            var ad = GetAdById(adId);
+            var ad = Ads != null ? GetAdById(adId) : null;
 
-            if (ad.DailyCapReached)
+            if (ad != null && ad.DailyCapReached)
             {
                 MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(
                 Translations.Get("Oops"), Translations.Get("Ad daily cap reached"), false, true));
             }
-            else if (!_adManager.IsRewardedVideoAdLoaded())
+            else if (ad == null || !_adManager.IsRewardedVideoAdLoaded())
             {
                 MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(
                     Translations.Get("Oops"), Translations.Get("There are no ads available, please try again later"), false, true));
@@ -137,19 +137,28 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 // OnRewardedVideoAdOpened also clears it.
                 MessagingCenter.Send<object, bool>(this, MessagingEvents.SetLoading, true);
 
-                var adRequestId = await _adService.InitializeAdRequestAsync(new CreateAdRequestDto
+                try
                 {
-                    UserId = Settings.UserInfo.Id,
-                    AdId = adId,
-                    AdReferanceId = adReferenceId,
-                    ExternalAdId = _adManager.AdId
-                });
+                    var adRequestId = await _adService.InitializeAdRequestAsync(new CreateAdRequestDto
+                    {
+                        UserId = Settings.UserInfo.Id,
+                        AdId = adId,
+                        AdReferanceId = adReferenceId,
+                        ExternalAdId = _adManager.AdId
+                    });
 
-                // Must be stored before showing the video, since the completion handler reads it
-                // to close the request.
-                _adRequestId = adRequestId;
+                    // Must be stored before showing the video, since the completion handler reads it
+                    // to close the request.
+                    _adRequestId = adRequestId;
 
-                _adManager.ShowRewardedVideoAd();
+                    _adManager.ShowRewardedVideoAd();
+                }
+                catch (Exception ex)
+                {
+                    _telemetryService.TrackException(ex);
+                    MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(
+                        Translations.Get("Oops"), Translations.Get("Something went wrong."), false, true));
+                }
             }
 
             // The loading flag is cleared 750 ms later on every path, including the two
@@ -229,19 +238,29 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         {
             MessagingCenter.Send<object, bool>(this, MessagingEvents.SetLoading, true);
 
-            var adResponse = await _adService.CompleteAdRequestAsync(_adRequestId);
-            if (adResponse != null && adResponse.Status == AdRequestStatus.Success)
+            try
             {
-                //update remaining requests for this type of ad
-                var ad = GetAdById(adResponse.AdId);
-                // Throws if the returned AdId is not in Ads, because GetAdById then returns null.
-                ad.UpdateRemainingRequests();
+                var adResponse = await _adService.CompleteAdRequestAsync(_adRequestId);
+                if (adResponse != null && adResponse.Status == AdRequestStatus.Success)
+                {
+                    //update remaining requests for this type of ad
+                    var ad = GetAdById(adResponse.AdId);
+                    // Throws if the returned AdId is not in Ads, because GetAdById then returns null;
+                    // the catch below reports it.
+                    ad.UpdateRemainingRequests();
 
-                //process ad response
-                await ProcessAdResponse(adResponse);
+                    //process ad response
+                    await ProcessAdResponse(adResponse);
+                }
+                else
+                {
+                    MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(
+                        Translations.Get("Oops"), Translations.Get("Something went wrong."), false, true));
+                }
             }
-            else
+            catch (Exception ex)
             {
+                _telemetryService.TrackException(ex);
                 MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(
                     Translations.Get("Oops"), Translations.Get("Something went wrong."), false, true));
             }
