@@ -31,14 +31,13 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         
         /// <summary>
         /// The list is built only on the first call; later calls keep the list and only clear the
-        /// selection, so the stored current id is not refreshed.
+        /// selection; the stored current id is refreshed on every call.
         /// </summary>
         private async Task Set(long o)
         {
+            Model.FavoriteCompetitionId = o;
             if (Model.FavoriteCompetitionList == null)
             {
-                Model.FavoriteCompetitionId = o;
-
                 try
                 {
                     // Only competitions flagged for favourites are listed, in their display order.
@@ -93,13 +92,15 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     Settings.UserInfo.FavoriteCompetitionId = selectedFavoriteCompetition.Id;
 
                     MessagingCenter.Send<object, string>(this, MessagingEvents.ChangeFavoriteCompetitionImage, selectedFavoriteCompetition.Image);
-                    // Loading is only turned off on success; after an exception the popup still
-                    // navigates back.
-                    MessagingCenter.Send<object, bool>(this, MessagingEvents.SetLoading, false);
                 }
                 catch (Exception e)
                 {
                     _telemetryService.TrackException(e);
+                }
+                finally
+                {
+                    // Loading is turned off whether or not the change succeeded.
+                    MessagingCenter.Send<object, bool>(this, MessagingEvents.SetLoading, false);
                 }
 
                 await _navigationService.BackNavigate();

@@ -176,9 +176,9 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         private async Task NavigateChangeFavCompetition()
         {
             await _navigationService.Navigate(new ChangeFavoriteCompetition(), Enums.PageType.Popup);
-            // The current favourite id is sent after navigation so the opened popup can receive
-            // it.
-            MessagingCenter.Send<object, long>(this, MessagingEvents.SetChangeFavoriteCompetition, Model.FavoriteCompetitonId);
+            // The current favourite id, which a change in the popup stores in UserInfo, is sent
+            // after navigation so the opened popup can receive it.
+            MessagingCenter.Send<object, long>(this, MessagingEvents.SetChangeFavoriteCompetition, Settings.UserInfo.FavoriteCompetitionId ?? Model.FavoriteCompetitonId);
         }
 
         #endregion
