@@ -93,6 +93,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             catch (Exception ex)
             {
                 _telemetryService.TrackException(ex);
+                MessagingCenter.Send<object, bool>(this, MessagingEvents.SetLoading, false);
+                MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message")));
             }
 
             CanExecute = true;
