@@ -47,14 +47,14 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                             HomeTeam = item.HomeTeam,
                             AwayTeamScore = item.AwayTeamScore,
                             HomeTeamScore = item.HomeTeamScore,
-                            EventDate = item.DateTime.Date.ToLocalTime().ToString("MMM dd", Settings.DateTimeCulture).ToUpper(),
+                            EventDate = item.DateTime.ToLocalTime().Date.ToString("MMM dd", Settings.DateTimeCulture).ToUpper(),
                             EventTime = item.DateTime.ToLocalTime().ToString("HH:mm", Settings.DateTimeCulture),
                         });
                     }
 
                     // Replaces the whole collection in a single assignment, with the item list
-                    // built off the UI thread.
-                    Model.ContestEvents = model;
+                    // built off the UI thread and assigned on the UI thread.
+                    Device.BeginInvokeOnMainThread(() => Model.ContestEvents = model);
                 }
                 catch (Exception e)
                 {
