@@ -114,7 +114,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         }
         private void UpdateMenuContestCount()
         {
-            MessagingCenter.Send<object, int>(this, MessagingEvents.SetMenuContestCount, Model.WinningsCarouselBindingModel.Contests.Count);
+            MessagingCenter.Send<object, int>(this, MessagingEvents.SetMenuContestCount, Model.WinningsCarouselBindingModel?.Contests?.Count(c => !c.IsHeader) ?? 0);
         }
 
         private void ShowStartedContestsTapped()
@@ -928,7 +928,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     {
                         var amapContestCards = map.ContestCards.Count();
                         var upcoming = new ContestBindingModel(combinations[i], map, amapContestCards);
-                        templateModel.CombinationStatus = CombinationStatus.Scheduled;
+                        upcoming.CombinationStatus = CombinationStatus.Scheduled;
                         ScheduledContests.Add(upcoming);
                     }
                 }
