@@ -338,7 +338,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             if (!CanExecute) { return; }
             CanExecute = false;
 
-            Task.Run(async () => { await Save(false); });
+            var saveTask = Task.Run(async () => { await Save(false); });
 
 
             try
@@ -351,9 +351,9 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 {
                     Inactive = false;
 
-                    // Polls every 150 ms until the background save clears isSaving. There is no
-                    // timeout, so a save that never finishes keeps Close waiting here.
-                    while (isSaving)
+                    // Polls every 150 ms until the background save task completes and isSaving is
+                    // clear. There is no timeout, so a save that never finishes keeps Close waiting here.
+                    while (isSaving || !saveTask.IsCompleted)
                     {
                         await Task.Delay(150);
                     }
