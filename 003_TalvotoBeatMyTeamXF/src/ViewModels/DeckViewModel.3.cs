@@ -161,7 +161,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     if (existingCaptainInDeck != null)
                     {
                         existingCaptainInDeck.Captain = false;
-                        var existingCaptainInPersons = persons.Where(p => p.Id == existingCaptainInDeck.Id).FirstOrDefault();
+                        var existingCaptainInPersons = Model.PersonCarouselModel.InventoryPersons.Where(p => p.Id == existingCaptainInDeck.Id).FirstOrDefault();
                         if (existingCaptainInPersons != null)
                         {
                             existingCaptainInPersons.Captain = false;
@@ -408,16 +408,24 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                             }
                         }
 
-                        // AllList drops the matching old entry, if there is one, and gets a fresh
-                        // copy. This keeps one entry per id, so a later filter reset does not
-                        // bring back stale or duplicate cards.
-                        var addedPerson = Model.PersonCarouselModel.InventoryPersons.Where(p => p.Id == person.InventoryPersonDetails.Id).FirstOrDefault(); ;
+                        // AllList replaces the matching old entry in place, with its flags carried
+                        // over, or gets a fresh copy. This keeps one entry per id, so a later
+                        // filter reset does not bring back stale or duplicate cards.
+                        var addedPerson = Model.PersonCarouselModel.AllList.Where(p => p.Id == person.InventoryPersonDetails.Id).FirstOrDefault(); ;
                         var newAddedPerson = new DeckInventoryPersonBindingModel(player);
                         if (addedPerson != null)
                         {
-                            Model.PersonCarouselModel.AllList.Remove(addedPerson);
+                            var allIndex = Model.PersonCarouselModel.AllList.IndexOf(addedPerson);
+                            newAddedPerson.Added = addedPerson.Added;
+                            newAddedPerson.Coach = addedPerson.Coach;
+                            newAddedPerson.Captain = addedPerson.Captain;
+                            Model.PersonCarouselModel.AllList.RemoveAt(allIndex);
+                            Model.PersonCarouselModel.AllList.Insert(allIndex, newAddedPerson);
                         }
-                        Model.PersonCarouselModel.AllList.Add(newAddedPerson);
+                        else
+                        {
+                            Model.PersonCarouselModel.AllList.Add(newAddedPerson);
+                        }
                     }
 
                     // Each new card waits 100 ms, whether or not it was found among the owned
