@@ -15,8 +15,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
     internal partial class DeckViewModel : ViewModelBase
     {
         /// <summary>
-        /// CanExecute is cleared for the duration of the add and restored only on the success path;
-        /// on an exception it stays false.
+        /// CanExecute is cleared for the duration of the add and restored on both the success path
+        /// and after an exception.
         /// </summary>
         private async Task AddPerson(object obj)
         {
@@ -81,6 +81,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             }
             catch (Exception ex)
             {
+                CanExecute = true;
                 MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message"), false, true, null));
                 _telemetryService.TrackException(ex);
             }
@@ -166,7 +167,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 var deckModel = Model.BoosterCarouselModel.DeckBoosters.FirstOrDefault(x => x.CardType == CardType.PlayerCard);
                 if (deckModel == null)
                 {
-                    Model.BoosterCarouselModel.DeckInventoryBoosterSelected.Hide();
+                    Model.BoosterCarouselModel.DeckInventoryBoosterSelected?.Hide();
                     MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("No empty slot"), false, true, null));
                 }
                 else if (inventoryBoosterModel.Copies > 0)
@@ -174,18 +175,21 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     // The cached inventory copy and the binding model are each decremented by one,
                     // so both show the reduced count. For example, 3 copies become 2 in both
                     // places.
-                    var booster = _inventoryBoostersCachingService.Get().Where(b => b.Booster.Id == inventoryBoosterModel.Id).FirstOrDefault();
-                    if (booster != null)
-                        booster.Copies--;
-                    inventoryBoosterModel.Copies--;
-                    inventoryBoosterModel.InventoryBooster = booster;
-                    await Model.BoosterCarouselModel.DeckInventoryBoosterSelected?.AddAnimation(deckModel, inventoryBoosterModel, Model.BoosterCarouselModel.DeckBoosters.IndexOf(deckModel));
-                    Model.BoostersCount--;
-                    MessagingCenter.Send<object, long>(this, MessagingEvents.OnBoosterAdded, inventoryBoosterModel.Id);
+                    if (Model.BoosterCarouselModel.DeckInventoryBoosterSelected != null)
+                    {
+                        var booster = _inventoryBoostersCachingService.Get().Where(b => b.Booster.Id == inventoryBoosterModel.Id).FirstOrDefault();
+                        if (booster != null)
+                            booster.Copies--;
+                        inventoryBoosterModel.Copies--;
+                        inventoryBoosterModel.InventoryBooster = booster;
+                        await Model.BoosterCarouselModel.DeckInventoryBoosterSelected.AddAnimation(deckModel, inventoryBoosterModel, Model.BoosterCarouselModel.DeckBoosters.IndexOf(deckModel));
+                        Model.BoostersCount--;
+                        MessagingCenter.Send<object, long>(this, MessagingEvents.OnBoosterAdded, inventoryBoosterModel.Id);
+                    }
                 }
                 else
                 {
-                    Model.BoosterCarouselModel.DeckInventoryBoosterSelected.Hide();
+                    Model.BoosterCarouselModel.DeckInventoryBoosterSelected?.Hide();
                     MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("You don't have this booster"), false, true, null));
                 }
 
