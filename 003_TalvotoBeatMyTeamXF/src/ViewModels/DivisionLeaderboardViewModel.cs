@@ -260,8 +260,17 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             // IsTSOW is set before the popup opens, so that the lifetime calls triggered by the
             // popup skip the subscription changes.
             Model.IsTSOW = true;
-            await GetTopScorerLeaderboard();
-            await _navigationService.Navigate(new TopScorer { BindingContext = this }, PageType.Popup);
+            try
+            {
+                await GetTopScorerLeaderboard();
+                await _navigationService.Navigate(new TopScorer { BindingContext = this }, PageType.Popup);
+            }
+            catch (Exception ex)
+            {
+                _telemetryService.TrackException(ex);
+                Model.IsLoading = false;
+                Model.IsTSOW = false;
+            }
         }
 
         private async Task NavigateHallOfFame()
@@ -285,6 +294,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             catch (Exception ex)
             {
                 _telemetryService.TrackException(ex);
+                Model.IsHOF = false;
             }
 
             Model.IsLoading = false;
@@ -601,8 +611,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         {
 
             // IsLoading works as a guard against running this twice at once. A second tap while a
-            // load is in progress returns without doing anything. The flag is cleared only at the
-            // end of a run that completes.
+            // load is in progress returns without doing anything. The flag is cleared at the end
+            // of a run that completes, or by the caller when the run fails.
             if (Model.IsLoading)
                 return;
 
@@ -694,12 +704,11 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
 
             // Opening the Top Scorer or Hall of Fame popup raises the page's lifetime events.
-            // While either flag is set, this call only clears the flags and returns, so the
-            // handlers already registered are neither added again nor removed.
+            // While either flag is set, this call returns at once, so the handlers already
+            // registered are neither added again nor removed. The flags stay set for the
+            // Unsubscribe raised when the popup closes, which clears them.
             if (Model.IsHOF || Model.IsTSOW)
             {
-                Model.IsHOF = false;
-                Model.IsTSOW = false;
                 return;
             }
 
@@ -760,16 +769,10 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             MessagingCenter.Unsubscribe<object>(this, MessagingEvents.SetDivisionLeaderboard);
             MessagingCenter.Unsubscribe<object>(this, MessagingEvents.SetFriendsLeaderboard);
 
-            MessagingCenter.Subscribe<object, long>(this, MessagingEvents.FollowedUser, async (s, o) =>
-            {
-                await FollowedUser(o);
-            });
+            MessagingCenter.Unsubscribe<object, long>(this, MessagingEvents.FollowedUser);
 
 
-            MessagingCenter.Subscribe<object, long>(this, MessagingEvents.UnfollowedUser, async (s, o) =>
-            {
-                await UnfollowedUser(o);
-            });
+            MessagingCenter.Unsubscribe<object, long>(this, MessagingEvents.UnfollowedUser);
 
         }
         #endregion
