@@ -212,9 +212,12 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
          if (Model.IsBusy)
             return;
 
+         Model.IsBusy = true;
+         var awaitingPack = false;
          try
          {
             await _navigationService.Navigate(new OpeningPack(), PageType.Page);
+            awaitingPack = true;
             // The animation message is sent after navigating to OpeningPack so that its view model
             // exists to receive it.
             MessagingCenter.Send<object, PackAnimationModal>(this, MessagingEvents.StartPackAnimation, new PackAnimationModal { TypeId = 1, PackPage = PackPage.StarterPack });
@@ -226,6 +229,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                CombinationId = null,
                IsVirtualContest = false
             });
+            awaitingPack = false;
 
             if (Model.PackResult.Status == OpenPackResult.OpenPackStatus.Success)
             {
@@ -252,8 +256,14 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
          }
          catch (Exception ex)
          {
-            // Exceptions are only logged; IsBusy is still reset below so the button works again.
+            // Exceptions are logged; when the pack call itself failed, the pack page is left and a
+            // message shown. IsBusy is still reset below so the button works again.
             _telemetryService.TrackException(ex);
+            if (awaitingPack)
+            {
+               await _navigationService.BackNavigate();
+               MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"), Translations.Get("Error_Message"), false));
+            }
          }
          Model.IsBusy = false;
       }
