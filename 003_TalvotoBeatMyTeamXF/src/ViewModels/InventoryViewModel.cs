@@ -316,7 +316,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
         /// <summary>
         /// Tapping the person who is already selected hides the panel and returns with CanExecute
-        /// still false. Tapping any other person selects it at its position in the filtered list.
+        /// set back to true. Tapping any other person selects it at its position in the filtered list.
         /// </summary>
         private void InventoryPersonTapped(InventoryPersonTestBinding model)
         {
@@ -327,6 +327,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             {
                 Model.PersonCarouseBindingModel.InventoryPersonSelected.Hide();
                 Model.PersonCarouseBindingModel.PersonsTest.FirstOrDefault(p => p.Id == model.Id);
+                CanExecute = true;
                 return;
             }
             else
