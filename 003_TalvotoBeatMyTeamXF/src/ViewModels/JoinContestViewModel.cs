@@ -699,10 +699,10 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
         private async Task CheckAndRunVcon()
         {
-            // This condition chains != with ||, so it holds for every combination type and Refresh
-            // runs whenever the virtual timer is not running.
-            if (Model.ContestBindingModel.CombinationType != CombinationType.ClassicContestMidweekSat20_23 ||
-                Model.ContestBindingModel.CombinationType != CombinationType.VirtualMidweekSat20_23 ||
+            // This condition holds for combination types other than the three listed, and Refresh
+            // then runs whenever the virtual timer is not running.
+            if (Model.ContestBindingModel.CombinationType != CombinationType.ClassicContestMidweekSat20_23 &&
+                Model.ContestBindingModel.CombinationType != CombinationType.VirtualMidweekSat20_23 &&
                 Model.ContestBindingModel.CombinationType != CombinationType.VirtualMidweek)
             {
                 if (!Model.VirtualStarted)
@@ -1459,6 +1459,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             Model.MatchesList.ForEach(x => x.Dispose());
             MessagingCenter.Unsubscribe<object, MatchState>(this, MessagingEvents.UpdateMatchState);
             MessagingCenter.Unsubscribe<object, MatchEvent>(this, MessagingEvents.UpdateMatchEvent);
+            MessagingCenter.Unsubscribe<object, List<ContestLeaderboardEntry>>(this,
+                MessagingEvents.ContestLeaderboardUpdated);
             MessagingCenter.Unsubscribe<object, DeckCardInfo>(this, MessagingEvents.GoalAdded);
             MessagingCenter.Unsubscribe<object, ContestStatusInfo>(this, MessagingEvents.UpdateContestStatus);
             MessagingCenter.Unsubscribe<object, ContestBindingModel>(this, MessagingEvents.SetJoinContest);
