@@ -309,9 +309,16 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             _economyBindingModel.DisplayPopup = false;
 
             Action = nameof(SkipDailyMisissionAds);
-            var missions = await GetNewMissions();
+            try
+            {
+                var missions = await GetNewMissions();
 
-            await LoadMissionData(missions);
+                await LoadMissionData(missions);
+            }
+            catch (Exception ex)
+            {
+                _telemetryService.TrackException(ex);
+            }
 
             IsLoading = false;
         }
@@ -382,9 +389,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                             // the new card at index 1.
                             InfiniteMissions.Insert(AnimateIndex, item);
                             InfiniteMissions.Remove(ClaimedAchievement);
-                            // ClaimedAchievement is cleared only when a new mission was inserted.
-                            // If every returned mission is already shown, it stays set, and the
-                            // next load takes this branch again.
+                            // ClaimedAchievement is cleared here when a new mission was inserted.
+                            // Otherwise the claim path clears it after the reload.
                             ClaimedAchievement = null;
                             break;
                         }
@@ -527,12 +533,19 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
             SelectedMission = mission;
 
-            var allowance = await _missionService.SkipAllowance(_userProfileService.CurrentProfile.UserId);
+            try
+            {
+                var allowance = await _missionService.SkipAllowance(_userProfileService.CurrentProfile.UserId);
 
-            // SkipAllowance returns the number of skips already used, so this holds the skips
-            // remaining.
-            _economyBindingModel.SkipAllowanceLeft = _economyBindingModel.SkipAllowanceCount - allowance;
-            _economyBindingModel.DisplayPopup = true;
+                // SkipAllowance returns the number of skips already used, so this holds the skips
+                // remaining.
+                _economyBindingModel.SkipAllowanceLeft = _economyBindingModel.SkipAllowanceCount - allowance;
+                _economyBindingModel.DisplayPopup = true;
+            }
+            catch (Exception ex)
+            {
+                _telemetryService.TrackException(ex);
+            }
 
             IsLoading = false;
         }
@@ -541,15 +554,22 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         {
             IsLoading = true;
 
-            var result = await _missionService.SkipMission(_userProfileService.CurrentProfile.UserId, SelectedMission.UserMissionId);
-            if (result)
+            try
             {
-                Action = nameof(SkippedSelectedMission);
-                // Only the skipped mission's length is fetched again. For a permanent mission
-                // while ClaimedAchievement is set, this goes through the in-place insert branch.
-                var missions = await GetNewMissions(SelectedMission.MissionLength);
+                var result = await _missionService.SkipMission(_userProfileService.CurrentProfile.UserId, SelectedMission.UserMissionId);
+                if (result)
+                {
+                    Action = nameof(SkippedSelectedMission);
+                    // Only the skipped mission's length is fetched again. For a permanent mission
+                    // while ClaimedAchievement is set, this goes through the in-place insert branch.
+                    var missions = await GetNewMissions(SelectedMission.MissionLength);
 
-                await LoadMissionData(missions);
+                    await LoadMissionData(missions);
+                }
+            }
+            catch (Exception ex)
+            {
+                _telemetryService.TrackException(ex);
             }
 
             IsLoading = false;
@@ -571,7 +591,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 if (mission.Reward.RewardType == RewardTypes.Collectible)
                 {
                     // The collectibles flow completes this source. A false result abandons the
-                    // claim before any server call, and the mission stays disabled.
+                    // claim before any server call, and the mission is enabled again.
                     var rewardClaimCompletionSource = new TaskCompletionSource<bool>();
                     await _collectiblesViewModel.StartClaimRequest(rewardClaimCompletionSource);
 
@@ -579,6 +599,9 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
                     if (!rewardClaimResult)
                     {
+                        mission.IsDisabled = false;
+                        ClaimedAchievement = null;
+                        IsAnimatingMissionReward = false;
                         IsLoading = false;
                         return;
                     }
@@ -644,6 +667,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     var missions = await GetNewMissions(mission.MissionLength);
 
                     await LoadMissionData(missions);
+                    ClaimedAchievement = null;
                 }
 
                 // Waits until the UI clears IsAnimatingMissionReward before opening packs or
@@ -714,6 +738,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             catch (Exception ex)
             {
                 _telemetryService.TrackException(ex);
+                ClaimedAchievement = null;
                 await _navigationService.BackNavigate("OpeningPack");
 
             }
@@ -739,9 +764,10 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             try
             {
                 // Looks the mission up in Model first to find its length, then updates the
-                // instance held in the matching derived view. After an in-place insert, Model no
-                // longer contains the new permanent mission, so live updates for it are ignored.
-                var mission = Model?.Where(x => x.UserMissionId == m.UserMissionId)?.FirstOrDefault();
+                // instance held in the matching derived view. After an in-place insert, Model does
+                // not contain the new permanent mission, so it is looked up in InfiniteMissions.
+                var mission = Model?.Where(x => x.UserMissionId == m.UserMissionId)?.FirstOrDefault()
+                    ?? InfiniteMissions?.Where(x => x.UserMissionId == m.UserMissionId)?.FirstOrDefault();
                 if (mission != null)
                 {
                     MissionBindingModel model = null;
