@@ -555,6 +555,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             catch (Exception ex)
             {
                 _telemetryService.TrackException(ex);
+                Model.LoadingIsVisible = false;
             }
         }
 
