@@ -86,8 +86,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     });
 
                     Model.SetPreferences(new ObservableCollection<NotificationPreference>(notificationPreferences));
-                    // IsLoading is cleared only when the server returns a list; on a null result
-                    // or an exception the loading state stays on.
+                    // IsLoading is cleared here and again in the finally block, so a null result
+                    // or an exception also ends the loading state.
                     Model.IsLoading = false;
                 }
 
@@ -97,6 +97,10 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             catch (Exception ex)
             {
                 _telemetryService.TrackException(ex);
+            }
+            finally
+            {
+                Model.IsLoading = false;
             }
         }
 
