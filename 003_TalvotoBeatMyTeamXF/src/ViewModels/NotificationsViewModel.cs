@@ -83,8 +83,10 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 var items = await GetNotifications(userProfile.UserId, pageSize, skipSize);
 
                 // Modal items are dropped and the non-modal ones kept, so a page is appended after
-                // the items already loaded.
-                var baseItems = new List<NotificationItemBindingModel>(Model.Items.Where(x => !x.IsModal));
+                // the items already loaded; a load from skip 0 replaces them instead.
+                var baseItems = skipSize == 0
+                    ? new List<NotificationItemBindingModel>()
+                    : new List<NotificationItemBindingModel>(Model.Items.Where(x => !x.IsModal));
                 
                 baseItems.AddRange(items);
                 
@@ -101,8 +103,9 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             }
             catch (Exception e)
             {
-                // Only the inner exception is tracked, which is null when the failure has none.
-                _telemetryService.TrackException(e.InnerException);
+                // The exception itself is tracked and the loading state is cleared.
+                _telemetryService.TrackException(e);
+                Model.IsLoading = false;
             }
 
             CanExecute = true;
@@ -164,8 +167,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
         public override void Subscribe()
         {
-            // A SetNotifications message reloads from the first page, skipping 0, and appends to
-            // the non-modal items already shown.
+            // A SetNotifications message reloads from the first page, skipping 0, and replaces
+            // the items already shown.
             MessagingCenter.Subscribe<object>(this, MessagingEvents.SetNotifications, async obj => { await Get(PageSize, 0); });
         }
 
