@@ -261,8 +261,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             else
             {
                 // When one list is empty and the other has exactly one item, the header is
-                // singular. If both have exactly one, no branch matches and the visibility and
-                // header stay as they were.
+                // singular. Two or more offers in total use the plural header.
                 if (obj.BundleGroups.Count == 0 && Model.WeeklyBundles.Bundles.Count == 0)
                 {
                     Model.SpecialOffersVisible = false;
@@ -277,7 +276,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     Model.SpecialOffersVisible = true;
                     Model.SpecialOffersHeader = Translations.Get("LIMITED TIME OFFER!");
                 }
-                else if (obj.BundleGroups.Count > 1 || Model.WeeklyBundles.Bundles.Count > 1)
+                else if (obj.BundleGroups.Count + Model.WeeklyBundles.Bundles.Count > 1)
                 {
                     Model.SpecialOffersVisible = true;
                     Model.SpecialOffersHeader = Translations.Get("LIMITED TIME OFFERS!");
