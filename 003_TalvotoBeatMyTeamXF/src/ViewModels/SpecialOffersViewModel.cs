@@ -286,9 +286,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             IsNavigating = true;
             if (model.Where(p => p.BundleType == BundleGroupType.PlayerUpgradeBundle || p.BundleType == BundleGroupType.PlayerUpgradeFreeBundle).Any())
             {
-                // Any group not seen before counts here, not just player-upgrade groups, once at
-                // least one player-upgrade group exists.
-                var newPersons = model.Where(m => !OldPlayerUpgradeBundleIds.Contains(m.Id));
+                // Only player-upgrade groups not seen before count here.
+                var newPersons = model.Where(m => (m.BundleType == BundleGroupType.PlayerUpgradeBundle || m.BundleType == BundleGroupType.PlayerUpgradeFreeBundle) && !OldPlayerUpgradeBundleIds.Contains(m.Id));
                 if (newPersons != null && newPersons.Any())
                 {
                     // The popup is opened first, and its items are sent afterwards through the
