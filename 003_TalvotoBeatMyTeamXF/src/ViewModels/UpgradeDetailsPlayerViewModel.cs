@@ -237,9 +237,9 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     // carry it.
                     Model.BonusGP = result.GoalPointsEarned.Value;
                     Model.IsBonusVisible = true;
-                    // The button is hidden only when the card can no longer be upgraded and is not
-                    // at max level; the menu indicators are refreshed only then.
-                    if (!model.Upgradeable && !model.IsMaxLevel)
+                    // The button is hidden when the card can no longer be upgraded or is at max
+                    // level; the menu indicators are refreshed only then.
+                    if (!model.Upgradeable || model.IsMaxLevel)
                     {
                         Model.UpgradeButtonVisible = false;
                         _menuViewModel.UpdateIndicators();
