@@ -101,21 +101,21 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 var user = UserInfoModel.Get(Settings.UserInfo);
                 var profile = _userProfileService.CurrentProfile;
                 var profileDetails = await _userService.GetUserProfileDetailsAsync(Settings.UserInfo.Id);
-                // competition is used without a null check below, so a favourite id missing from
-                // the cache ends in the catch block.
+                // competition is null when the favourite id is missing from the cache; the
+                // favourite fields then keep their values.
                 var competition = _competitionsCachingService.Get().FirstOrDefault(c => c.Id == Settings.UserInfo.FavoriteCompetitionId);
 
                 Model.UserName = user.Name;
                 Model.UserDivision = user.DivisionName;
                 Model.UserImage = user.Image ?? "nophoto";
-                Model.FavoriteCompetitonId = competition.Id;
+                Model.FavoriteCompetitonId = competition?.Id ?? Model.FavoriteCompetitonId;
                 Model.UserCards = profileDetails.PersonCards;
                 Model.UserJoins = profileDetails.ContestJoins;
                 Model.UserContestWins = profileDetails.ContestWins;
                 Model.UserBattleWins = profileDetails.CardBattleWins;
                 // FavoriteCompetitionImage holds the upper-cased area name of the competition, not
                 // a file name.
-                Model.FavoriteCompetitionImage = competition.Area.Name.ToUpper();
+                Model.FavoriteCompetitionImage = competition?.Area.Name.ToUpper() ?? Model.FavoriteCompetitionImage;
                 Model.Following = _friendsCachingService.CachedFollowingList.Count();
                 Model.Followers = _friendsCachingService.CachedFollowersList.Count();
                 // The shown id is the first 8 and last 8 characters of ApplicationUserId joined,
