@@ -13,6 +13,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
         int Count;
         int Index = 0;
         int Timer = 0;
+        int TimerLoop = 0;
         public FirstTrainingInfoModal()
         {
             InitializeComponent();
@@ -60,11 +61,14 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
 
         async Task SetTimer()
         {
-            // The loop exits only when IsReplay is true; Replay sets it back to false before
-            // calling SetTimer again.
-            while (!IsReplay)
+            // The loop exits when IsReplay is true or when a newer loop has been started; Replay
+            // sets IsReplay back to false before calling SetTimer again.
+            int loop = ++TimerLoop;
+            while (!IsReplay && loop == TimerLoop)
             {
                 await Task.Delay(1000);
+                if (IsReplay || loop != TimerLoop)
+                    break;
                 Timer++;
                 // A slide advances after 16 one-second ticks, because Timer must exceed 15.
                 if (Timer > 15)
