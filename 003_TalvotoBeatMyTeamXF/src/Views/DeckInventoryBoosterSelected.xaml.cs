@@ -82,9 +82,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
 
             // Deck slots are laid out five per row, unlike the four-column inventory.
             var row = index / 5;
+            var col = index % 5;
 
             // Each slot step is 24.8 units, so index 2 gives 49.35.
-            var newX = index * Converter.ToScreenWidth(1) + Converter.ToScreenWidth(1) * (index) + index * Converter.ToScreenWidth(22.8) - Converter.ToScreenWidth(.25);
+            var newX = col * Converter.ToScreenWidth(1) + Converter.ToScreenWidth(1) * (col) + col * Converter.ToScreenWidth(22.8) - Converter.ToScreenWidth(.25);
             var newY = Converter.ToScreenWidth(1) + Converter.ToScreenWidth(24) * row - SharedStatics.BoosterDeckYScrollValue;
 
             Animation anim = new Animation();
