@@ -263,7 +263,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             {
                 Aspect = Aspect.Fill,
                 Source = "player_glow",
-                IsEnabled = false,
+                IsEnabled = true,
                 HeightRequest = Width("37"),
                 VerticalOptions = LayoutOptions.Start,
                 TranslationY = Width("-1.25"),
