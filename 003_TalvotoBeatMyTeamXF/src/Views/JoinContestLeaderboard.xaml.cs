@@ -27,10 +27,10 @@ namespace Talvoto.BeatMyTeam.XF.Views
             Helpers.Settings.IsLeaderBoardCollapsing = true;
 
             double height = 0;
-            // The collapse height depends on the visible list, picked by opacity; only the contest
-            // list shown exactly at full opacity counts as active, otherwise the friends list is
+            // The collapse height depends on the visible list, picked by position; only the contest
+            // list slid exactly into place counts as active, otherwise the friends list is
             // measured.
-            if (contestLeaderboardList.Opacity == 1)
+            if (contestLeaderboardList.TranslationX == 0)
             {
                 // Each row is ToScreenWidth(10) tall, plus ToScreenWidth(18) for the tab strip
                 // only while it is visible; e.g. 5 rows with tabs give 50 + 18 screen-width units.
