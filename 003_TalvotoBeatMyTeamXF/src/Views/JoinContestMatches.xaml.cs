@@ -98,32 +98,32 @@ namespace Talvoto.BeatMyTeam.XF.Views
         }
 
         /// <summary>
-        /// The string callbacks call ToString on the new value, so they expect it to be non-null.
+        /// The name callbacks accept a null new value; CurrentTime and Minute expect it to be non-null.
         /// They run only when the value actually changes.
         /// </summary>
         private static void HomePlayerNamePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var instance = bindable as JoinContestMatches;
-            instance.labelHomePlayer.Text = newValue.ToString();
+            instance.labelHomePlayer.Text = newValue?.ToString();
         }
 
         private static void AwayPlayerNamePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var instance = bindable as JoinContestMatches;
-            instance.labelAwayPlayer.Text = newValue.ToString();
+            instance.labelAwayPlayer.Text = newValue?.ToString();
         }
 
         private static void AwayTeamNamePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var instance = bindable as JoinContestMatches;
 
-            instance.labelAwayTeam.Text = newValue.ToString();
+            instance.labelAwayTeam.Text = newValue?.ToString();
         }
         private static void HomeTeamNamePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var instance = bindable as JoinContestMatches;
 
-            instance.labelHomeTeam.Text = newValue.ToString();
+            instance.labelHomeTeam.Text = newValue?.ToString();
         }
         private static void CurrentTimePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
