@@ -36,7 +36,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
         {
             base.OnBindingContextChanged();
 
-            if (BindingModel.MatchesDetails != null)
+            if (BindingModel?.MatchesDetails != null)
             {
                 // The handler is attached on every context change, and the cached model stays the
                 // same, so repeated changes can subscribe the same handler more than once.
