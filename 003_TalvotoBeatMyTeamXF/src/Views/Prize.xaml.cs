@@ -73,7 +73,12 @@ namespace Talvoto.BeatMyTeam.XF.Views
         {
             var self = (Prize)bindable;
             var type = (PrizeType)newValue;
-            // Each case sets only the views it names; the other views keep their current values.
+            // The row span, icon and caption strip are first restored to their single-row look;
+            // each case then sets only the views it names, and the other views keep their current
+            // values.
+            Grid.SetRowSpan(self.backgroundImage, 1);
+            self.image.IsVisible = true;
+            self.gridBottom.IsVisible = true;
             switch (type)
             {
                 // There is no icon or caption here, so the icon keeps whatever source it already
@@ -218,7 +223,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
                     self.image.IsVisible = false;
                     self.gridBottom.IsVisible = false;
                     break;
-                // Prize kinds not listed here leave the card unchanged.
+                // Prize kinds not listed here keep the card's current art and caption.
                 default:
                     break;
             }
