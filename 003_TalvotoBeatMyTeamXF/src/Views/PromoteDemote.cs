@@ -196,7 +196,8 @@ namespace Talvoto.BeatMyTeam.XF.Views
             var res = await PopupCancellation.Token.WaitForCancellationAsync(duration);
             if (!res)
             {
-                ClosedHandler();
+                if (ClosedHandler())
+                    return;
                 DismissedCommand?.Execute(null);
             }
         }
