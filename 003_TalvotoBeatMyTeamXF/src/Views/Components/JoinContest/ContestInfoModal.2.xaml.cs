@@ -7,9 +7,11 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest {
     public partial class ContestInfoModal : ContentView {
         /// <summary>
         /// Shows each slide for about seven seconds, then moves it off and the next one in. It
-        /// returns early, without showing the replay button, once IsReplay is set.
+        /// returns early, without showing the replay button, once IsReplay is set or a newer
+        /// loop has been started.
         /// </summary>
         private async Task SetTimer(){
+            int loop = ++TimerLoop;
             var g = Content as Grid;
             if (g != null)
                 g.Children[0].TranslateTo(0, 0, 250, Easing.SinIn);
@@ -21,7 +23,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest {
                 // Ten 700 ms ticks make the seven seconds. IsReplay is checked before each tick,
                 // so a replay stops the wait within one tick.
                 while (Timer != 10){
-                    if (IsReplay)
+                    if (IsReplay || loop != TimerLoop)
                         return;
 
                     await Task.Delay(700);

@@ -13,6 +13,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
         private int Count;
         private int Index;
         private int Timer;
+        private int TimerLoop;
 
         public ContestInfoModal()
         {
