@@ -21,7 +21,7 @@ namespace Talvoto.BeatMyTeam.XF.Converters
                 }
                 else
                 {
-                    view.FadeTo(0, 250).ContinueWith(t => Device.BeginInvokeOnMainThread(() => view.IsVisible = false));
+                    view.FadeTo(0, 250).ContinueWith(t => { if (!t.Result) Device.BeginInvokeOnMainThread(() => view.IsVisible = false); });
                 }
             }
 
