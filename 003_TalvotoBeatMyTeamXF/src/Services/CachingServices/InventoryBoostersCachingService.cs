@@ -95,9 +95,12 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
 
             if (existing != null)
             {
-                // The refreshed booster is not null-checked; a null result would be added to the
-                // list and passed to subscribers.
+                // A null result leaves the cache and subscribers untouched.
                 var inventoryBoosterUpdated = await this.inventoryService.GetBoosterByIdAsync<InventoryBoosterDto>(id);
+                if (inventoryBoosterUpdated == null)
+                {
+                    return;
+                }
                 this.CachedList.Remove(existing);
                 this.CachedList.Add(inventoryBoosterUpdated);
                 this.NotifyUpdateSubscribers(inventoryBoosterUpdated);
