@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Talvoto.BeatMyTeam.API.DTOs.ContestService;
 using Talvoto.BeatMyTeam.API.DTOs.ContestService.Enums;
+using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.Shared;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF.Enumerations;
@@ -16,6 +17,7 @@ using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.Services.MetricTriggers;
 using Talvoto.BeatMyTeam.XF.Services.MetricTriggers.Services;
 using Talvoto.BeatMyTeam.XF.Services.MetricTriggers.Triggers;
+using Talvoto.BeatMyTeam.XF.SignalR.Models;
 using Xamarin.Forms;
 using Xunit;
 
@@ -276,6 +278,51 @@ namespace Talvoto.BeatMyTeam.Tests
             await cache.AddNew(2);
 
             Assert.Equal(new long[] { 1 }, heard);
+        }
+
+        [Fact]
+        public async Task A_card_the_server_no_longer_returns_stays_cached_as_it_was()
+        {
+            var boosterServer = new Dictionary<long, int> { [1] = 1 };
+            var boosters = Boosters(boosterServer);
+            await boosters.ClearAll();
+            await boosters.AddNew(1);
+            boosterServer.Remove(1);
+            await boosters.Update(1);
+            Assert.Equal(1, Assert.Single(boosters.Get()).Id);
+
+            var persons = new InventoryPersonsCachingService(Fake<IInventoryService>.With(new Dictionary<string, Func<object[], object>>
+            {
+                ["GetPersonByIdAsync"] = a => Task.FromResult<InventoryPersonDto>(null)
+            }));
+            await persons.ClearAll();
+            persons.AddNew(new InventoryPersonDto { Id = 1, Person = new PersonDto { AverageGoals = 1 } });
+            await persons.Update(1);
+            Assert.Equal(1, Assert.Single(persons.Get()).Id);
+        }
+
+        [Fact]
+        public async Task A_live_event_before_the_first_load_keeps_the_events_the_server_holds()
+        {
+            var fetches = 0;
+            var matches = new MatchesCachingService(Fake<IMatchesService>.With(new Dictionary<string, Func<object[], object>>
+            {
+                ["GetEvents"] = a =>
+                {
+                    fetches++;
+                    return Task.FromResult<IEnumerable<MatchEventDto>>(new[]
+                    {
+                        new MatchEventDto { MatchEventId = 10, Id = 7, Minute = 12 },
+                        new MatchEventDto { MatchEventId = 11, Id = 7, Minute = 30 }
+                    });
+                }
+            }));
+            matches.UpdateMatchEvents(new MatchEvent { Id = 11, MatchId = 7, Minute = 30 });
+
+            var events = await matches.GetEvents(7);
+            Assert.Equal(new long[] { 11, 10 }, events.Select(e => e.MatchEventId));
+            Assert.Equal(2, (await matches.GetEvents(7)).Count());
+            Assert.Equal(1, fetches);
         }
 
         [Fact]
