@@ -12,7 +12,7 @@ namespace Talvoto.BeatMyTeam.Tests
     /// <summary>
     /// Starts the game-server stand-in once for the test classes of the "GameServer" collection, on
     /// the address 003's appsettings.json names, and builds the client's ServiceConfiguration from
-    /// the same settings in the order App.2.xaml.cs passes them.
+    /// the same settings in the order App.Registration.cs passes them.
     /// </summary>
     public class GameServerFixture : IAsyncLifetime
     {

@@ -1,5 +1,5 @@
 // The view-model accessor and the read/write helpers that the bound MaxCards and MaxJoins properties
-// (LeaderboardProfile.2.xaml.cs) call, and the change notice that refreshes them when the profile arrives.
+// (LeaderboardProfile.MaxBindings.cs) call, and the change notice that refreshes them when the profile arrives.
 using System;
 using System.ComponentModel;
 using Talvoto.BeatMyTeam.XF.BindingModels;

@@ -1,6 +1,6 @@
-// The two event-row templates that Match's code-built InitializeComponent (Match.2.xaml.cs) hands to
+// The two event-row templates that Match's code-built InitializeComponent (Match.Layout.cs) hands to
 // MatchesDetailDataTemplates: the home row (the layout of Match.xaml, which stays out of the build
-// because its x:Class is this card) and the away row (EventRowTemplate, Match.4.xaml.cs).
+// because its x:Class is this card) and the away row (EventRowTemplate, Match.AwayRowTemplate.cs).
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
 using FFImageLoading.Transformations;

@@ -10,7 +10,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // Builds the layout from the markup; named elements stay null until this runs.
             InitializeComponent();
 
-            // One row per notification type, built by cu (NotificationPreferences.4.xaml.cs); the
+            // One row per notification type, built by cu (NotificationPreferences.RowTemplate.cs); the
             // NoficationTemplate resource holds no row.
             preferencesList.ItemTemplate = new DataTemplate(new cu { parentValues = new object[] { this } }.LoadDataTemplate);
         }

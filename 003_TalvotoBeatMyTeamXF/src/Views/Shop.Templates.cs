@@ -1,6 +1,6 @@
-// The three pack templates that Shop's code-built InitializeComponent (Shop.2.xaml.cs) adds to its
+// The three pack templates that Shop's code-built InitializeComponent (Shop.Layout.cs) adds to its
 // resources: player packs (the card of Shop.xaml, which stays out of the build because its x:Class is
-// this page), diamond packs (ch, Shop.6.xaml.cs) and coin packs (CoinPackDataTemplate, Shop.8.xaml.cs).
+// this page), diamond packs (ch, Shop.DiamondPackTemplate.cs) and coin packs (CoinPackDataTemplate, Shop.CoinPackTemplate.cs).
 using FFImageLoading.Forms;
 using Talvoto.BeatMyTeam.XF.Controls;
 using Talvoto.BeatMyTeam.XF.Extensions;

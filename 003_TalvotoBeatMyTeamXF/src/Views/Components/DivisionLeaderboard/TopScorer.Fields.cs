@@ -1,5 +1,5 @@
 // The named elements and the template loader's fields that TopScorer's code-built InitializeComponent
-// (TopScorer.2.xaml.cs) assigns; a XAML build would have generated them.
+// (TopScorer.Layout.cs) assigns; a XAML build would have generated them.
 using FFImageLoading.Forms;
 using Xamarin.Forms;
 

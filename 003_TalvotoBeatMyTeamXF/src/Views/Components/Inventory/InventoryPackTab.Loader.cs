@@ -1,5 +1,5 @@
-// The pack card template that InventoryPackTab's code-built InitializeComponent (InventoryPackTab.2.xaml.cs)
-// hands to its list, and the field of the nested loader (InventoryPackTab.3.xaml.cs) that a XAML build would
+// The pack card template that InventoryPackTab's code-built InitializeComponent (InventoryPackTab.Layout.cs)
+// hands to its list, and the field of the nested loader (InventoryPackTab.PackCardTemplate.cs) that a XAML build would
 // have generated.
 using Xamarin.Forms;
 

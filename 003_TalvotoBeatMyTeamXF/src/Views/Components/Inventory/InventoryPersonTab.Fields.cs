@@ -1,4 +1,4 @@
-// The named elements that InventoryPersonTab's code-built InitializeComponent (InventoryPersonTab.2.xaml.cs)
+// The named elements that InventoryPersonTab's code-built InitializeComponent (InventoryPersonTab.Layout.cs)
 // assigns, and the loader of its rarity filter items; a XAML build would have generated them.
 using FFImageLoading.Forms;
 using Xamarin.Forms;

@@ -1,4 +1,4 @@
-// The named element that CustomBundles' code-built InitializeComponent (CustomBundles.2.xaml.cs) assigns; a XAML
+// The named element that CustomBundles' code-built InitializeComponent (CustomBundles.Layout.cs) assigns; a XAML
 // build would have generated it.
 using Xamarin.Forms;
 
