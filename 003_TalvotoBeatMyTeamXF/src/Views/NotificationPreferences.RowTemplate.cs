@@ -11,7 +11,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 	public partial class NotificationPreferences : global::Xamarin.Forms.ContentView
 	{
 
-		private sealed partial class cu {
+		private sealed partial class PreferenceRowDataTemplate {
 
 			internal object LoadDataTemplate()
 			{

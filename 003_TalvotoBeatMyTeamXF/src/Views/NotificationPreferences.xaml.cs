@@ -10,12 +10,12 @@ namespace Talvoto.BeatMyTeam.XF.Views
             // Builds the layout from the markup; named elements stay null until this runs.
             InitializeComponent();
 
-            // One row per notification type, built by cu (NotificationPreferences.RowTemplate.cs); the
+            // One row per notification type, built by PreferenceRowDataTemplate (NotificationPreferences.RowTemplate.cs); the
             // NoficationTemplate resource holds no row.
-            preferencesList.ItemTemplate = new DataTemplate(new cu { parentValues = new object[] { this } }.LoadDataTemplate);
+            preferencesList.ItemTemplate = new DataTemplate(new PreferenceRowDataTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
         }
 
-        private sealed partial class cu
+        private sealed partial class PreferenceRowDataTemplate
         {
             // The ancestors whose resources the row's markup extensions search.
             internal object[] parentValues;

@@ -9,7 +9,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 
 	public partial class Shop : Xamarin.Forms.Grid
 	{
-		private sealed partial class ch
+		private sealed partial class DiamondPackDataTemplate
 		{
 			/// <summary>
 			/// Builds one shop card per call, so each item gets its own view tree. The card sits

@@ -1,6 +1,6 @@
 // The three pack templates that Shop's code-built InitializeComponent (Shop.Layout.cs) adds to its
 // resources: player packs (the card of Shop.xaml, which stays out of the build because its x:Class is
-// this page), diamond packs (ch, Shop.DiamondPackTemplate.cs) and coin packs (CoinPackDataTemplate, Shop.CoinPackTemplate.cs).
+// this page), diamond packs (DiamondPackDataTemplate, Shop.DiamondPackTemplate.cs) and coin packs (CoinPackDataTemplate, Shop.CoinPackTemplate.cs).
 using FFImageLoading.Forms;
 using Talvoto.BeatMyTeam.XF.Controls;
 using Talvoto.BeatMyTeam.XF.Extensions;
@@ -13,7 +13,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
     {
         private object LoadDiamondPackTemplate()
         {
-            return new ch().LoadDataTemplate();
+            return new DiamondPackDataTemplate().LoadDataTemplate();
         }
 
         private object LoadCoinPackTemplate()

@@ -10,10 +10,10 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.Inventory
         private object LoadDataTemplate()
         {
             // The card looks its resources up in this tab first, then in the application.
-            return new fj { parentValues = new object[] { this } }.LoadDataTemplate();
+            return new PackCardDataTemplate { parentValues = new object[] { this } }.LoadDataTemplate();
         }
 
-        private sealed partial class fj
+        private sealed partial class PackCardDataTemplate
         {
             internal object[] parentValues;
         }

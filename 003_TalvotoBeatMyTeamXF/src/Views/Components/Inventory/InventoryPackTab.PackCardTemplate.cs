@@ -12,7 +12,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.Inventory
 {
     public partial class InventoryPackTab : Grid
     {
-        private sealed partial class fj
+        private sealed partial class PackCardDataTemplate
         {
             /// <summary>
             /// Builds one pack card: a three-row grid (artwork, art continued, button strip) whose
