@@ -13,8 +13,8 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         public string UserImage { get => _UserImage; set => SetProperty(ref _UserImage, value); }
         private string _UserDivision;
         public string UserDivision { get => _UserDivision; set => SetProperty(ref _UserDivision, value); }
-        private long _FavoriteCompetitonId;
-        public long FavoriteCompetitonId { get => _FavoriteCompetitonId; set => SetProperty(ref _FavoriteCompetitonId, value); }
+        private long _FavoriteCompetitionId;
+        public long FavoriteCompetitionId { get => _FavoriteCompetitionId; set => SetProperty(ref _FavoriteCompetitionId, value); }
         private string _FavoriteCompetitionImage;
         public string FavoriteCompetitionImage { get => _FavoriteCompetitionImage; set => SetProperty(ref _FavoriteCompetitionImage, value); }
         private int _UserCards;

@@ -449,7 +449,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             }
         }
 
-        private async Task ToogleNotificaiton(bool notificationState)
+        private async Task ToggleNotification(bool notificationState)
         {
             try
             {

@@ -55,7 +55,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
 			MessagingCenter.Subscribe<DeckPersonCarouselBindingModel>(this, MessagingEvents.DeckAutoSelect, async (o) => await AutoSelect());
 			MessagingCenter.Subscribe<DeckPersonCarouselBindingModel>(this, MessagingEvents.DeckBuyContestPack, async (o) => await BuyPack());
-			MessagingCenter.Subscribe<object, bool>(this, MessagingEvents.ToggleDeckNotification, async (s, e) => await ToogleNotificaiton(e));
+			MessagingCenter.Subscribe<object, bool>(this, MessagingEvents.ToggleDeckNotification, async (s, e) => await ToggleNotification(e));
 
 			MessagingCenter.Subscribe<DeckPersonBindingModel>(this, MessagingEvents.InventoryPersonCaptainTapped, o => PersonCaptainTapped(o));
 			MessagingCenter.Subscribe<DeckPersonBindingModel>(this, MessagingEvents.InventoryPersonRemoveTapped, async (o) => await RemovePerson(o));

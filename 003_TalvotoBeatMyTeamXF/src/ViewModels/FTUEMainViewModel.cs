@@ -146,7 +146,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
       async Task Init()
       {
-         await GetFavCompetitonsList();
+         await GetFavCompetitionsList();
 
          // Resumes where the user left off; later steps keep the current position.
          switch (_userProfileService.CurrentSettings.FTUEStep)
@@ -268,7 +268,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
          Model.IsBusy = false;
       }
 
-      async Task GetFavCompetitonsList()
+      async Task GetFavCompetitionsList()
       {
          var list = await _fTUEService.GetFavCompetitions();
          // Sorted by DisplayOrder so the list order comes from data, not from the service's order.

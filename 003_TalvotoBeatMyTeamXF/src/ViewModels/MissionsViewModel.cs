@@ -223,7 +223,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             MessagingCenter.Subscribe<object, MissionChangedInfo>(this, MessagingEvents.MissionChanged, async (object o, MissionChangedInfo m) => await MissionInfoChanged(m));
             MessagingCenter.Subscribe<object, MissionBindingModel>(this, MessagingEvents.GoToPathRequested, async (object o, MissionBindingModel m) => await GoToMissionPath(m));
             MessagingCenter.Subscribe<object, MissionBindingModel>(this, MessagingEvents.ClaimMissionRequested, async (object o, MissionBindingModel m) => await ClaimMission(m));
-            MessagingCenter.Subscribe<FreeActiveMissionRefreshResponse>(this, MessagingEvents.SkipMissionAds, async (o) => await SkipDailyMisissionAds(o));
+            MessagingCenter.Subscribe<FreeActiveMissionRefreshResponse>(this, MessagingEvents.SkipMissionAds, async (o) => await SkipDailyMissionAds(o));
             MessagingCenter.Subscribe<object, MissionBindingModel>(this, MessagingEvents.SkipMissionRequested, async (object o, MissionBindingModel id) => await SkipMissionRequested(id));
         }
 
@@ -303,12 +303,12 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
         /// Runs when the ad reward response is broadcast. It fetches every mission length again,
         /// not just the mission that was selected.
         /// </summary>
-        private async Task SkipDailyMisissionAds(FreeActiveMissionRefreshResponse o)
+        private async Task SkipDailyMissionAds(FreeActiveMissionRefreshResponse o)
         {
             IsLoading = true;
             _economyBindingModel.DisplayPopup = false;
 
-            Action = nameof(SkipDailyMisissionAds);
+            Action = nameof(SkipDailyMissionAds);
             try
             {
                 var missions = await GetNewMissions();

@@ -108,7 +108,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 Model.UserName = user.Name;
                 Model.UserDivision = user.DivisionName;
                 Model.UserImage = user.Image ?? "nophoto";
-                Model.FavoriteCompetitonId = competition?.Id ?? Model.FavoriteCompetitonId;
+                Model.FavoriteCompetitionId = competition?.Id ?? Model.FavoriteCompetitionId;
                 Model.UserCards = profileDetails.PersonCards;
                 Model.UserJoins = profileDetails.ContestJoins;
                 Model.UserContestWins = profileDetails.ContestWins;
@@ -178,7 +178,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             await _navigationService.Navigate(new ChangeFavoriteCompetition(), Enums.PageType.Popup);
             // The current favourite id, which a change in the popup stores in UserInfo, is sent
             // after navigation so the opened popup can receive it.
-            MessagingCenter.Send<object, long>(this, MessagingEvents.SetChangeFavoriteCompetition, Settings.UserInfo.FavoriteCompetitionId ?? Model.FavoriteCompetitonId);
+            MessagingCenter.Send<object, long>(this, MessagingEvents.SetChangeFavoriteCompetition, Settings.UserInfo.FavoriteCompetitionId ?? Model.FavoriteCompetitionId);
         }
 
         #endregion

@@ -56,7 +56,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 
             var finishedContestTemplate = new DataTemplate();
             ((IDataTemplate)finishedContestTemplate).LoadTemplate = new ContestsListTemplate { parentValues = new object[] { finishedContestTemplate, this }, root = this }.LoadDataTemplate;
-            Resources.Add("FinishedContestTempalte", finishedContestTemplate);
+            Resources.Add("FinishedContestTemplate", finishedContestTemplate);
 
             var contestTemplateSelector = new ContestDataTemplates
             {

@@ -33,7 +33,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 			var vm = this.BindingContext as DeckViewModel;
 			
 			vm.Model.CarouselView = carousel;
-			carousel.ItemTemplate = new DeckBindingDataTempalateSelector();
+			carousel.ItemTemplate = new DeckBindingDataTemplateSelector();
 
 			carousel.SetBinding(Xamarin.Forms.CarouselView.PositionProperty, "Model.CarouseViewPosition");
 			carousel.SetBinding(Xamarin.Forms.CarouselView.ItemsSourceProperty, "Model.CarouselBindingModel");

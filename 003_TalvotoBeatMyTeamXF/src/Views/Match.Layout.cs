@@ -20,7 +20,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 		private Label labelHomeTeam;
 		private Label labelAwayTeam;
 		private Span labelHomeTeamScore;
-		private Span labelSeperator;
+		private Span labelSeparator;
 		private Span labelAwayTeamScore;
 		private Grid matchesList;
 		private RepeatableStack homeList;
@@ -38,7 +38,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 			labelHomeTeam = new Label();
 			labelAwayTeam = new Label();
 			labelHomeTeamScore = new Span();
-			labelSeperator = new Span();
+			labelSeparator = new Span();
 			labelAwayTeamScore = new Span();
 			matchesList = new Grid();
 			homeList = new RepeatableStack();
@@ -162,8 +162,8 @@ namespace Talvoto.BeatMyTeam.XF.Views
 			var scoreText = new FormattedString();
 			labelHomeTeamScore.SetBinding(Span.TextProperty, new Binding("HomeTeamScore"));
 			scoreText.Spans.Add(labelHomeTeamScore);
-			labelSeperator.Text = " - ";
-			scoreText.Spans.Add(labelSeperator);
+			labelSeparator.Text = " - ";
+			scoreText.Spans.Add(labelSeparator);
 			labelAwayTeamScore.SetBinding(Span.TextProperty, new Binding("AwayTeamScore"));
 			scoreText.Spans.Add(labelAwayTeamScore);
 			labelScore.FormattedText = scoreText;

@@ -18,15 +18,15 @@ namespace Talvoto.BeatMyTeam.XF.Views
 				Grid rootGrid = new Grid();
 				Grid toggleGrid = new Grid();
 
-				// The name scope goes on the root, so the name "toogleGrid" resolves only inside
+				// The name scope goes on the root, so the name "toggleGrid" resolves only inside
 				// this row. Each call to LoadDataTemplate builds its own scope.
 				NameScope nameScope = new NameScope();
 				NameScope.SetNameScope(rootGrid, nameScope);
-				((INameScope)nameScope).RegisterName("toogleGrid", toggleGrid);
+				((INameScope)nameScope).RegisterName("toggleGrid", toggleGrid);
 				// This keeps a StyleId that was already set and fills it with the same name only
 				// when it is empty.
 				if (toggleGrid.StyleId == null) {
-					toggleGrid.StyleId = "toogleGrid";
+					toggleGrid.StyleId = "toggleGrid";
 				}
 
 				RowDefinition topRow = new RowDefinition();
@@ -94,7 +94,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
 				toggleGrid.WidthRequest = GetWidth("17", toggleGrid, VisualElement.WidthRequestProperty);
 				// The converter gets toggleGrid itself as its parameter along with State, so it
 				// can act on the grid and not only return an AutomationId.
-				toggleGrid.SetBinding(Element.AutomationIdProperty, new Binding("State", converter: GetConverter("ToogleConverter", toggleGrid), converterParameter: toggleGrid));
+				toggleGrid.SetBinding(Element.AutomationIdProperty, new Binding("State", converter: GetConverter("ToggleConverter", toggleGrid), converterParameter: toggleGrid));
 
 				Grid onGrid = new Grid();
 				onGrid.BackgroundColor = new Color(0.054901961237192154, 0.6470588445663452, 0.9529411792755127, 1.0);

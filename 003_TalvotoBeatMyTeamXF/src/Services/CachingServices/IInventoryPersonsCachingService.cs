@@ -19,7 +19,7 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
         /// </summary>
         IEnumerable<InventoryPersonDto> Get(int take, int skip = 0);
 
-        IEnumerable<InventoryPersonDto> GetByFilter(System.Func<InventoryPersonDto, bool> predictate);
+        IEnumerable<InventoryPersonDto> GetByFilter(System.Func<InventoryPersonDto, bool> predicate);
 
         public Task<InventoryPersonDto> Refresh(long id);
 

@@ -52,9 +52,9 @@ namespace Talvoto.BeatMyTeam.XF.Services.CachingServices
             MessagingCenter.Send<object>(this, MessagingEvents.InventoryPersonsLoaded);
         }
 
-        public IEnumerable<InventoryPersonDto> GetByFilter(Func<InventoryPersonDto, bool> predictate)
+        public IEnumerable<InventoryPersonDto> GetByFilter(Func<InventoryPersonDto, bool> predicate)
         {
-            return CachedList.Where(predictate);
+            return CachedList.Where(predicate);
         }
 
         public IEnumerable<InventoryPersonDto> Get()

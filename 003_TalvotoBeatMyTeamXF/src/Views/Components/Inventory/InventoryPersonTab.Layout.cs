@@ -285,7 +285,7 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.Inventory
                 VerticalOptions = LayoutOptions.End
             };
             SetRow(rarityLayout, 4);
-            rarityLayout.SetBinding(Element.AutomationIdProperty, new Binding("SortRarityVisible", converter: StaticResource<IValueConverter>("RatityAnimateConverter"), converterParameter: rarityLayout));
+            rarityLayout.SetBinding(Element.AutomationIdProperty, new Binding("SortRarityVisible", converter: StaticResource<IValueConverter>("RarityAnimateConverter"), converterParameter: rarityLayout));
 
             var rarityBackground = new CachedImage
             {

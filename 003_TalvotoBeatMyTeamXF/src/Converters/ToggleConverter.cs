@@ -11,7 +11,7 @@ namespace Talvoto.BeatMyTeam.XF.Converters
     /// Used for its side effect. The parameter must be a Grid with at least two children, which it
     /// slides between over 250 ms.
     /// </summary>
-    public class ToogleConverter : IValueConverter
+    public class ToggleConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -8,7 +8,7 @@ namespace Talvoto.BeatMyTeam.XF.Converters
     /// Shows the rarity filter (the view passed as ConverterParameter, bound to AutomationId) with a fade
     /// in when the value is true and fades it out and hides it when false; the value passes through.
     /// </summary>
-    public class RatityAnimateConverter : IValueConverter
+    public class RarityAnimateConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

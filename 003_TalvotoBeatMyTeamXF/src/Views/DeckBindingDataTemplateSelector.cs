@@ -14,7 +14,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
     /// <summary>
     /// Kiest het template voor de personen- of boostertab
     /// </summary>
-    public class DeckBindingDataTempalateSelector : DataTemplateSelector
+    public class DeckBindingDataTemplateSelector : DataTemplateSelector
     {
         /// <summary>
         /// Kiest het template voor de personen- of boostertab
