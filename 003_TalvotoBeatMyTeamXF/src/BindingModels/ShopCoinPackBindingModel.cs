@@ -151,16 +151,14 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         {
             // End of day is tomorrow's midnight minus one tick, which is 23:59:59.9999999 of the
             // day the timer starts.
-            var tomorrow = System.DateTime.Now.Date;
-            tomorrow = tomorrow.AddDays(1);
-            tomorrow = tomorrow.AddTicks(-1);
+            var endOfDay = System.DateTime.Now.Date;
+            endOfDay = endOfDay.AddDays(1);
+            endOfDay = endOfDay.AddTicks(-1);
 
             // Ticks once a second on the UI thread, so bound properties can be set from the
             // callback. The timer repeats while the callback returns true.
             Device.StartTimer(new System.TimeSpan(0, 0, 1), () =>
             {
-                var endOfDay = tomorrow;
-
                 var Now = System.DateTime.Now;
 
                 if (endOfDay < Now)
