@@ -854,7 +854,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
 
                                 Progress = (dtNow - DateStart).TotalSeconds / (DateEnd - DateStart).TotalSeconds;
 
-                                if (updateLeaderboard.CombinationStatusId == 4 && SimpleContestType != SimplifiedContestType.Training)
+                                if (updateLeaderboard.CombinationStatusId == (int)CombinationStatus.Ended && SimpleContestType != SimplifiedContestType.Training)
                                 {
                                     IsTimer = false;
 

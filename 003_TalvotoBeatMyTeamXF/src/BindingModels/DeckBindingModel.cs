@@ -266,7 +266,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                         CarouselBindingModel = new ObservableCollection<object> { PersonCarouselModel };
                         // Contest type id 3 selects the Training_Fast label; any other training
                         // type gets Training_Flash.
-                        TrainingType = ContestBindingModel.ContestTypeId == 3 ? Translations.Get("Training_Fast") : Translations.Get("Training_Flash");
+                        TrainingType = ContestBindingModel.ContestTypeId == (int)ContestType.Fast ? Translations.Get("Training_Fast") : Translations.Get("Training_Flash");
                     }
                 }
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Talvoto.BeatMyTeam.API.DTOs.ContestService;
+using Talvoto.BeatMyTeam.API.DTOs.Enums;
 using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Prism.Commands;
@@ -33,7 +34,7 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
         /// <summary>
         /// Contest type 3 is the fast training, any other type the flash one (as in DeckBindingModel).
         /// </summary>
-        public string TrainingDurationText => ContestTypeId == 3 ? Translations.Get("Training_Fast") : Translations.Get("Training_Flash");
+        public string TrainingDurationText => ContestTypeId == (int)ContestType.Fast ? Translations.Get("Training_Fast") : Translations.Get("Training_Flash");
 
         public string Availability => IsActive ? Translations.Get("AVAILABLE") : Translations.Get("UNAVAILABLE");
 

@@ -1308,12 +1308,12 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 return;
 
             var nextVirtual = scheduledCombinations
-                .Where(s => !s.UserContestRequestId.HasValue && s.CombinationStatusId != 4 && s.CombinationStatusId != 5 && s.CombinationTypeId == 8 && s.StartDate > DateTime.UtcNow)
+                .Where(s => !s.UserContestRequestId.HasValue && s.CombinationStatusId != (int)CombinationStatus.Ended && s.CombinationStatusId != (int)CombinationStatus.Cancelled && s.CombinationTypeId == (int)CombinationType.VirtualDailySingleLeague && s.StartDate > DateTime.UtcNow)
                 .OrderBy(s => s.StartDate)
                 .FirstOrDefault();
 
             var nextRealWorld = scheduledCombinations
-                .Where(s => !s.UserContestRequestId.HasValue && s.CombinationStatusId != 4 && s.CombinationStatusId != 5 && (s.CombinationTypeId == 3 || s.CombinationTypeId == 9) && s.StartDate > DateTime.UtcNow)
+                .Where(s => !s.UserContestRequestId.HasValue && s.CombinationStatusId != (int)CombinationStatus.Ended && s.CombinationStatusId != (int)CombinationStatus.Cancelled && (s.CombinationTypeId == (int)CombinationType.DailySingleLeague || s.CombinationTypeId == (int)CombinationType.DailySingleRescheduled) && s.StartDate > DateTime.UtcNow)
                 .OrderBy(s => s.StartDate)
                 .FirstOrDefault();
 
