@@ -150,11 +150,21 @@ namespace Talvoto.BeatMyTeam.Tests
                 phone.Tap("CLAIM");
                 Assert.True(phone.WaitFor("CLAIM YOUR NFT", 10), _log + phone.Screen());
                 phone.Wait(1);
+                // Closed with the back key, the claim can be started again.
+                phone.Back();
+                Assert.True(WaitUntilGone(phone, "CLAIM YOUR NFT"), _log + phone.Screen());
+                phone.Wait(1);
+                phone.Tap("CLAIM");
+                Assert.True(phone.WaitFor("CLAIM YOUR NFT", 10), _log + phone.Screen());
+                phone.Wait(1);
 
                 phone.Type("wallet", "0x52908400098527886E0F7030069857D2E4169EE7");
+                // A double tap: the second comes while the first claim is on its way.
                 Assert.True(phone.Tap("CLAIM"));
+                phone.Tap("CLAIM");
 
                 Assert.True(phone.WaitFor("Claim successfully completed.", 20), _log + phone.Screen());
+                Assert.DoesNotContain("[fatal]", _log.ToString());
                 Assert.Equal(CollectibleStatus.Claimed, collectible.Status);
                 var received = Demo.ReceivedCollectibles.Last();
                 phone.Tap("OK");

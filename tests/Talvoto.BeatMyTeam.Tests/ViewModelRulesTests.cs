@@ -6,6 +6,7 @@ using Prism;
 using Prism.Ioc;
 using Talvoto.BeatMyTeam.API.DTOs.CoreService;
 using Talvoto.BeatMyTeam.API.DTOs.Enums;
+using Talvoto.BeatMyTeam.API.DTOs.Shared;
 using Talvoto.BeatMyTeam.Services.Interfaces;
 using Talvoto.BeatMyTeam.XF;
 using Talvoto.BeatMyTeam.XF.BindingModels;
@@ -13,6 +14,7 @@ using Talvoto.BeatMyTeam.XF.Events;
 using Talvoto.BeatMyTeam.XF.Helpers;
 using Settings = Talvoto.BeatMyTeam.XF.Helpers.Settings;
 using Talvoto.BeatMyTeam.XF.Models;
+using Talvoto.BeatMyTeam.XF.Services.CachingServices;
 using Talvoto.BeatMyTeam.XF.ViewModels;
 using Talvoto.BeatMyTeam.XF.Views;
 using Xamarin.Forms;
@@ -84,6 +86,35 @@ namespace Talvoto.BeatMyTeam.Tests
         }
 
         [Fact]
+        public async Task Deck_AtGoldTheLeagueSlotsAreOpen_AndRemovingTheFirstOfFourBoostersEmptiesTheLastSlot()
+        {
+            var (deck, _) = await OpenDeck(LeagueLevel.Gold);
+            try
+            {
+                // The bronze, silver and gold slots: players 6 to 8, boosters 2 and 3.
+                Assert.All(deck.Model.PersonCarouselModel.DeckPersons.Skip(6), p => Assert.Equal(CardType.PlayerCard, p.CardType));
+                var slots = deck.Model.BoosterCarouselModel.DeckBoosters;
+                Assert.Equal(4, slots.Count(b => b.CardType == CardType.PlayerCard));
+                deck.Model.BoosterCarouselModel.DeckBoosterSelected = new DeckBoosterSelected();
+                for (var i = 0; i < slots.Count; i++)
+                {
+                    var booster = new DeckInventoryBoosterBindingModel { Id = 100 + i, Copies = 0, InventoryBooster = new InventoryBoosterDto { Id = 100 + i } };
+                    deck.Model.BoosterCarouselModel.InventoryBoosters.Add(booster);
+                    slots[i].Update(booster);
+                }
+
+                slots[0].RemoveCommand.Execute();
+                for (var waited = 0; waited < 10000 && slots[0].Id != 101; waited += 50)
+                    await Task.Delay(50);
+
+                Assert.Equal(new long[] { 101, 102, 103 }, slots.Take(3).Select(b => b.Id));
+                Assert.Equal(3, slots.Count(b => b.CardType == CardType.ContestBooster));
+                Assert.Equal(CardType.PlayerCard, slots[3].CardType);
+            }
+            finally { deck.Unsubscribe(); }
+        }
+
+        [Fact]
         public async Task Deck_BuyingTheMissingCoinsWithTooFewDiamonds_OffersTheShop()
         {
             var (deck, _) = await OpenDeck();
@@ -131,10 +162,12 @@ namespace Talvoto.BeatMyTeam.Tests
         /// person tab hands it the two selection overlays. The cards are two of the guest's own
         /// player cards, from the opened starter pack.
         /// </summary>
-        private static async Task<(DeckViewModel, DeckInventoryPersonBindingModel[])> OpenDeck()
+        private static async Task<(DeckViewModel, DeckInventoryPersonBindingModel[])> OpenDeck(LeagueLevel? league = null)
         {
             var container = RunningApp.Container;
             var userId = await SignInAsGuest(container);
+            Settings.UserInfo.LeagueLevel = league ?? Settings.UserInfo.LeagueLevel;
+            await container.Resolve<IInventoryBoostersCachingService>().Init();
             await container.Resolve<IInventoryService>().OpenStarterPackAsync(new OpenPackDto { UserId = userId });
             var persons = await container.Resolve<IInventoryService>().GetPersons(userId, int.MaxValue, 0);
 

@@ -99,6 +99,29 @@ namespace Talvoto.BeatMyTeam.Tests
         }
 
         /// <summary>
+        /// The sign-in that a login or a linked provider saves is the one the inactivity re-login
+        /// reads back, even when an older one was read before.
+        /// </summary>
+        [Fact]
+        public async Task SavedSignIn_TheLatestIsReadBack()
+        {
+            var profiles = new UserProfileService();
+            var stored = profiles.UserRegisterModel;
+            try
+            {
+                await profiles.SaveRegisterModel(new RegisterModel { Email = "first@example.com" });
+                Assert.Equal("first@example.com", profiles.UserRegisterModel.Email);
+                await profiles.SaveRegisterModel(new RegisterModel { Email = "second@example.com" });
+                Assert.Equal("second@example.com", profiles.UserRegisterModel.Email);
+            }
+            finally
+            {
+                if (stored != null) await profiles.SaveRegisterModel(stored);
+                else Xamarin.Essentials.SecureStorage.Remove("UserRegisterModel");
+            }
+        }
+
+        /// <summary>
         /// Needs Xamarin.Forms' platform (the phone stand-in's Forms.Init): the app, its Properties
         /// and the main page cannot be built before it is in place.
         /// </summary>

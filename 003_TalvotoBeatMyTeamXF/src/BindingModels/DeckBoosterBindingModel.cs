@@ -203,20 +203,20 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                         CardType = CardType.PlayerCard;
                         break;
                     case 2:
-                        // Slot 2 stays locked only at Diamond, Elite and any unlisted level. Every
-                        // other listed level gets an open slot.
+                        // Slot 2 opens from Silver up, the league its locked image names. Bronze and
+                        // any unlisted level show the locked silver image.
                         switch (Settings.UserInfo.LeagueLevel)
                         {
-                            case LeagueLevel.Bronze:
                             case LeagueLevel.Silver:
                             case LeagueLevel.Gold:
                             case LeagueLevel.Master:
                             case LeagueLevel.GrandMaster:
+                            case LeagueLevel.Diamond:
+                            case LeagueLevel.Elite:
                                 Image = Translations.Get("placeholder1Booster");
                                 CardType = CardType.PlayerCard;
                                 break;
-                            case LeagueLevel.Diamond:
-                            case LeagueLevel.Elite:
+                            case LeagueLevel.Bronze:
                             default:
                                 Image = Translations.Get("placeholder2LeagueSilver");
                                 CardType = CardType.Player;
@@ -224,20 +224,20 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                         }
                         break;
                     case 3:
-                        // Slot 3 is open only at Bronze and Silver. Gold and above, plus any
-                        // unlisted level, show the locked gold image.
+                        // Slot 3 opens from Gold up. Bronze, Silver and any unlisted level show the
+                        // locked gold image.
                         switch (Settings.UserInfo.LeagueLevel)
                         {
-                            case LeagueLevel.Bronze:
-                            case LeagueLevel.Silver:
-                                Image = Translations.Get("placeholder1Booster");
-                                CardType = CardType.PlayerCard;
-                                break;
                             case LeagueLevel.Gold:
                             case LeagueLevel.Master:
                             case LeagueLevel.GrandMaster:
                             case LeagueLevel.Diamond:
                             case LeagueLevel.Elite:
+                                Image = Translations.Get("placeholder1Booster");
+                                CardType = CardType.PlayerCard;
+                                break;
+                            case LeagueLevel.Bronze:
+                            case LeagueLevel.Silver:
                             default:
                                 Image = Translations.Get("placeholder2LeagueGold");
                                 CardType = CardType.Player;

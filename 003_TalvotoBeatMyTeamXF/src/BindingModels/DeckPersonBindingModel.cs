@@ -106,17 +106,17 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                 case 6:
                     switch (Settings.UserInfo.LeagueLevel)
                     {
-                        // In this branch the slot is open, as in slots 7 and 8.
+                        // Slot 6 opens from Bronze up, as slots 7 and 8 do from Silver and Gold.
                         case LeagueLevel.Bronze:
                         case LeagueLevel.Silver:
                         case LeagueLevel.Gold:
                         case LeagueLevel.Master:
-                            CardType = CardType.PlayerCard;
-                            Image = "placeholder1Player";
-                            break;
                         case LeagueLevel.GrandMaster:
                         case LeagueLevel.Diamond:
                         case LeagueLevel.Elite:
+                            CardType = CardType.PlayerCard;
+                            Image = "placeholder1Player";
+                            break;
                         default:
                             CardType = CardType.Player;
                             Image = "placeholder2LeagueBronze";
@@ -126,16 +126,16 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                 case 7:
                     switch (Settings.UserInfo.LeagueLevel)
                     {
-                        case LeagueLevel.Bronze:
                         case LeagueLevel.Silver:
                         case LeagueLevel.Gold:
-                            CardType = CardType.PlayerCard;
-                            Image = "placeholder1Player";
-                            break;
                         case LeagueLevel.Master:
                         case LeagueLevel.GrandMaster:
                         case LeagueLevel.Diamond:
                         case LeagueLevel.Elite:
+                            CardType = CardType.PlayerCard;
+                            Image = "placeholder1Player";
+                            break;
+                        case LeagueLevel.Bronze:
                         default:
                             CardType = CardType.Player;
                             Image = "placeholder2LeagueSilver";
@@ -145,16 +145,16 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                 case 8:
                     switch (Settings.UserInfo.LeagueLevel)
                     {
-                        case LeagueLevel.Bronze:
-                        case LeagueLevel.Silver:
-                            CardType = CardType.PlayerCard;
-                            Image = "placeholder1Player";
-                            break;
                         case LeagueLevel.Gold:
                         case LeagueLevel.Master:
                         case LeagueLevel.GrandMaster:
                         case LeagueLevel.Diamond:
                         case LeagueLevel.Elite:
+                            CardType = CardType.PlayerCard;
+                            Image = "placeholder1Player";
+                            break;
+                        case LeagueLevel.Bronze:
+                        case LeagueLevel.Silver:
                         default:
                             CardType = CardType.Player;
                             Image = "placeholder2LeagueGold";
@@ -177,7 +177,8 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
 
         /// <summary>
         /// Index 0 is the coach slot and 1 to 5 are always-open player slots. Slots 6, 7 and 8
-        /// unlock at GrandMaster, Master and Gold. Any other index leaves the defaults.
+        /// unlock at Bronze, Silver and Gold, the leagues their locked images name. Any other index
+        /// leaves the defaults.
         /// </summary>
         public DeckPersonBindingModel(int index)
         {
@@ -235,17 +236,17 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                     case 6:
                         switch (Settings.UserInfo.LeagueLevel)
                         {
-                            // Open slot 6, as in slots 7 and 8.
+                            // Slot 6 opens from Bronze up, as slots 7 and 8 do from Silver and Gold.
                             case LeagueLevel.Bronze:
                             case LeagueLevel.Silver:
                             case LeagueLevel.Gold:
                             case LeagueLevel.Master:
-                                CardType = CardType.PlayerCard;
-                                Image = "placeholder1Player";
-                                break;
                             case LeagueLevel.GrandMaster:
                             case LeagueLevel.Diamond:
                             case LeagueLevel.Elite:
+                                CardType = CardType.PlayerCard;
+                                Image = "placeholder1Player";
+                                break;
                             default:
                                 CardType = CardType.Player;
                                 Image = "placeholder2LeagueBronze";
@@ -255,16 +256,16 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                     case 7:
                         switch (Settings.UserInfo.LeagueLevel)
                         {
-                            case LeagueLevel.Bronze:
                             case LeagueLevel.Silver:
                             case LeagueLevel.Gold:
-                                CardType = CardType.PlayerCard;
-                                Image = "placeholder1Player";
-                                break;
                             case LeagueLevel.Master:
                             case LeagueLevel.GrandMaster:
                             case LeagueLevel.Diamond:
                             case LeagueLevel.Elite:
+                                CardType = CardType.PlayerCard;
+                                Image = "placeholder1Player";
+                                break;
+                            case LeagueLevel.Bronze:
                             default:
                                 CardType = CardType.Player;
                                 Image = "placeholder2LeagueSilver";
@@ -274,16 +275,16 @@ namespace Talvoto.BeatMyTeam.XF.BindingModels
                     case 8:
                         switch (Settings.UserInfo.LeagueLevel)
                         {
-                            case LeagueLevel.Bronze:
-                            case LeagueLevel.Silver:
-                                CardType = CardType.PlayerCard;
-                                Image = "placeholder1Player";
-                                break;
                             case LeagueLevel.Gold:
                             case LeagueLevel.Master:
                             case LeagueLevel.GrandMaster:
                             case LeagueLevel.Diamond:
                             case LeagueLevel.Elite:
+                                CardType = CardType.PlayerCard;
+                                Image = "placeholder1Player";
+                                break;
+                            case LeagueLevel.Bronze:
+                            case LeagueLevel.Silver:
                             default:
                                 CardType = CardType.Player;
                                 Image = "placeholder2LeagueGold";

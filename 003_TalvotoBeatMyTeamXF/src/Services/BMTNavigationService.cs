@@ -181,7 +181,6 @@ namespace Talvoto.BeatMyTeam.XF.Services
                 // background at index 0.
                 var elementBeforeToGo = Parent.Children[Parent.Children.IndexOf(Parent.Children.Last()) - 1];
                 elementBeforeToGo.IsVisible = true;
-                _lastView = elementBeforeToGo.GetType().Name;
 
                 await mainView?.TranslateTo(0, Converter.ToScreenWidth(-15), 250, Easing.CubicIn);
                 await content.FadeTo(0, 100, Easing.CubicOut);
@@ -212,6 +211,9 @@ namespace Talvoto.BeatMyTeam.XF.Services
 
             (view.BindingContext as ViewModelBase)?.Unsubscribe();
             view.BindingContext = null;
+            // A popup's view model still sees the popup's name when it unsubscribes (the NFT claim
+            // is cancelled by it); only then does the view beneath become the last view.
+            if (view is CustomPopup) _lastView = Parent.Children.Last().GetType().Name;
 
             _pageTrackingService.OnBackNavigate();
         }
@@ -286,8 +288,8 @@ namespace Talvoto.BeatMyTeam.XF.Services
                         CustomPopup popup = new CustomPopup();
                         popup.Children.Add(view);
 
-                        // The popup is added here and again inside Show, so Parent receives it
-                        // twice.
+                        // Show adds the popup again; a layout holds a child only once, so that
+                        // second add changes nothing.
                         Parent.Children.Add(popup);
 
                         await Show(popup);

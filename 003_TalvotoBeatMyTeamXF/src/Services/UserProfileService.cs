@@ -20,28 +20,25 @@ namespace Talvoto.BeatMyTeam.XF.Services
 
         /// <summary>
         /// Loads lazily and blocks on the async read with .Result, so first access on the UI thread
-        /// waits for secure storage. A null result is not cached, so every read retries until a
-        /// profile is saved.
+        /// waits for secure storage; the reads resume off the caller's thread, so that wait cannot
+        /// deadlock. A null result is not cached, so every read retries until a profile is saved.
         /// </summary>
         public UserInfoModel CurrentProfile => _userInfoViewModel ?? (_userInfoViewModel = LoadProfile().Result);
         public UserSettingsModel CurrentSettings => _userSettingsModel ?? (_userSettingsModel = LoadSettings().Result);
         public RegisterModel UserRegisterModel => _userRegisterModel ?? (_userRegisterModel = LoadUserRegisterModel().Result);
 
-        /// <summary>
-        /// The register model cache is not cleared, so once loaded it is not reloaded after
-        /// SaveRegisterModel.
-        /// </summary>
         private void ResetLocalData()
         {
             _userInfoViewModel = null;
             _userSettingsModel = null;
+            _userRegisterModel = null;
         }
 
         private async Task<RegisterModel> LoadUserRegisterModel()
         {
             RegisterModel userProfile = null;
 
-            var userProfileText = await SecureStorage.GetAsync(_USERREGISTERMODEL);
+            var userProfileText = await SecureStorage.GetAsync(_USERREGISTERMODEL).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(userProfileText))
             {
                 userProfile = JsonConvert.DeserializeObject<RegisterModel>(userProfileText);
@@ -54,7 +51,7 @@ namespace Talvoto.BeatMyTeam.XF.Services
         {
             UserInfoModel userProfile = null;
 
-            var userProfileText = await SecureStorage.GetAsync(_USERPROFILE);
+            var userProfileText = await SecureStorage.GetAsync(_USERPROFILE).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(userProfileText))
             {
                 userProfile = JsonConvert.DeserializeObject<UserInfoModel>(userProfileText);
@@ -67,7 +64,7 @@ namespace Talvoto.BeatMyTeam.XF.Services
         {
             UserSettingsModel userSettings = null;
 
-            var userSettingsText = await SecureStorage.GetAsync(_SETTINGS);
+            var userSettingsText = await SecureStorage.GetAsync(_SETTINGS).ConfigureAwait(false);
             if (!string.IsNullOrEmpty(userSettingsText))
             {
                 userSettings = JsonConvert.DeserializeObject<UserSettingsModel>(userSettingsText);

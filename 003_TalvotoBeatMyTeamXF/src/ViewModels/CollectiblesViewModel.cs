@@ -186,9 +186,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             if (IsValidAddress(ClaimWalletAddress))
             {
                 _awaitingclaimRequest.UserWalletAddress = ClaimWalletAddress;
-                // SetResult throws if the source already has a result, so a second tap after a
-                // successful claim, or a cancel after it, raises an exception.
-                _awaitingClaimRequestTask.SetResult(true);
+                // A second tap after the claim, or a cancel after it, leaves the first answer.
+                _awaitingClaimRequestTask.TrySetResult(true);
             }
             else
             {
@@ -206,7 +205,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                 throw new Exception("No awaiting claim request task was found. Please start a claim request with a task completion source");
             }
 
-            _awaitingClaimRequestTask.SetResult(false);
+            _awaitingClaimRequestTask.TrySetResult(false);
         }
 
         public async Task CompleteClaimRequest()

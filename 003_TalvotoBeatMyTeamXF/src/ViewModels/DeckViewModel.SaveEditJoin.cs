@@ -105,6 +105,13 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     {
                         Model.BoosterCarouselModel.DeckBoosters[i].Update(model);
                     }
+
+                    // When the shift reaches the final slot, that slot is emptied so its booster
+                    // is not left duplicated.
+                    if (i + 1 == Model.BoosterCarouselModel.DeckBoosters.Count - 1)
+                    {
+                        Model.BoosterCarouselModel.DeckBoosters[i + 1].Remove(i + 1);
+                    }
                 }
 
                 // On success _actions goes up here and again after the catch, so one removal adds
@@ -328,8 +335,8 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
 
         /// <summary>
         /// Boosters may be added or removed only while at least one player card is in the deck.
-        /// Automatic boosters ignore double taps. If an exception escapes the inner calls,
-        /// IsBoosterAdding is left true and later booster taps return early.
+        /// Automatic boosters ignore double taps. An exception from the inner calls clears
+        /// IsBoosterAdding, so later booster taps are still taken.
         /// </summary>
         private async Task BoosterDoubleTapped(object obj)
         {
@@ -381,6 +388,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
             }
             catch (Exception e)
             {
+                Model.IsBoosterAdding = false;
                 _telemetryService.TrackException(e);
                 MessagingCenter.Send<object, MessageModel>(this, MessagingEvents.SetMessageModal, new MessageModel(Translations.Get("Oops"),
                                                                                              Translations.Get("Error_Message")));

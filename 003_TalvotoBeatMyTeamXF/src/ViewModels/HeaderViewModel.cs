@@ -160,14 +160,14 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     API.DTOs.LeaderboardService.Enums.LeaderboardUpdateType.All, 0, LoadedUserProfile.UserId);
                 if (rankDto != null)
                 {
-                    // Takes the first leaderboard entry as the user's rank; FirstOrDefault yields
-                    // null on an empty list, and the exception that follows is caught and tracked.
-                    Settings.UserRank = rankDto.LeaderboardEntry.FirstOrDefault().Rank;
+                    // Takes the first leaderboard entry as the user's rank; a user with no entry
+                    // has rank 0.
+                    Settings.UserRank = rankDto.LeaderboardEntry.FirstOrDefault()?.Rank ?? 0;
                 }
 
                 // The rank is stored before this check, so a null user still updates the rank but
                 // leaves the wallet and division unchanged and sends no DivisionInfoUpdated.
-                if (userFromService == null) return;
+                if (userFromService == null) { IsBusySetUserInfo = false; return; }
                 Settings.UserInfo = userFromService;
 
                 Model.Coin = Settings.UserInfo.Coins;
@@ -201,7 +201,7 @@ namespace Talvoto.BeatMyTeam.XF.ViewModels
                     API.DTOs.LeaderboardService.Enums.LeaderboardUpdateType.All, 0, LoadedUserProfile.UserId);
                 if (rankDto != null)
                 {
-                    Settings.UserRank = rankDto.LeaderboardEntry.FirstOrDefault().Rank;
+                    Settings.UserRank = rankDto.LeaderboardEntry.FirstOrDefault()?.Rank ?? 0;
                 }
 
                 if (userFromService != null)

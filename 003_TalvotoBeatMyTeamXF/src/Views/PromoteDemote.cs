@@ -152,7 +152,7 @@ namespace Talvoto.BeatMyTeam.XF.Views
                 {
                     ComponentTemplate = Resources["AdminTemplate"] as DataTemplate;
                 }
-                else if (PopupContent.Type == nameof(Administration))
+                else if (PopupContent.Type == nameof(Components.DivisionLeaderboard.Tiers))
                 {
                     ComponentTemplate = Resources["TiersTemplate"] as DataTemplate;
                 }

@@ -61,8 +61,8 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
 
         async Task SetTimer()
         {
-            // The loop exits when IsReplay is true or when a newer loop has been started; Replay
-            // sets IsReplay back to false before calling SetTimer again.
+            // The loop exits after the last slide, when IsReplay is true or when a newer loop has
+            // been started; Replay sets IsReplay back to false before calling SetTimer again.
             int loop = ++TimerLoop;
             while (!IsReplay && loop == TimerLoop)
             {
@@ -77,12 +77,11 @@ namespace Talvoto.BeatMyTeam.XF.Views.Components.JoinContest
                     Index++;
                 }
 
-                // On the last slide Index stays at Count - 1 and the loop keeps ticking without
-                // moving anything.
+                // Past the last slide Index stays at Count - 1 and the loop ends.
                 if(Index > Count - 1)
                 {
                     Index = Count - 1;
-                    continue;
+                    break;
                 }
   
                 if (Index - 1 >= 0)
