@@ -166,7 +166,9 @@ namespace Talvoto.BeatMyTeam.Tests
         {
             var container = RunningApp.Container;
             var userId = await SignInAsGuest(container);
-            Settings.UserInfo.LeagueLevel = league ?? Settings.UserInfo.LeagueLevel;
+            if (league != null)
+                Settings.UserInfo.LeagueLevel = league.Value;
+            // The deck builds its booster slots from the booster cache, which the app's start fills.
             await container.Resolve<IInventoryBoostersCachingService>().Init();
             await container.Resolve<IInventoryService>().OpenStarterPackAsync(new OpenPackDto { UserId = userId });
             var persons = await container.Resolve<IInventoryService>().GetPersons(userId, int.MaxValue, 0);
